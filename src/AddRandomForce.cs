@@ -1,0 +1,20 @@
+using System;
+using UnityEngine;
+
+public class AddRandomForce : MonoBehaviour
+{
+    [SerializeField]
+    private Rigidbody _rigidBody;
+    [SerializeField]
+    private int maxForce = 10000;
+
+    private void Start()
+    {
+        _rigidBody.AddForce(UnityEngine.Random.Range(-maxForce, maxForce), UnityEngine.Random.Range(-maxForce, maxForce), UnityEngine.Random.Range(-maxForce, maxForce));
+    }
+
+    private void Update()
+    {
+
+    }
+}

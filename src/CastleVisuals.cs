@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CastleVisuals : MonoBehaviour
+{
+    public Castle[] CastleDestructionOrder;
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class DestroyOnCollision : MonoBehaviour
+{
+    [SerializeField]
+    private string _tagName = "RoadItem";
+    [SerializeField]
+    private bool _destroyForwardRoadItems = true;
+    [SerializeField]
+    private bool _destroysWalls = true;
+
+    private void OnTriggerEnter(Collider other)
+    {
+        Process(other);
+    }
+
+    private void OnTriggerStay(Collider other)
+    {
+        Process(other);
+    }
+
+    private void Process(Collider other)
+    {
+        if (other.gameObject.tag == _tagName)
+        {
+            Destroy(this.gameObject);
+        }
+        else if (other.gameObject.tag == "Wall")
+        {
+            if (other.transform.position.x > this.transform.position.x && _destroyForwardRoadItems && _destroysWalls)
+            {
+                Destroy(this.gameObject);
+            }
+        }
+    }
+}

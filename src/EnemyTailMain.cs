@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class EnemyTailMain : MonoBehaviour
+{
+    public float LastTailTime;
+
+    private void Update()
+    {
+        LastTailTime += Time.deltaTime;
+    }
+}

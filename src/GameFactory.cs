@@ -1,0 +1,23 @@
+/*
+ * Instantiates a prefab, loaded by path from a Resources folder, at the given position. It uses
+ * either no rotation or the given one, and returns the new copy.
+ */
+using UnityEngine;
+
+
+public class GameFactory {
+
+    public static GameObject CreateGameObject(string path, Vector3 position)
+    {
+        GameObject origin = Resources.Load(path) as GameObject;
+        GameObject go = (GameObject)GameObject.Instantiate(origin, position, Quaternion.identity);
+        return go;
+    }
+    public static GameObject CreateGameObject(string path, Vector3 position, Quaternion rotation)
+    {
+        GameObject origin = Resources.Load(path) as GameObject;
+        GameObject go = (GameObject)GameObject.Instantiate(origin, position, rotation);
+        return go;
+    }
+
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class VictoryStars : MonoBehaviour
+{
+	[SerializeField]
+	private GameObject[] _stars;
+
+	private void Start()
+	{
+		int num = Random.Range(0, _stars.Length);
+		for (int i = 0; i < _stars.Length; i++)
+		{
+			_stars[i].SetActive(value: false);
+			if (i <= num)
+			{
+				_stars[i].SetActive(value: true);
+			}
+		}
+	}
+
+	private void Update()
+	{
+	}
+}
