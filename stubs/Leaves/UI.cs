@@ -1,0 +1,101 @@
+// Stand-in for Unity's UI: UnityEngine.Events (UnityEvent, UnityAction), UnityEngine.EventSystems
+// (UIBehaviour, EventSystem), Canvas, CanvasGroup and UnityEngine.UI (Graphic, MaskableGraphic, Text,
+// Image, Selectable, Button, Slider, Scrollbar, Shadow, Outline). Nothing is drawn or hit-tested: the host
+// clicks a button with Button.Press() and says whether the pointer is over UI (EventSystem.pointerOverUI).
+using System.Collections.Generic;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+
+	public class UnityEvent
+	{
+		readonly List<UnityAction> calls = new List<UnityAction>();
+
+		public void AddListener(UnityAction call) => calls.Add(call);
+		public void RemoveListener(UnityAction call) => calls.Remove(call);
+		public void RemoveAllListeners() => calls.Clear();
+		public void Invoke() { foreach (var c in calls.ToArray()) c(); }
+	}
+}
+
+namespace UnityEngine.EventSystems
+{
+	public abstract class UIBehaviour : MonoBehaviour { }
+
+	public class EventSystem : UIBehaviour
+	{
+		// Set by the enabled EventSystem of the scene, as in Unity.
+		public static EventSystem current { get; set; }
+		// Host: true while the pointer is over a UI element.
+		public static bool pointerOverUI;
+
+		public GameObject currentSelectedGameObject { get; private set; }
+		public void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
+		public bool IsPointerOverGameObject() => pointerOverUI;
+
+		void OnEnable() => current = this;
+		void OnDisable() { if (current == this) current = null; }
+	}
+}
+
+namespace UnityEngine
+{
+	public class Canvas : Behaviour { public Camera worldCamera; }
+
+	public class CanvasGroup : Behaviour
+	{
+		public float alpha = 1f;
+		public bool interactable = true;
+	}
+}
+
+namespace UnityEngine.UI
+{
+	public class Graphic : UIBehaviour { public Color color = Color.white; }
+	public class MaskableGraphic : Graphic { }
+	public class Image : MaskableGraphic { public Sprite sprite; }
+
+	public class Text : MaskableGraphic
+	{
+		public string text = "";
+		public int fontSize = 14;
+	}
+
+	public class Selectable : UIBehaviour { public bool interactable = true; }
+
+	public class Button : Selectable
+	{
+		public UnityEvent onClick = new UnityEvent();
+
+		// Host: a click, as Unity's pointer click: on an active, enabled, interactable button it becomes the
+		// selected object and onClick runs. Returns whether it was clicked.
+		public bool Press()
+		{
+			if (!interactable || !isActiveAndEnabled) return false;
+			if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject);
+			onClick.Invoke();
+			return true;
+		}
+	}
+
+	public class Slider : Selectable
+	{
+		float min, max = 1f, current;
+		public RectTransform fillRect;
+		public float minValue { get => min; set { min = value; this.value = current; } }
+		public float maxValue { get => max; set { max = value; this.value = current; } }
+		public float value { get => current; set => current = Mathf.Clamp(value, min, max); }
+	}
+
+	public class Scrollbar : Selectable
+	{
+		float current;
+		public float value { get => current; set => current = Mathf.Clamp01(value); }
+	}
+
+	public class Shadow : UIBehaviour { public Color effectColor = new Color(0f, 0f, 0f, 0.5f); }
+	public class Outline : Shadow { }
+}
