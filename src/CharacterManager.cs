@@ -149,6 +149,7 @@ public class CharacterManager : MonoBehaviour
         Cursor.SetCursor(cursorTexture, Vector2.zero, CursorMode.Auto);
 
         characterList = GameObject.Find("Character buttons");
+        addCharacterButtons();
 
         goldText = GameObject.Find("gold text");
         addedGoldText = GameObject.Find("added gold text");
@@ -160,6 +161,9 @@ public class CharacterManager : MonoBehaviour
         bombLoadingBar = GameObject.Find("Loading bar");
         bombButton = GameObject.Find("Bomb button");
         bombRange = GameObject.Find("Bomb range");
+        // Marker of the clicked point: found while active, like the warning, then hidden.
+        target = GameObject.Find("target");
+        target.SetActive(false);
 
         isPlacingBomb = false; 
         OnSelectUnit(38);
@@ -179,6 +183,7 @@ public class CharacterManager : MonoBehaviour
 
     void Update()
     {
+        _characterBuildAction();
     }
 
 
@@ -472,6 +477,7 @@ public class CharacterManager : MonoBehaviour
             selectButton.GetComponent<Image>().color = Color.white;
             Cursor.SetCursor(cursorTexture, Vector2.zero, CursorMode.Auto);
 
+            knights = GameModel.PlayerAllUnits.FindAll(unit => unit != null && unit.GetComponent<Character>() != null).ToArray();
             foreach (GameObject knight in knights)
             {
                 if (knight != null)

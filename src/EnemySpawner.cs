@@ -2,8 +2,9 @@
  * Runs the computer opponent: Start resets the shared static Gold and Instance and signals a
  * defensive stance through GameModel, then Update counts down a spawn timer and, once it runs out,
  * buys troops while gold remains and calls an attack when the player has enough targets and the
- * interval has passed. Each troop is flagged as an enemy, doubled in size, parented under one
- * object and registered with GameModel.
+ * interval has passed. Each troop is of a random type from _unitTypes, adds _timerBuildAddMin to
+ * _timerBuildAddMax seconds to the timer, is flagged as an enemy, doubled in size, parented under
+ * one object and registered with GameModel.
  */
 using UnityEngine;
 
@@ -98,9 +99,11 @@ public class EnemySpawner : MonoBehaviour {
 
     public void SpawnUnit()
     {
+        _currentUnitInfo = UnitsRegistry.UnitsInfo[_unitTypes[Random.Range(0, _unitTypes.Length)]];
         // Deducted before spawning, so Gold may drop below zero; Update only checks that it is
         // above zero.
         Gold -= _currentUnitInfo.TroopCosts;
+        _timerToSpawn += Random.Range(_timerBuildAddMin, _timerBuildAddMax);
 
         GameObject unit = Resources.Load(_currentUnitInfo.PrefabPath) as GameObject;
 

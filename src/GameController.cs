@@ -123,8 +123,10 @@ public class GameController : MonoBehaviour
 			_gameTime = 0f;
 			_game1secPassed = false;	
 
-			if (GameModel.EnemyTroops.Count == 0 || (Application.isEditor && Input.GetKeyDown (KeyCode.V)) || _win) {
+			if (GameModel.EnemyTroops.Count == 0 || (Application.isEditor && Input.GetKeyDown (KeyCode.V)) || _win || Manager.victory) {
 				GameModel.OnPlayerWinInvoke();
+				GameModel.LocationInfo.IsCompleted = true;
+				GameModel.LocationInfo.OnLogLevelComplete();
 				Invoke("PlayVictorySound", 1f);
 				Invoke("SetVictoryUI", 2f);
 				Invoke("ReloadLevel", 5f);
@@ -156,6 +158,7 @@ public class GameController : MonoBehaviour
         Invoke("ShowInterstitial", 2.3f);
         Invoke("ReloadLevel", 2.5f);
         GameModel.OnOpponentSelectIdleInvoke();
+        Manager.gameOver = true;
         _action = ActionGameOver;
     }
 
@@ -224,6 +227,7 @@ public class GameController : MonoBehaviour
 		}
 		else
 		{
+			SetEnemyColors();
 			int currentEnemyArmyIndex = GameModel.Level;
 
 

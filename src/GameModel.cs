@@ -122,6 +122,8 @@ public class GameModel
 		PlayerTactic = TacticTypes.Defend;
         GameStarted = false;
 		HaveArmy = false;
+		Manager.gameOver = false;
+		Manager.victory = false;
 
 		if (Level < 8)
 		{

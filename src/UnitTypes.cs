@@ -28,5 +28,6 @@ public enum UnitTypes
 	AlienA,
 	AlienB,
 	AlienC,
-	AlienD
+	AlienD,
+	None
 }

@@ -48,6 +48,10 @@ public class UnitsRegistry : MonoBehaviour
 	public static void Init()
 	{
 		UnitsInfo = new Dictionary<UnitTypes, UnitInfo>();
+		foreach (UnitTypes unitType in System.Enum.GetValues(typeof(UnitTypes)))
+		{
+			UnitsInfo.Add(unitType, new UnitInfo("Units/" + unitType.ToString(), 25, 7, false, false));
+		}
 		DefaultUnits = new UnitTypes[18]
 		{
 			UnitTypes.MechDarkA,

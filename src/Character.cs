@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.UI;
 
-public class CharacterMedic : BaseCharacter {
+public class Character : BaseCharacter {
     public float damage;
     public float minAttackDistance;
     public float castleStoppingDistance;
@@ -14,6 +14,7 @@ public class CharacterMedic : BaseCharacter {
     public string attackCastleTag;
     public ParticleSystem dieParticles;
     [HideInInspector]  public bool selected;
+    [HideInInspector]  public bool IsTroop;
     [HideInInspector]  public Vector3 castleAttackPosition;
     [Space(10)]  public bool wizard;
     public ParticleSystem spawnEffect;
@@ -319,6 +320,11 @@ public class CharacterMedic : BaseCharacter {
     public void SetIsArmy() {
         _isArmy = true;
     }
+    public void SetAI(string ai) {
+        if (ai == "Turret") {
+            GetComponent<NavMeshAgent>().speed = 0;//OnStart keeps it as _startSpeed: the unit keeps its place and shoots what comes in range
+        }
+    }
     private void UpdateCanSeeOpponent() {
         if (currentTarget == null) {
             _canSeeOpponent = false;
@@ -504,7 +510,7 @@ public class CharacterMedic : BaseCharacter {
         }
     }
     public void DelayedAttackStart() {
-        Invoke("OnAttackStart", 0.1f);
+        Invoke("RecieveCommandAttack", 0.1f);
     }
 
 
