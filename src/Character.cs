@@ -967,6 +967,7 @@ public class Character : BaseCharacter {
     private void Update() {
         _action();
         _animationAction();
+        checkForClickedPosition();
         if (lives < 1) {
             Death();
         }

@@ -450,16 +450,21 @@ public class CharacterManager : MonoBehaviour
 
 
     /// <summary>
-    /// Each call flips selectionMode. Turning it on recolours the button red, swaps the cursor and,
-    /// if a Mobile object exists, leaves deploy mode and stops camera control. Turning it off
+    /// Each call flips selectionMode. Turning it on selects every knight, recolours the button red,
+    /// swaps the cursor and, if a Mobile object exists, leaves deploy mode and stops camera control. Turning it off
     /// undoes this and clears every knight's selected flag.
     /// </summary>
     public void selectCharacters()
     {
         selectionMode = !selectionMode;
+        knights = GameModel.PlayerAllUnits.FindAll(unit => unit != null && unit.GetComponent<Character>() != null).ToArray();
 
         if (selectionMode)
         {
+            foreach (GameObject knight in knights)
+            {
+                knight.GetComponent<Character>().selected = true;
+            }
             selectButton.GetComponent<Image>().color = Color.red;
             Cursor.SetCursor(cursorTexture1, Vector2.zero, CursorMode.Auto);
 
@@ -477,7 +482,6 @@ public class CharacterManager : MonoBehaviour
             selectButton.GetComponent<Image>().color = Color.white;
             Cursor.SetCursor(cursorTexture, Vector2.zero, CursorMode.Auto);
 
-            knights = GameModel.PlayerAllUnits.FindAll(unit => unit != null && unit.GetComponent<Character>() != null).ToArray();
             foreach (GameObject knight in knights)
             {
                 if (knight != null)

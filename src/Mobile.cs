@@ -12,6 +12,11 @@ public class Mobile : MonoBehaviour
 
 	public static bool selectionModeMove;
 
+	void Update()
+	{
+		selectionModeMove = CharacterManager.selectionMode && !deployMode;
+	}
+
 	public void toggleDeployMode()
 	{
 		deployMode = !deployMode;
