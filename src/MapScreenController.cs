@@ -96,8 +96,10 @@ public class MapScreenController : MonoBehaviour {
 		// lists; later calls return at once.
 		LocationMissionRegistry.Init();
 		// GameModel.Level holds the last shown zone index, so the map reopens on the zone the
-		// player left.
-		_activeZoneIndex = GameModel.Level;
+		// player left; a level past the last zone, or a locked zone, opens the highest open zone.
+		_activeZoneIndex = Mathf.Min(GameModel.Level, LocationMissionRegistry.ZoneNames.Length - 1);
+		while (LocationMissionRegistry.IsZoneLocked(_activeZoneIndex))
+			_activeZoneIndex--;
         SetZone(_activeZoneIndex);
 
 		// The bounds test keeps _activeZoneIndex + 1 inside ZoneNames, so zone 3 never checks.
