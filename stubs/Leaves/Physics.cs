@@ -40,7 +40,7 @@ namespace UnityEngine
 			float best = max;
 			foreach (var c in Engine.Active<Collider>())
 			{
-				if (!c.enabled || (c.isTrigger && !queriesHitTriggers)) continue;
+				if (!c.enabled || (c.isTrigger && !queriesHitTriggers) || c.gameObject.layer == 2) continue; // layer 2: Ignore Raycast
 				if (c.frame != Time.frameCount || c.at != c.transform.position) c.Prepare();
 				float t = c.Enter(o, d);
 				if (t >= 0f && t <= best) { best = t; hit.collider = c; }
