@@ -61,13 +61,14 @@ public static class MapScenes
 		return animator;
 	}
 
-	// The older objectives panel (LocationObjectivesUIOnMap): objectives or need-more-stars.
-	static LocationObjectivesUIOnMap ObjectivesOld(string name, Transform parent)
+	// The older objectives panel (LocationObjectivesUIOnMap): objectives (with a start button on the map) or need-more-stars.
+	static LocationObjectivesUIOnMap ObjectivesOld(string name, Transform parent, System.Action start = null)
 	{
 		var go = Obj(name, parent);
+		var objectives = Panel("ObjectivesPanel", go.transform, false);
+		if (start != null) Button("Start", objectives.transform, start);
 		return Add<LocationObjectivesUIOnMap>(go, "_UIAnimator", Animator(go, "ObjectivesUIClose", "ObjectivesUIAppear"),
-			"_objectivesUI", Panel("ObjectivesPanel", go.transform, false),
-			"_needMoreStarsUI", Panel("NeedMoreStarsPanel", go.transform, false));
+			"_objectivesUI", objectives, "_needMoreStarsUI", Panel("NeedMoreStarsPanel", go.transform, false));
 	}
 
 	static void Map()
@@ -89,7 +90,7 @@ public static class MapScenes
 		var zoneLocked = Panel("ZoneLocked", ui);
 		var zoneLockedText = Tmp("ZoneLockedText", zoneLocked.transform);
 
-		var old = ObjectivesOld("ObjectivesUIOld", ui);
+		var old = ObjectivesOld("ObjectivesUIOld", ui, () => map.OnButtonStartMission());
 		var objectives = Obj("ObjectivesUI", ui);
 		var mission = Panel("MissionPanel", objectives.transform, false);
 		var missionText = Tmp("MissionText", mission.transform);
@@ -122,7 +123,7 @@ public static class MapScenes
 			"SelectCircle", Obj("SelectCircle", ui).transform);
 	}
 
-	// MenuMap/ZonesNewUI/MapZoneN: a canvas with a LocationButton for each location of the zone.
+	// MenuMap/ZonesNewUI/MapZoneN: a canvas with a LocationButton (and an older LocationButtonNew) for each location of the zone.
 	static GameObject Zone(int zone)
 	{
 		var root = Obj("MapZone" + zone);
@@ -141,6 +142,9 @@ public static class MapScenes
 			list[i] = Add<LocationButton>(b.gameObject, "_locationIndex", i, "_zoneIndex", zone, "_squareImage", image,
 				"_starFull", starFull, "_starEmpty", starEmpty);
 			b.onClick.AddListener(list[i].OnPress);
+			var n = Button("LocationNew" + i, buttons.transform, null);
+			n.onClick.AddListener(Add<LocationButtonNew>(n.gameObject, "_locationIndex", i, "_zoneIndex", zone,
+				"_lockImage", Obj("Lock", n.transform), "_stars", Obj("Stars", n.transform)).OnPress);
 		}
 		if (zone == 0)
 			Add<TutorialArrowFirstMission>(Panel("TutorialArrow", buttons.transform));

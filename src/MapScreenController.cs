@@ -4,7 +4,7 @@
  * once. Changing zones swaps one prefab instance per zone behind a short fade. Location buttons
  * put the chosen mission into the objectives panels. _activeZoneIndex, _activeLocation and
  * _locationIndex hold the current selection, which OnButtonStartMission copies into GameModel
- * before loading the "Game" scene after the fade.
+ * before loading the colour choice (which goes on to "Game") after the fade.
  */
 using UnityEngine;
 
@@ -17,8 +17,7 @@ public class MapScreenController : MonoBehaviour {
 	[SerializeField] LocationObjectivesUIOnMapNew _locationObjectivesUIOnMapNew;
 
 	/// <summary>
-	/// Only OnPressLocationButtonNewUI sets this; OnButtonStartMission hands whatever it holds to
-	/// GameModel.
+	/// The location handlers set this; OnButtonStartMission hands whatever it holds to GameModel.
 	/// </summary>
 	LocationInfo _activeLocation;
 	[SerializeField] TextMeshProUGUI _textCollectedStars;
@@ -250,6 +249,7 @@ public class MapScreenController : MonoBehaviour {
         // Locked locations show the stars-needed view and unlocked ones show objectives and close
         // the privacy banner; _locationIndex is kept for OnButtonStartMission.
         bool isLocked = LocationMissionRegistry.GetIsLocationLocked(zone, index);
+        _activeLocation = LocationMissionRegistry.GetLocationInfo(zone, index);
         _locationIndex = index;
         if (isLocked) {
             _locationObjectivesUIOnMap.SetNeedMoreStars(_activeLocation, zone);
@@ -269,8 +269,6 @@ public class MapScreenController : MonoBehaviour {
     /// <param name="_missionImage"></param>
     public void OnPressLocationButtonNewUI(int zone, int index, Sprite _missionImage) {
         bool isLocked = LocationMissionRegistry.GetIsLocationLocked(zone, index);
-        // Unlike OnPressLocationButton, this handler looks up the LocationInfo in the registry,
-        // and OnButtonStartMission later passes that object to GameModel.
         _activeLocation = LocationMissionRegistry.GetLocationInfo(zone, index);
         _locationIndex = index;
         if (isLocked) { 
@@ -310,7 +308,7 @@ public class MapScreenController : MonoBehaviour {
 		_selectZoneAudio.Play();
 
 		// Loading waits 1 s so the FadeBlack animation can play.
-		Invoke("LoadGameScene", 1f);
+		Invoke("LoadCharacterCustomization", 1f);
 	}
 	#endregion
 
