@@ -2,14 +2,15 @@
 // with the objects, serialized fields and button listeners that their scripts read. Art is a blank
 // placeholder. The player's side is on the left (x < 0), the enemy's on the right.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using static Host;
 
 public static class GameScene
 {
-	// The unit types offered, in troops order (6 the robot, 7 the wizard): five to a tab.
-	static readonly string[] Units = ("Default Random AlienA AlienC AlienB DarkMechLightA MechDarkA AlienD DarkMechLightB DarkTankM3A3 " +
+	// The unit types offered, five to a tab, in troops order after troop 0, the gold miner (so 6 is the robot, 7 the wizard).
+	static readonly string[] Units = ("Default Random AlienA AlienC AlienB MechDarkA AlienD DarkMechLightA DarkMechLightB DarkTankM3A3 " +
 		"DarkMechLightC DarkMechLightD DarkMechLightE DarkTankDrone DarkTankDroneS DarkTankSpiderA DarkTankMissiles DarkTankHumvee " +
 		"DarkTankHumveeB MechDarkB MechDarkC MechDarkD EnemyLightTower EnemyHeavyTower").Split(' ');
 	static readonly string[] Tabs = { "Melee", "Pistol", "Projectile", "Rifle", "Misc" };
@@ -194,7 +195,7 @@ public static class GameScene
 		defendButton.onClick.AddListener(unitActions.OnSelectDefense);
 
 		// Unit choice: a tab button and panel for each kind, a ButtonSelectCharacter for each unit type.
-		var place = Panel("PlaceHint", u);
+		var place = Panel("PlaceHint", setup.transform);
 		Text("PlaceText", place.transform, "Tap the field to place units");
 		var placeTutorial = Add<PlaceTutorial>(Obj("PlaceTutorial"), "_visualsPlaceTutorial", place);
 		var tabs = Obj("Tabs", setup.transform);
@@ -212,7 +213,7 @@ public static class GameScene
 		}
 		var s = Add<UnitsSelectTabs>(tabs, tabFields.ToArray());
 		setTab = new System.Action[] { s.SetTabMelee, s.SetTabPistol, s.SetTabProjectile, s.SetTabRifle, s.SetTabMisc };
-		var troops = new List<Troop>();
+		var troops = new List<Troop> { new Troop { deployableTroops = Engine.Prefab("Host/GoldMiner"), troopCosts = 10, buttonImage = new Sprite { name = "GoldMiner" }, buildTime = 2 } };
 		var unitButtons = new GameObject[Units.Length];
 		var squares = new GameObject[Units.Length];
 		var levels = new int[Units.Length];
@@ -225,14 +226,15 @@ public static class GameScene
 			var button = Button(prefab.name, panels[i / 5], null);
 			button.GetComponent<Image>().sprite = image;
 			squares[i] = Panel("Selected", button.transform, false);
-			var select = Add<ButtonSelectCharacter>(button.gameObject, "index", i, "_neededLevel", levels[i], "_unitSelectSquare", squares[i],
+			var select = Add<ButtonSelectCharacter>(button.gameObject, "index", i + 1, "_neededLevel", levels[i], "_unitSelectSquare", squares[i],
 				"_priceText", Text("Price", button.transform), "_unitImage", button.GetComponent<Image>(),
 				"_weaponContainerUI", Add<WeaponContainerUI>(Obj("Weapon", button.transform)));
 			button.onClick.AddListener(select.OnPress);
 			button.onClick.AddListener(placeTutorial.Init);
 			unitButtons[i] = button.gameObject;
 		}
-		Add<UnitsSelectUI>(setup, "_unitsButtons", unitButtons, "_unitsSelect", squares, "_unitUnlockLevel", levels, "_lockedSprite", new Sprite { name = "Locked" });
+		// UnitsSelectUI takes the Button off a unit below its unlock level: 7 below ButtonSelectCharacter's, so only hidden ones lose it.
+		Add<UnitsSelectUI>(setup, "_unitsButtons", unitButtons, "_unitsSelect", squares, "_unitUnlockLevel", levels.Select(l => l - 7), "_lockedSprite", new Sprite { name = "Locked" });
 
 		Set(characters, "troops", troops, "button", Engine.Prefab("Host/UnitButton"),
 			"newUnitEffect", Engine.Prefab("Host/NewUnitEffect"), "buttonHighlight", Color.yellow);

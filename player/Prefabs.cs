@@ -47,7 +47,8 @@ public static class Prefabs
 			Add<FormationButton>(go);
 			return go;
 		});
-		Reg("Game/Gold/Gold0", () => Obj("Gold0"));
+		Reg("Game/Gold/Gold0", () => Obj("Gold0", null, "Gold"));
+		Reg("Host/GoldMiner", Miner);
 		Reg("Music/Music", () =>
 		{
 			var go = Sound("Music", 120, true);
@@ -205,6 +206,20 @@ public static class Prefabs
 		Set(c, more);
 		Add<ShootArrowAnimationEvent>(model, "_archer", shooter);
 		Add<AttackSoundAnimationEvent>(model, "_character", c);
+		return go;
+	}
+
+	// The gold miner (troop 0): it fills its bucket at a Gold with the swings of its pick (each swing's event
+	// sounds it), then brings the gold to the gate.
+	static GameObject Miner()
+	{
+		var go = Infantry("GoldMiner", UnitTypes.Default, 25, 9, 5, Shot("Bullet", 6, 20, 1));
+		var bucket = Obj("Bucket", go.transform);
+		var pick = Add<AudioSource>(go, "clip", new AudioClip { name = "Pick", length = 0.3f });
+		Set(go.GetComponent<Character>(), "_goldCollector", true, "addGold", 15,
+			"_animation", Clips(go, ("Idle", 1, true, null), ("Running", 0.8f, true, null), ("Attacking", 1, true, "OnGoldMinerAttack")),
+			"_resourceBucket", Add<ResourceBucketVisuals>(bucket, "_fill", Obj("Gold", bucket.transform).transform, "_scaleFull", Vector3.one, "_posFull", Vector3.up),
+			"_goldMiningSounds", Add<SoundsGroup>(go, "_soundClips", new[] { pick.clip }, "_audioSource", new[] { pick }));
 		return go;
 	}
 

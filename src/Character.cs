@@ -284,6 +284,27 @@ public class Character : BaseCharacter {
             findCurrentOpponentMedic();
             StartRunToOpponent();
         }
+        if (_goldCollector) {
+            GameObject[] golds = GameObject.FindGameObjectsWithTag("Gold");
+            _gold = golds[UnityEngine.Random.Range(0, golds.Length)].transform;
+            _action = ActionGoldMining;
+        }
+    }
+    private Transform _gold;
+    //Mines its gold until the bucket is full, then brings it to the gate: addGold for the player
+    private void ActionGoldMining() {
+        Vector3 goal = _collectedGold >= 1f ? PlayerCastleVisuals.Instance.GatePosPlayer.position : _gold.position;
+        if (Vector3.Distance(transform.position, goal) > agent.stoppingDistance + 1f) {
+            agent.SetDestination(goal);
+            PlayAnimation(RUNNING);
+        } else if (_collectedGold >= 1f) {
+            CharacterManager.Instance.AddGold(addGold, true);
+            _collectedGold = 0;
+        } else {
+            PlayAnimation(ATTACKING);//its pick's swings, whose event sounds them
+            _collectedGold += Time.deltaTime / 5f;
+        }
+        _resourceBucket.SetFillPercent(_collectedGold);
     }
     private void SetStartPos() {
         _startPosition = base.transform.position;
@@ -556,7 +577,9 @@ public class Character : BaseCharacter {
         dustEffect.gameObject.SetActive(enabled);
     }
     private void RecieveCommandAttack() {
-        StartRunToOpponent();
+        if (!_goldCollector) {
+            StartRunToOpponent();
+        }
     }
     
     private void StartActionIdle() {
@@ -965,7 +988,12 @@ public class Character : BaseCharacter {
     }
 
     private void Update() {
-        _action();
+        if (goingToClickedPos && Vector3.Distance(transform.position, targetPosition) < agent.stoppingDistance + 1f) {
+            goingToClickedPos = false;
+        }
+        if (!goingToClickedPos) {//a move order to the clicked point goes first
+            _action();
+        }
         _animationAction();
         checkForClickedPosition();
         if (lives < 1) {
@@ -1116,7 +1144,7 @@ public class Character : BaseCharacter {
                     if (hit.collider.gameObject.CompareTag("Battle ground")) {
 
                         agent.isStopped = false;
-
+                        agent.speed = _startSpeed;
                         agent.SetDestination(hit.point);
                         CharacterManager.clickedPos = hit.point;
 

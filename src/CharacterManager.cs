@@ -559,7 +559,7 @@ public class CharacterManager : MonoBehaviour
 
             characterBuildSliders[i].gameObject.SetActive(false);
 
-            newButton.GetComponentInChildren<Text>().text = troops[i].troopCosts.ToString();
+            newButton.GetComponentInChildren<Text>().text = ((int)(troops[i].troopCosts * GameModel.GoldFakeMultiplier)).ToString();
 
             troops[i].button = newButton;
 
@@ -588,8 +588,8 @@ public class CharacterManager : MonoBehaviour
 
     IEnumerator AddedGoldText()
     {
-        // Reads amountAdded when the coroutine starts and shows it for 0.7 seconds.
-        addedGoldText.GetComponent<Text>().text = "+" + amountAdded;
+        // Reads amountAdded when the coroutine starts and shows it, in the gold text's units, for 0.7 seconds.
+        addedGoldText.GetComponent<Text>().text = "+" + (int)(amountAdded * GameModel.GoldFakeMultiplier);
         addedGoldText.SetActive(true);
 
         yield return new WaitForSeconds(0.7f);

@@ -113,10 +113,16 @@ public class EnemySpawner : MonoBehaviour {
 
         Character c = currentTroop.GetComponent <Character>();
         c.SetIsEnemy();
+        UnitColors colors = currentTroop.GetComponent<UnitColors>();
+        if (colors != null)
+        {
+            colors.IsEnemy = true;
+        }
         float randomAmp = 2f;
         currentTroop.transform.localScale = new Vector3(currentTroop.transform.localScale.x * randomAmp, currentTroop.transform.localScale.y * randomAmp, currentTroop.transform.localScale.z * randomAmp);
         currentTroop.transform.parent = enemyParent.transform;
 
         GameModel.AddZombieTroop(currentTroop.transform);
+        GameModel.AddEnemyTroop(currentTroop.transform);
     }
 }// END CALSS EnemySpawner

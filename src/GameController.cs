@@ -118,6 +118,7 @@ public class GameController : MonoBehaviour
 	private void ActionGame()
 	{
 		_gameTime += Time.deltaTime;
+		_game1secPassed = _gameTime > 1f;
 		if (_gameTime > 2f)
 		{
 			_gameTime = 0f;

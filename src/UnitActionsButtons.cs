@@ -30,6 +30,16 @@ public class UnitActionsButtons : MonoBehaviour
 	[SerializeField]
 	private GameObject _showUnitActionsBackground;
 
+	private void OnEnable()
+	{
+		GameModel.OnPlayerTacticChange += UpdateButtons;
+	}
+
+	private void OnDisable()
+	{
+		GameModel.OnPlayerTacticChange -= UpdateButtons;
+	}
+
 	private void Start()
 	{
 		_showUnitActionsBackground.SetActive(GameModel.LocationInfo.ShowUnitActionsDarkBackground);
