@@ -37,25 +37,11 @@ public static class GameScene
 		return b.gameObject;
 	}
 
-	static GameObject Panel(string name, Transform parent, bool active = true)
-	{
-		var go = Obj(name, parent, null, active);
-		go.AddComponent<Image>();
-		return go;
-	}
-
 	static Transform At(string name, Transform parent, float x, float z = 0, string tag = null)
 	{
 		var go = Obj(name, parent, tag);
 		go.transform.position = new Vector3(x, 0, z);
 		return go.transform;
-	}
-
-	static AudioSource Source(string name, Transform parent)
-	{
-		var a = Obj(name, parent).AddComponent<AudioSource>();
-		a.clip = new AudioClip { name = name, length = 0.5f };
-		return a;
 	}
 
 	static SoundsGroup Group(string name, Transform parent)

@@ -39,20 +39,6 @@ public static class MapScenes
 		return t;
 	}
 
-	static GameObject Panel(string name, Transform parent, bool active = true)
-	{
-		var go = Obj(name, parent, null, active);
-		go.AddComponent<Image>();
-		return go;
-	}
-
-	static AudioSource Sound(string name, Transform parent)
-	{
-		var a = Obj(name, parent).AddComponent<AudioSource>();
-		a.clip = new AudioClip { name = name, length = 0.5f };
-		return a;
-	}
-
 	// An Animator with the states that the scripts play.
 	static Animator Animator(GameObject go, params string[] states)
 	{
@@ -118,8 +104,8 @@ public static class MapScenes
 			"_locationObjectivesUIOnMap", old, "_locationObjectivesUIOnMapNew", objectivesNew,
 			"_textCollectedStars", stars, "_textZoneName", zoneName, "_fadeToBlack", Animator(fade, "FadeInBlack", "FadeBlack"),
 			"_mapCamera", camera, "_textZoneLocked", zoneLockedText, "_zoneLockedUI", zoneLocked,
-			"_notificationWindow", notification, "_selectZoneAudio", Sound("SelectZoneSound", sounds),
-			"_zoneUnlockedAudio", Sound("ZoneUnlockedSound", sounds), "_privacyPolicy", policy,
+			"_notificationWindow", notification, "_selectZoneAudio", Source("SelectZoneSound", sounds),
+			"_zoneUnlockedAudio", Source("ZoneUnlockedSound", sounds), "_privacyPolicy", policy,
 			"SelectCircle", Obj("SelectCircle", ui).transform);
 	}
 

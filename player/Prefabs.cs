@@ -4,7 +4,6 @@
 // formation buttons, gold, obstacle generators, music and the victory sound. Art is a blank placeholder;
 // an effect is an object that destroys itself. Objects made while a prefab is built are assets too.
 using System;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.UI;
@@ -123,7 +122,7 @@ public static class Prefabs
 		Add<SphereCollider>(go, "isTrigger", true, "radius", 2.4f, "center", new Vector3(0, 2, 0));
 		Add<Rigidbody>(go, "isKinematic", true);
 		model = Obj("Model", go.transform);
-		Comp<UnitColors>(go, "_renderers", new Renderer[] { model.AddComponent<MeshRenderer>() });
+		Add<UnitColors>(go, "_renderers", new Renderer[] { model.AddComponent<MeshRenderer>() });
 		return go;
 	}
 
@@ -135,7 +134,7 @@ public static class Prefabs
 		var go = Body(type.ToString(), speed, out var agent, out var model);
 		var turret = Point("Turret", go.transform, 0, 3, 0);
 		var rigidbody = go.GetComponent<Rigidbody>();
-		BaseCharacter unit = Comp<T>(go, "UnitType", type, "lives", lives, "agent", agent, "IsTank", true, "AttackRadius", radius,
+		BaseCharacter unit = Add<T>(go, "UnitType", type, "lives", lives, "agent", agent, "IsTank", true, "AttackRadius", radius,
 			"_raycastPoint", Point("RaycastPoint", go.transform, 0, 6, 0), "FrontPoint", Point("FrontPoint", go.transform, 0, 0, 8),
 			"FiringParticles", Particles("FiringParticles", turret), "DamageParticles", Particles("DamageParticles", go.transform),
 			"DestoyedPrefab", Fx("Wreck", 0), "Turret", turret, "rigidbody", rigidbody);
@@ -198,9 +197,9 @@ public static class Prefabs
 		var muzzle = new[] { Particles("Muzzle", model.transform) };
 		var animation = Clips(model, ("Idle", 1, true, null), ("Running", 0.8f, true, null), ("Attacking", 1, true, "OnShoot"),
 			("ThrowGrenade", 1.2f, false, null));
-		var c = Comp<Character>(go, "UnitType", type, "lives", lives, "agent", agent, "minAttackDistance", range, "_animation", animation,
+		var c = Add<Character>(go, "UnitType", type, "lives", lives, "agent", agent, "minAttackDistance", range, "_animation", animation,
 			"_particles", muzzle, "_raycastPoint", Point("RaycastPoint", go.transform, 0, 6, 0), "_ragdollPrefab", Ragdoll());
-		var shooter = Comp<archer>(go, "_character", c, "_arrowPrefab", arrow, "_shootPoint", Point("ShootPoint", model.transform, 0, 4, 1.5f),
+		var shooter = Add<archer>(go, "_character", c, "_arrowPrefab", arrow, "_shootPoint", Point("ShootPoint", model.transform, 0, 4, 1.5f),
 			"_grenadePrefab", Grenade("Grenade", true), "_shootParticles", muzzle);
 		Set(c, "_archer", shooter);
 		Set(c, more);
@@ -266,7 +265,7 @@ public static class Prefabs
 	{
 		var go = Obj("Ragdoll");
 		Add<RagdollController>(go, "_forceAddPoint", Add<Rigidbody>(go, "mass", 80f));
-		Comp<UnitColors>(go);
+		Add<UnitColors>(go);
 		Add<DestroyAfterTime>(go, "TimerMax", 3f);
 		return go;
 	}
@@ -337,15 +336,4 @@ public static class Prefabs
 		return animation;
 	}
 
-	// Adds a component with its fields, then gives each serialized array still null an empty one, as Unity's
-	// serializer does.
-	static T Comp<T>(GameObject go, params object[] fieldsAndValues) where T : Component
-	{
-		var c = Add<T>(go, fieldsAndValues);
-		for (var t = typeof(T); t != typeof(MonoBehaviour); t = t.BaseType)
-			foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				if (f.FieldType.IsArray && f.GetValue(c) == null && (f.IsPublic || f.IsDefined(typeof(SerializeField))))
-					f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
-		return c;
-	}
 }
