@@ -42,8 +42,8 @@ public class AllySpawnPoint : MonoBehaviour
 
 
     /// <summary>
-    /// Needs at least one child transform. The spawned Character is flagged as a troop and given
-    /// the turret AI.
+    /// Needs at least one child transform. The spawned Character is flagged as a troop and an ally,
+    /// registered as one, and given the turret AI.
     /// </summary>
     public void SpawnUnit()
     {
@@ -54,6 +54,8 @@ public class AllySpawnPoint : MonoBehaviour
 
         Character ch = tank.GetComponent<Character>();
         ch.IsTroop = true;
+        ch.SetIsAlly();
+        GameModel.AddAllyTroop(tank.transform);
         ch.SetAI("Turret");
     }
 }

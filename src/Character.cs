@@ -995,6 +995,7 @@ public class Character : BaseCharacter {
             _action();
         }
         _animationAction();
+        selectedObject.SetActive(selected);
         checkForClickedPosition();
         if (lives < 1) {
             Death();

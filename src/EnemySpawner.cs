@@ -30,7 +30,7 @@ public class EnemySpawner : MonoBehaviour {
     GameObject enemyParent;
     int currentSpawnPosition;
     /// <summary>
-    /// Static, so other scripts share one gold total; Start sets it to 100.
+    /// Static, so other scripts share one gold total; Start sets it to the mission's opponent start gold.
     /// </summary>
     public static float Gold = 0;
 
@@ -63,7 +63,7 @@ public class EnemySpawner : MonoBehaviour {
 	void Start ()
     {
         currentSpawnPosition = 0;
-        Gold = 100;
+        Gold = GameModel.LocationInfo.OpponentStartGold;
         Instance = this;
 
         GameModel.OnOpponentSelectDefenseInvoke();

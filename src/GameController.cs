@@ -45,6 +45,7 @@ public class GameController : MonoBehaviour
         Instance = this;
 		Time.timeScale = 1f;
 		GameModel.InitGame();
+		SetEnemyColors();
 		AnalyticsIntegration.Init();
 		UnitsRegistry.Init();
 		StartActionSetupFormation();
@@ -228,7 +229,6 @@ public class GameController : MonoBehaviour
 		}
 		else
 		{
-			SetEnemyColors();
 			int currentEnemyArmyIndex = GameModel.Level;
 
 

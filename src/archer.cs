@@ -68,8 +68,9 @@ public class archer : MonoBehaviour
 	}
 
 	/// <summary>
-	/// No arrows while throwing: the grenade lands at the target and explodes when its fuse runs
-	/// out. Character lets the archer shoot again when it next starts shooting.
+	/// No arrows while throwing: the grenade leaves _shootPoint on an arc that reaches the target in
+	/// a second, and explodes on landing or when its fuse runs out. Character lets the archer shoot
+	/// again when it next starts shooting.
 	/// </summary>
 	public void StartActionThrowGrenade()
 	{
@@ -79,7 +80,9 @@ public class archer : MonoBehaviour
 			return;
 		}
 
-		GameObject grenade = Instantiate(_grenadePrefab, _character.currentTarget.position, Quaternion.identity);
+		float flightTime = 1f;
+		GameObject grenade = Instantiate(_grenadePrefab, _shootPoint.position, Quaternion.identity);
 		grenade.GetComponent<Grenade>().IsEnemy = _character.IsEnemy();
+		grenade.GetComponent<Rigidbody>().velocity = (_character.currentTarget.position - _shootPoint.position) / flightTime - Physics.gravity * (flightTime / 2f);
 	}
 }
