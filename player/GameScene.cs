@@ -58,7 +58,15 @@ public static class GameScene
 			LocationMissionRegistry.Init();
 			GameModel.LocationInfo = LocationMissionRegistry.GetLocationInfo(0, 0);
 		}
-		// First, so that its Start (GameModel.InitGame) runs before the others'.
+		// The army colours first, then GameController, so that its Start (GameModel.InitGame, the enemy colour) runs before the others'.
+		var colors = new Material[MapScenes.Colors];
+		var sabers = new Sprite[MapScenes.Colors];
+		for (int i = 0; i < colors.Length; i++)
+		{
+			colors[i] = new Material { name = "Color" + i };
+			sabers[i] = new Sprite { name = "Saber" + i };
+		}
+		Add<MaterialsSettings>(Obj("MaterialsSettings"), "Materials", colors, "LightSaberSprites", sabers);
 		var game = Obj("GameController").AddComponent<GameController>();
 		var characters = Obj("CharacterManager").AddComponent<CharacterManager>();
 		// Camera rig: Inertia drags the rig, PinchZoom sets the camera's height, CameraAspect its start.
@@ -75,6 +83,8 @@ public static class GameScene
 		Add<Castle>(Obj("Castle", player, "Player Castle"), "lives", 1000);
 		var enemy = At("EnemyCastle", null, 150);
 		Add<EnemyCastleVisuals>(enemy.gameObject);
+		var house = Obj("House", enemy).AddComponent<SpriteRenderer>();
+		Add<SetEnemyHouseGameImage>(house.gameObject, "_spriteRenderer", house);
 		At("EnemyGate", enemy, 130, 0, "Enemy spawn position");
 		Add<Castle>(Obj("Castle", enemy, "Enemy Castle"), "lives", 1000, "_victoryOnDestroy", true);
 		var inertia = Add<Inertia>(camera.gameObject, "refObject", rig.transform, "_minXPos", At("CameraMinX", player, -120),
@@ -92,14 +102,6 @@ public static class GameScene
 		var visuals = Obj("SceneVisuals");
 		Add<SceneVisuals>(visuals);
 		Add<SetFogNBackground>(visuals);
-		var colors = new Material[MapScenes.Colors];
-		var sabers = new Sprite[MapScenes.Colors];
-		for (int i = 0; i < colors.Length; i++)
-		{
-			colors[i] = new Material { name = "Color" + i };
-			sabers[i] = new Sprite { name = "Saber" + i };
-		}
-		Add<MaterialsSettings>(Obj("MaterialsSettings"), "Materials", colors, "LightSaberSprites", sabers);
 		Add<GoldField>(At("GoldField", null, -125, 40).gameObject);
 		var ally = At("AllySpawnPoint", null, -135, -30);
 		At("AllySpawn", ally, -135, -30);
@@ -227,7 +229,8 @@ public static class GameScene
 		var grid = At("FormationGrid", null, -100);
 		Add<FormationButtonsVisuals>(grid.gameObject, "_characterManager", characters);
 		Set(game, "_inertia", inertia, "_moveCamera", moveCamera);
-		Add<PinchZoom>(rig, "_slider", zoom);
+		var pinchZoom = Add<PinchZoom>(rig, "_slider", zoom);
+		zoom.onValueChanged.AddListener(_ => pinchZoom.OnSliderChanged());
 
 		// Notification ("add some units first") and privacy banner.
 		var note = Obj("Notification", u);

@@ -1,5 +1,6 @@
 // The host's part (what a Unity player does with the screen and the input): sets the game up and runs
-// typed commands: load SCENE, press NAME, tap X Z, drag DX DY, pinch D, key NAME, wait SECONDS, screen, quit.
+// typed commands: load SCENE, press NAME, slide NAME VALUE, tap X Z, drag DX DY, pinch D, key NAME, wait SECONDS,
+// screen, quit.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -37,6 +38,7 @@ public static class Player
 		{
 			case "load": Engine.LoadScene(rest); break;
 			case "press": Press(rest); break;
+			case "slide": Slide(a[1], F(a[2])); break;
 			case "tap": Tap(F(a[1]), F(a[2])); break;
 			case "drag": Drag(new Vector2(F(a[1]), F(a[2]))); break;
 			case "pinch": Pinch(F(a[1])); break;
@@ -63,6 +65,16 @@ public static class Player
 		var button = Engine.SceneObjects.Where(go => go.activeInHierarchy && go.name == name).Select(go => go.GetComponent<Button>()).FirstOrDefault(b => b != null);
 		if (button == null) { Console.WriteLine("no active button " + name); return; }
 		if (!button.Press()) Console.WriteLine(name + " is not interactable");
+		Engine.Step();
+	}
+
+	// Drags the scrollbar or slider on the active object of that name to VALUE, then runs a frame.
+	static void Slide(string name, float value)
+	{
+		var go = Engine.SceneObjects.FirstOrDefault(o => o.activeInHierarchy && o.name == name && (o.GetComponent<Scrollbar>() != null || o.GetComponent<Slider>() != null));
+		if (go == null) { Console.WriteLine("no active scrollbar or slider " + name); return; }
+		if (go.GetComponent<Scrollbar>() is Scrollbar bar) bar.value = value;
+		else go.GetComponent<Slider>().value = value;
 		Engine.Step();
 	}
 
@@ -147,7 +159,7 @@ public static class Player
 		if (ui != null) s.Append("  ").Append(path).Append(ui).Append('\n');
 		var unit = go.GetComponent<BaseCharacter>();
 		if (unit != null)
-			units.Add($"{(unit.IsEnemy() || go.tag == "Enemy" ? "enemy" : "player")} unit {go.name} lives {unit.lives:0} at {At(t)}\n");
+			units.Add($"{(unit.IsEnemy() || go.tag == "Enemy" ? "enemy" : "player")} unit {go.name} lives {unit.lives:0} at {At(t)} wears {go.GetComponentInChildren<Renderer>()?.sharedMaterial?.name ?? "nothing"}\n");
 		var castle = go.GetComponent<Castle>();
 		if (castle != null)
 			units.Add($"{(go.tag.Contains("Enemy") ? "enemy" : "player")} castle {go.name} lives {castle.lives:0} at {At(t)}\n");
@@ -170,6 +182,7 @@ public static class Player
 				Slider slider => $" slider {slider.value:0.##}",
 				Scrollbar bar => $" scrollbar {bar.value:0.##}",
 				Image image => image.sprite != null && !string.IsNullOrEmpty(image.sprite.name) ? $" <{image.sprite.name}>" : "",
+				SpriteRenderer sprite => sprite.sprite != null ? $" <{sprite.sprite.name}>" : "",
 				Canvas => "",
 				_ => null
 			};

@@ -150,7 +150,26 @@ public static class Prefabs
 				"_additionalTurrets", Turrets(turret, guns));
 		if (unit is TankCharacterNoTurret || unit is TurretCharacter) Set(unit, "minAttackDistance", radius);
 		if (unit is TankCharacterNoTurret) Set(unit, "FiringArea", Point("FiringArea", go.transform, 0, 0, 15));
+		// Tracks that scroll and wheels that turn while it drives, in the fields its class has.
+		if (unit is TankCharacter || unit is TankCharacterAnimated || unit is TankCharacterMissiles)
+			Set(unit, "_scrollingUVsAll", Add<scrollinguvs.TankAllScrollingUVs>(go, "_uvs", new[] { Track("TrackA", go), Track("TrackB", go) }));
+		if (unit is TankCharacterHumvee || unit is TankCharacterMissilesAnimated || unit is TankCharacterMultipleFirePos)
+			Set(unit, "_scrollingUVsA", Track("TrackA", go), "_scrollingUVsB", Track("TrackB", go));
+		if (unit is TankCharacterNoTurret || unit is TurretCharacter) Set(unit, "_scrollingUVs", Track("Track", go));
+		if (unit is TankCharacter || unit is TankCharacterAnimated || unit is TankCharacterHumvee || unit is TurretCharacter)
+		{
+			var wheels = Add<TankRotatingWheels>(go, "_wheels", new[] { Point("WheelA", go.transform, -2, 1, 2), Point("WheelB", go.transform, 2, 1, 2) },
+				"_rotateSpeed", new Vector3(360, 0, 0), "enabled", false);
+			Set(unit, unit is TankCharacterHumvee || unit is TurretCharacter ? "_tankRotatingWheels" : "_rotatingWheels", wheels);
+		}
 		return go;
+	}
+
+	static scrollinguvs.ScrollingUVs Track(string name, GameObject tank)
+	{
+		var track = Obj(name, tank.transform);
+		Add<MeshRenderer>(track, "sharedMaterial", new Material { name = "Track" });
+		return Add<scrollinguvs.ScrollingUVs>(track);
 	}
 
 	// Missile launchers on the turret: the missile seen while loaded, the launch point (tilted up, so that a
@@ -192,7 +211,7 @@ public static class Prefabs
 		var go = Body(name, speed, out var agent, out var model);
 		var health = Obj("Health", go.transform, new Vector3(0, 6, 0));
 		Obj("Healthbar", health.transform).AddComponent<Slider>();
-		Obj("selected object", go.transform);
+		Add<SpriteRenderer>(Obj("selected object", go.transform), "sprite", new Sprite { name = "SelectionMarker" });
 		Particles("dust", go.transform);
 		var muzzle = new[] { Particles("Muzzle", model.transform) };
 		var animation = Clips(model, ("Idle", 1, true, null), ("Running", 0.8f, true, null), ("Attacking", 1, true, "OnShoot"),
@@ -200,7 +219,7 @@ public static class Prefabs
 		var c = Add<Character>(go, "UnitType", type, "lives", lives, "agent", agent, "minAttackDistance", range, "_animation", animation,
 			"_particles", muzzle, "_raycastPoint", Point("RaycastPoint", go.transform, 0, 6, 0), "_ragdollPrefab", Ragdoll());
 		var shooter = Add<archer>(go, "_character", c, "_arrowPrefab", arrow, "_shootPoint", Point("ShootPoint", model.transform, 0, 4, 1.5f),
-			"_grenadePrefab", Grenade("Grenade", true), "_shootParticles", muzzle);
+			"_grenadePrefab", Add<Rigidbody>(Grenade("Grenade", true)).gameObject, "_shootParticles", muzzle);
 		Set(c, "_archer", shooter);
 		Set(c, more);
 		Add<ShootArrowAnimationEvent>(model, "_archer", shooter);

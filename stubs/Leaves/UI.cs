@@ -1,7 +1,8 @@
 // Stand-in for Unity's UI: UnityEngine.Events (UnityEvent, UnityAction), UnityEngine.EventSystems
 // (UIBehaviour, EventSystem), Canvas, CanvasGroup and UnityEngine.UI (Graphic, MaskableGraphic, Text,
 // Image, Selectable, Button, Slider, Scrollbar, Shadow, Outline). Nothing is drawn or hit-tested: the host
-// clicks a button with Button.Press() and says whether the pointer is over UI (EventSystem.pointerOverUI).
+// clicks a button with Button.Press(), drags a scrollbar by setting its value and says whether the pointer
+// is over UI (EventSystem.pointerOverUI).
 using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -18,6 +19,16 @@ namespace UnityEngine.Events
 		public void RemoveListener(UnityAction call) => calls.Remove(call);
 		public void RemoveAllListeners() => calls.Clear();
 		public void Invoke() { foreach (var c in calls.ToArray()) c(); }
+	}
+
+	public delegate void UnityAction<T0>(T0 arg0);
+
+	public class UnityEvent<T0>
+	{
+		readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+
+		public void AddListener(UnityAction<T0> call) => calls.Add(call);
+		public void Invoke(T0 arg0) { foreach (var c in calls.ToArray()) c(arg0); }
 	}
 }
 
@@ -93,7 +104,19 @@ namespace UnityEngine.UI
 	public class Scrollbar : Selectable
 	{
 		float current;
-		public float value { get => current; set => current = Mathf.Clamp01(value); }
+		public UnityEvent<float> onValueChanged = new UnityEvent<float>();
+		// As in Unity, a new value calls onValueChanged with it.
+		public float value
+		{
+			get => current;
+			set
+			{
+				value = Mathf.Clamp01(value);
+				if (value == current) return;
+				current = value;
+				onValueChanged.Invoke(value);
+			}
+		}
 	}
 
 	public class Shadow : UIBehaviour { public Color effectColor = new Color(0f, 0f, 0f, 0.5f); }
