@@ -128,13 +128,16 @@ public class JobTests : GameTest
 		Assert.Equal("Game", SceneManager.GetActiveScene().name);
 
 		StartMission();
+		string early = Units(true).Single().GetComponentInChildren<Renderer>().sharedMaterial.name; // the opponent's first troop, before Play
 		Place("Soldier", -100, 0);
 		Do("press Play", "wait 0.5");
 		var soldier = Units(false).First(u => u.name.StartsWith("Soldier"));
 		Assert.Equal("Color3", soldier.GetComponentInChildren<Renderer>().sharedMaterial.name);
 		var enemy = Units(true).First(u => u.name.StartsWith("Enemy"));
 		Assert.Equal("Color" + GameModel.EnemyUnitColor, enemy.GetComponentInChildren<Renderer>().sharedMaterial.name);
+		Assert.Equal("Color" + GameModel.EnemyUnitColor, early);
 		Assert.NotEqual(3, GameModel.EnemyUnitColor);
+		Assert.Contains(Player.Screen().Split('\n'), line => line.StartsWith("player unit Soldier") && line.EndsWith("wears Color3"));
 	}
 
 	[Fact] // 7
@@ -268,7 +271,11 @@ public class JobTests : GameTest
 		var soldiers = Units(false).Where(u => u.name.StartsWith("Soldier")).ToList();
 		Do("press Play", "wait 0.3");
 		var army = GameModel.EnemyTroops.Select(t => t.GetComponent<BaseCharacter>()).ToList();
-		Do("wait 4");
+		Assert.True(WaitUntil(() => IsShown("Grenade(Clone)"), 4)); // thrown, it flies to its target
+		var grenade = Object("Grenade(Clone)");
+		Assert.True(grenade.transform.position.y > 2.7f);
+		Do("wait 1");
+		Assert.True(grenade == null && IsShown("Explosion2(Clone)"));
 		Assert.All(soldiers, s => Assert.True(s.transform.position.x > -80));
 		Assert.True(WaitUntil(() => soldiers.Any(s => s == null || s.lives < 30), 10));
 		Assert.True(WaitUntil(() => army.Any(a => a == null || a.lives < a.startLives), 10));
@@ -337,9 +344,11 @@ public class JobTests : GameTest
 		Do("pinch 200");
 		Assert.True(GameModel.ZoomValue > zoom);
 		Assert.True(Camera.main.transform.position.y < height);
-		zoom = GameModel.ZoomValue;
+		height = Camera.main.transform.position.y;
+		Do("slide ZoomScrollbar 0.2");
+		Assert.True(Camera.main.transform.position.y > height);
 		ReadSavedPrefs();
-		Assert.Equal(zoom, GameModel.ZoomValue);
+		Assert.Equal(0.2f, GameModel.ZoomValue);
 	}
 
 	[Fact] // 17
@@ -382,7 +391,10 @@ public class JobTests : GameTest
 		StartMission();
 		Place("Soldier", -100, 0);
 		var soldier = Units(false).First(u => u.name.StartsWith("Soldier"));
-		Do("press Play", "press Character selection button", "tap -60 -20");
+		Do("press Play", "press Character selection button");
+		var marker = soldier.transform.Find("selected object").gameObject;
+		Assert.True(marker.activeSelf);
+		Do("tap -60 -20");
 		var point = new Vector3(-60, 0, -20);
 		Assert.Equal(point.x, soldier.agent.destination.x, 1);
 		Assert.Equal(point.z, soldier.agent.destination.z, 1);
@@ -392,6 +404,7 @@ public class JobTests : GameTest
 		Assert.True(Vector3.Distance(soldier.transform.position, point) < distance - 3);
 		Do("press Character selection button");
 		Assert.False(IsShown("target"));
+		Assert.False(marker.activeSelf);
 	}
 
 	[Fact] // 20
