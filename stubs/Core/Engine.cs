@@ -61,7 +61,7 @@ namespace UnityEngine
 		{
 			float dt = FrameTime * Time.timeScale;
 			Time.frameCount++;
-			Time.unscaledDeltaTime = FrameTime; Time.unscaledTime += FrameTime;
+			Time.unscaledDeltaTime = FrameTime;
 			Time.deltaTime = dt; Time.time += dt; Time.timeSinceLevelLoad += dt;
 
 			while (starts.Count > 0)
@@ -199,7 +199,7 @@ namespace UnityEngine
 			foreach (var g in objects.ToArray()) if (!g.destroyed && g.tr.parentT == null) Kill(g);
 			objects.Clear(); starts.Clear(); destroys.Clear(); invokes.Clear(); routines.Clear(); prefabs.Clear();
 			pendingScene = null; activeScene = "";
-			Time.timeScale = 1f; Time.time = Time.unscaledTime = Time.timeSinceLevelLoad = Time.deltaTime = Time.unscaledDeltaTime = 0; Time.frameCount = 0;
+			Time.timeScale = 1f; Time.time = Time.timeSinceLevelLoad = Time.deltaTime = Time.unscaledDeltaTime = 0; Time.frameCount = 0;
 		}
 
 		// Instantiate: copies the hierarchy, then every component's fields with references into it remapped.
@@ -316,7 +316,6 @@ namespace UnityEngine
 	public static class Resources
 	{
 		public static Object Load(string path) => Engine.Prefab(path);
-		public static T Load<T>(string path) where T : Object => Engine.Prefab(path) as T;
 	}
 }
 

@@ -12,7 +12,6 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float time { get; internal set; }
-		public static float unscaledTime { get; internal set; }
 		public static float timeSinceLevelLoad { get; internal set; }
 		public static int frameCount { get; internal set; }
 		public static float timeScale = 1f;
@@ -36,8 +35,8 @@ namespace UnityEngine
 		public static void Break() => Console.WriteLine("Debug.Break");
 	}
 
-	public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum SystemLanguage { English, Russian }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{
@@ -46,9 +45,8 @@ namespace UnityEngine
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		// What the game asked for, for the host to read.
-		public static string OpenedURL;
 		public static bool QuitCalled;
-		public static void OpenURL(string url) { OpenedURL = url; Console.WriteLine("Application.OpenURL " + url); }
+		public static void OpenURL(string url) { Console.WriteLine("Application.OpenURL " + url); }
 		public static void Quit() { QuitCalled = true; Console.WriteLine("Application.Quit"); }
 	}
 
@@ -61,8 +59,7 @@ namespace UnityEngine
 	{
 		public static int width = 1280, height = 720;
 		public static int sleepTimeout = SleepTimeout.SystemSetting;
-		public static bool fullScreen = true;
-		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
+		public static void SetResolution(int w, int h, bool full) { width = w; height = h; }
 	}
 
 	// A key-value store written through to PlayerPrefs.FilePath (one "type<TAB>key<TAB>value" line each).
@@ -112,13 +109,8 @@ namespace UnityEngine
 		static void Set(string key, object value) { store[key] = value; Save(); }
 		public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
 		public static float GetFloat(string key, float defaultValue = 0f) => Get(key, defaultValue);
-		public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
 		public static void SetInt(string key, int value) => Set(key, value);
 		public static void SetFloat(string key, float value) => Set(key, value);
-		public static void SetString(string key, string value) => Set(key, value);
-		public static bool HasKey(string key) => store.ContainsKey(key);
-		public static void DeleteKey(string key) { store.Remove(key); Save(); }
-		public static void DeleteAll() { store.Clear(); Save(); }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
@@ -126,9 +118,7 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
 	public class SpaceAttribute : Attribute
 	{
-		public float height;
-		public SpaceAttribute() { height = 8f; }
-		public SpaceAttribute(float height) { this.height = height; }
+		public SpaceAttribute(float height) { }
 	}
 	public enum Space { World, Self }
 
