@@ -1,11 +1,11 @@
 // Stand-in for Unity's Input, Touch, TouchPhase and KeyCode. The host sets the state (mouse position and
-// buttons, touches, axes, keys); a button or key pressed or released since the last frame reads as Down/Up
-// for one frame (cleared at the frame's end). Touches and axes hold until the host changes them.
+// buttons, touches, keys); a button or key pressed or released since the last frame reads as Down/Up
+// for one frame (cleared at the frame's end). Touches hold until the host changes them; no axis is set.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended }
 
 	public struct Touch
 	{
@@ -14,27 +14,19 @@ namespace UnityEngine
 		public TouchPhase phase;
 	}
 
-	public enum KeyCode
-	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Delete = 127, UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-	}
+	public enum KeyCode { Escape = 27, V = 118 }
 
 	public static class Input
 	{
 		static readonly bool[] held = new bool[3], down = new bool[3], up = new bool[3];
 		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
-		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static Touch[] current = new Touch[0];
 
 		public static Vector3 mousePosition { get; private set; }
 		public static int touchCount => current.Length;
 		public static Touch[] touches => (Touch[])current.Clone();
 		public static Touch GetTouch(int index) => current[index];
-		public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out var v) ? v : 0f;
-		public static bool GetKey(KeyCode key) => keys.Contains(key);
+		public static float GetAxis(string axisName) => 0f;
 		public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
 		public static bool GetMouseButton(int button) => held[button];
 		public static bool GetMouseButtonDown(int button) => down[button];
@@ -51,7 +43,6 @@ namespace UnityEngine
 		}
 
 		public static void SetTouches(params Touch[] touches) => current = touches ?? new Touch[0];
-		public static void SetAxis(string name, float value) => axes[name] = value;
 
 		public static void SetKey(KeyCode key, bool isHeld)
 		{
