@@ -2,20 +2,19 @@
 // screen (Screen.width x Screen.height pixels, origin bottom left) shows the ground plane y = 0 straight
 // from above, centred on the focus, the point where the camera's forward axis meets y = 0 (the point
 // under the camera if it does not look down). Screen x grows with world x, screen y with world z, at
-// U world units per pixel: U = 2 * orthographicSize / Screen.height for an orthographic camera, else
-// 2 * d * tan(fieldOfView / 2) / Screen.height, d the distance from the camera to the focus.
+// U = 2 * d * tan(fieldOfView / 2) / Screen.height world units per pixel, d the distance from the camera
+// to the focus.
 // ScreenPointToRay gives a ray straight down from the camera's height over that ground point, and
 // WorldToScreenPoint is its inverse (z = the camera's height above the point).
 namespace UnityEngine
 {
-	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
+	public enum CameraClearFlags { Skybox = 1, SolidColor = 2 }
 
 	public class Camera : Behaviour
 	{
 		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-		public bool orthographic;
-		public float orthographicSize = 5f, fieldOfView = 60f;
+		public float fieldOfView = 60f;
 
 		// The enabled camera on an active object tagged "MainCamera".
 		public static Camera main
@@ -38,7 +37,7 @@ namespace UnityEngine
 				d = -pos.y / fwd.y;
 				focus = pos + fwd * d;
 			}
-			float view = orthographic ? 2f * orthographicSize : 2f * d * (float)System.Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+			float view = 2f * d * (float)System.Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
 			unitsPerPixel = view / Screen.height;
 			return focus;
 		}

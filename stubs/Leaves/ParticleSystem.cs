@@ -1,11 +1,9 @@
 // Stand-in for Unity's ParticleSystem: no particles, only its play state. Play and Stop act on the
-// systems below it too, as Unity's do; a looping system plays until stopped, another for its duration.
+// systems below it too, as Unity's do; a system plays until stopped.
 namespace UnityEngine
 {
 	public class ParticleSystem : Component
 	{
-		public float duration = 5f, time;
-		public bool loop = true;
 		bool playing, emitting = true;
 
 		public bool isPlaying => playing;
@@ -27,14 +25,7 @@ namespace UnityEngine
 
 		public void Stop()
 		{
-			foreach (var p in GetComponentsInChildren<ParticleSystem>()) { p.playing = false; p.time = 0f; }
-		}
-
-		protected internal override void EngineTick(float dt)
-		{
-			if (!playing || (time += dt) < duration) return;
-			if (loop && duration > 0f) time %= duration;
-			else { playing = false; time = 0f; }
+			foreach (var p in GetComponentsInChildren<ParticleSystem>()) p.playing = false;
 		}
 	}
 }

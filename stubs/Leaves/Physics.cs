@@ -9,15 +9,12 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public float distance;
 		public Collider collider;
-		public Transform transform => collider != null ? collider.transform : null;
 	}
 
 	public static class Physics
 	{
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
-		public static bool queriesHitTriggers = true;
 		// AddForce acts over one fixed step, 0.02 s as in Unity's default settings.
 		internal const float FixedStep = 0.02f;
 		static HashSet<(Collider, Collider)> pairs = new HashSet<(Collider, Collider)>();
@@ -40,13 +37,12 @@ namespace UnityEngine
 			float best = max;
 			foreach (var c in Engine.Active<Collider>())
 			{
-				if (!c.enabled || (c.isTrigger && !queriesHitTriggers) || c.gameObject.layer == 2) continue; // layer 2: Ignore Raycast
+				if (c.gameObject.layer == 2) continue; // layer 2: Ignore Raycast
 				if (c.frame != Time.frameCount || c.at != c.transform.position) c.Prepare();
 				float t = c.Enter(o, d);
 				if (t >= 0f && t <= best) { best = t; hit.collider = c; }
 			}
 			if (hit.collider == null) return false;
-			hit.distance = best;
 			hit.point = o + d * best;
 			return true;
 		}
@@ -57,8 +53,7 @@ namespace UnityEngine
 		{
 			foreach (var body in Engine.Active<Rigidbody>()) body.Step(dt);
 			var cs = new List<Collider>();
-			foreach (var c in Engine.Active<Collider>())
-				if (c.enabled) { c.Prepare(); cs.Add(c); }
+			foreach (var c in Engine.Active<Collider>()) { c.Prepare(); cs.Add(c); }
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < cs.Count; i++)
 				for (int j = i + 1; j < cs.Count; j++)
@@ -88,7 +83,6 @@ namespace UnityEngine
 
 	public abstract class Collider : Component
 	{
-		public bool enabled { get; set; } = true;
 		public bool isTrigger;
 		public Rigidbody attachedRigidbody
 		{
@@ -208,7 +202,7 @@ namespace UnityEngine
 	{
 		public Vector3 velocity, angularVelocity;
 		public float mass = 1f;
-		public bool isKinematic, useGravity = true;
+		public bool isKinematic;
 		Vector3 force, torque;
 
 		public Vector3 position { get => transform.position; set => transform.position = value; }
@@ -222,7 +216,7 @@ namespace UnityEngine
 		{
 			if (!isKinematic)
 			{
-				velocity += force * (Physics.FixedStep / mass) + (useGravity ? Physics.gravity * dt : Vector3.zero);
+				velocity += force * (Physics.FixedStep / mass) + Physics.gravity * dt;
 				angularVelocity += torque * (Physics.FixedStep / mass);
 				transform.position += velocity * dt;
 				if (angularVelocity != Vector3.zero) transform.Rotate(angularVelocity * (Mathf.Rad2Deg * dt), Space.World);

@@ -13,7 +13,6 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Color color = Color.white;
-		public Texture mainTexture;
 		public Vector2 mainTextureOffset;
 		internal Renderer owner; // the renderer whose own copy this is
 
@@ -22,7 +21,6 @@ namespace UnityEngine
 		{
 			name = source.name;
 			color = source.color;
-			mainTexture = source.mainTexture;
 			mainTextureOffset = source.mainTextureOffset;
 		}
 	}
@@ -54,18 +52,13 @@ namespace UnityEngine
 	{
 		public Sprite sprite;
 		public bool flipX;
-		public Color color = Color.white;
 	}
 
 	public class MeshFilter : Component { public Mesh sharedMesh; }
 
-	public class Light : Behaviour
-	{
-		public float intensity = 1f;
-		public Color color = Color.white;
-	}
+	public class Light : Behaviour { }
 
-	public enum FogMode { Linear = 1, Exponential = 2, ExponentialSquared = 3 }
+	public enum FogMode { Linear = 1, ExponentialSquared = 3 }
 
 	public static class RenderSettings
 	{
@@ -78,12 +71,10 @@ namespace UnityEngine
 	public static class QualitySettings
 	{
 		public static int antiAliasing;
-		static int level;
-		public static void SetQualityLevel(int index) => level = index;
-		public static int GetQualityLevel() => level;
+		public static void SetQualityLevel(int index) { }
 	}
 
-	public enum CursorMode { Auto, ForceSoftware }
+	public enum CursorMode { Auto }
 
 	public static class Cursor
 	{

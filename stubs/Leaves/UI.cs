@@ -1,7 +1,7 @@
 // Stand-in for Unity's UI: UnityEngine.Events (UnityEvent, UnityAction), UnityEngine.EventSystems
 // (UIBehaviour, EventSystem), Canvas, CanvasGroup and UnityEngine.UI (Graphic, MaskableGraphic, Text,
 // Image, Selectable, Button, Slider, Scrollbar, Shadow, Outline). Nothing is drawn or hit-tested: the host
-// clicks a button with Button.Press() and says whether the pointer is over UI (EventSystem.pointerOverUI).
+// clicks a button with Button.Press(), and the pointer is never over UI (IsPointerOverGameObject is false).
 using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -15,8 +15,6 @@ namespace UnityEngine.Events
 		readonly List<UnityAction> calls = new List<UnityAction>();
 
 		public void AddListener(UnityAction call) => calls.Add(call);
-		public void RemoveListener(UnityAction call) => calls.Remove(call);
-		public void RemoveAllListeners() => calls.Clear();
 		public void Invoke() { foreach (var c in calls.ToArray()) c(); }
 	}
 }
@@ -29,12 +27,10 @@ namespace UnityEngine.EventSystems
 	{
 		// Set by the enabled EventSystem of the scene, as in Unity.
 		public static EventSystem current { get; set; }
-		// Host: true while the pointer is over a UI element.
-		public static bool pointerOverUI;
 
 		public GameObject currentSelectedGameObject { get; private set; }
 		public void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
-		public bool IsPointerOverGameObject() => pointerOverUI;
+		public bool IsPointerOverGameObject() => false;
 
 		void OnEnable() => current = this;
 		void OnDisable() { if (current == this) current = null; }
@@ -48,7 +44,6 @@ namespace UnityEngine
 	public class CanvasGroup : Behaviour
 	{
 		public float alpha = 1f;
-		public bool interactable = true;
 	}
 }
 
@@ -61,7 +56,6 @@ namespace UnityEngine.UI
 	public class Text : MaskableGraphic
 	{
 		public string text = "";
-		public int fontSize = 14;
 	}
 
 	public class Selectable : UIBehaviour { public bool interactable = true; }
@@ -83,11 +77,10 @@ namespace UnityEngine.UI
 
 	public class Slider : Selectable
 	{
-		float min, max = 1f, current;
+		float max = 1f, current;
 		public RectTransform fillRect;
-		public float minValue { get => min; set { min = value; this.value = current; } }
 		public float maxValue { get => max; set { max = value; this.value = current; } }
-		public float value { get => current; set => current = Mathf.Clamp(value, min, max); }
+		public float value { get => current; set => current = Mathf.Clamp(value, 0f, max); }
 	}
 
 	public class Scrollbar : Selectable
