@@ -16,13 +16,11 @@ namespace ChartboostSDK
 
 	public static class Chartboost
 	{
-		public static string AppId;
 		public static int Shown;
 		static readonly HashSet<CBLocation> cached = new HashSet<CBLocation>();
 
 		public static void CreateWithAppId(string appId, string appSignature)
 		{
-			AppId = appId;
 			Debug.Log("Chartboost: created for app " + appId);
 		}
 
@@ -46,12 +44,11 @@ namespace ChartboostSDK
 // The legacy AppLovin plug-in's static API.
 public static class AppLovin
 {
-	public static bool Initialized, Preloaded;
-	public static string SdkKey;
+	public static bool Preloaded;
 	public static int Shown;
 
-	public static void InitializeSdk() { Initialized = true; Debug.Log("AppLovin: SDK initialized"); }
-	public static void SetSdkKey(string sdkKey) { SdkKey = sdkKey; Debug.Log("AppLovin: SDK key set"); }
+	public static void InitializeSdk() { Debug.Log("AppLovin: SDK initialized"); }
+	public static void SetSdkKey(string sdkKey) { Debug.Log("AppLovin: SDK key set"); }
 	public static void PreloadInterstitial() { Preloaded = true; Debug.Log("AppLovin: interstitial preloaded"); }
 	public static bool HasPreloadedInterstitial() => Preloaded;
 
@@ -69,13 +66,11 @@ namespace UnityEngine.Advertisements
 	public static class Advertisement
 	{
 		public static bool isInitialized;
-		public static string GameId;
 		public static int Shown;
 
 		public static void Initialize(string gameId, bool testMode)
 		{
 			isInitialized = true;
-			GameId = gameId;
 			Debug.Log("Unity Ads: initialized for game " + gameId + (testMode ? " (test mode)" : ""));
 		}
 

@@ -7,12 +7,10 @@ namespace Prime31
 {
 	public static class FlurryAnalytics
 	{
-		public static string SessionApiKey;
 		public static readonly List<string> Events = new List<string>();
 
 		public static void startSession(string apiKey, bool enableCrashReporting)
 		{
-			SessionApiKey = apiKey;
 			Debug.Log("Flurry: session started");
 		}
 
