@@ -308,11 +308,11 @@ public static class Prefabs
 		return go;
 	}
 
-	// A sound that plays as it appears (Play on the asset: its copies start playing, as playOnAwake does).
+	// A sound that plays as it appears (its AudioSource plays on awake).
 	static GameObject Sound(string name, float length, bool loop)
 	{
 		var go = Obj(name);
-		Add<AudioSource>(go, "clip", new AudioClip { name = name, length = length }, "loop", loop, "volume", 0.4f).Play();
+		Add<AudioSource>(go, "clip", new AudioClip { name = name, length = length }, "loop", loop, "volume", 0.4f, "playOnAwake", true);
 		return go;
 	}
 

@@ -141,7 +141,7 @@ namespace UnityEngine
 
 		internal static void SyncTree(GameObject g)
 		{
-			foreach (var c in g.comps.ToArray()) (c as MonoBehaviour)?.Sync();
+			foreach (var c in g.comps.ToArray()) (c as Behaviour)?.Sync();
 			foreach (var k in g.tr.kids.ToArray()) SyncTree(k.go);
 		}
 
@@ -191,7 +191,7 @@ namespace UnityEngine
 			catch (Exception e) { Debug.LogException(e); }
 			finally { building--; }
 			foreach (var g in objects.ToArray())
-				foreach (var c in g.comps.ToArray()) (c as MonoBehaviour)?.Sync();
+				foreach (var c in g.comps.ToArray()) (c as Behaviour)?.Sync();
 		}
 
 		public static void Reset()

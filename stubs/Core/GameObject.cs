@@ -54,7 +54,7 @@ namespace UnityEngine
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.go = this;
 			comps.Add(c);
-			(c as MonoBehaviour)?.Sync();
+			(c as Behaviour)?.Sync();
 			return c;
 		}
 

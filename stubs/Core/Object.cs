@@ -52,21 +52,25 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		internal bool on = true;
+		internal bool on = true, enableSent;
 		public bool enabled
 		{
 			get => on;
-			set { if (on == value) return; on = value; (this as MonoBehaviour)?.Sync(); }
+			set { if (on == value) return; on = value; Sync(); }
 		}
 		public bool isActiveAndEnabled => on && go.activeInHierarchy;
+
+		// Brings the component in line with its object's state (enableSent: it was enabled on an active
+		// object when last brought in line).
+		internal virtual void Sync() { }
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
-		internal bool awoken, enableSent, started, queued;
+		internal bool awoken, started, queued;
 
 		// Brings the messages in line with the object's state: Awake once, OnEnable/OnDisable on change.
-		internal void Sync()
+		internal override void Sync()
 		{
 			if (dying || destroyed || go.dying || go.isAsset || Engine.building > 0) return;
 			bool act = go.activeInHierarchy;

@@ -1,5 +1,6 @@
 // Stand-in for Unity's audio: AudioSource, AudioClip and AudioListener. Nothing is heard; a source keeps
-// its clip's play position, in unscaled time (sound does not slow with Time.timeScale).
+// its clip's play position, in unscaled time (sound does not slow with Time.timeScale). A source that
+// plays on awake starts playing as it is enabled on an active object (created, instantiated or activated).
 namespace UnityEngine
 {
 	public class AudioClip : Object
@@ -16,7 +17,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f, pitch = 1f, time;
-		public bool loop;
+		public bool loop, playOnAwake;
 		bool playing;
 
 		public bool isPlaying => playing && clip != null;
@@ -25,6 +26,14 @@ namespace UnityEngine
 		{
 			if (playing) time = 0f;
 			playing = clip != null;
+		}
+
+		internal override void Sync()
+		{
+			if (dying || destroyed || go.dying || go.isAsset || Engine.building > 0) return;
+			bool want = on && go.activeInHierarchy;
+			if (want && !enableSent && playOnAwake) Play();
+			enableSent = want;
 		}
 
 		public void Stop()
