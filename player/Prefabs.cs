@@ -271,18 +271,15 @@ public static class Prefabs
 	}
 
 	// An enemy army: EnemySpawnPoints facing the player, two at level 0 and one more every third level, in
-	// ranks of four 15 apart; each names a unit of the level's band (UnitsRegistry: easy below level 15,
-	// medium below 25, then hard) in turn, which SpawnUnit replaces with a random one of the current band.
+	// ranks of four 15 apart; each names the plain unit type, and the game picks the unit it spawns.
 	static GameObject Army(int level)
 	{
-		if (UnitsRegistry.EasyUnits == null) UnitsRegistry.Init();
-		var band = level < 15 ? UnitsRegistry.EasyUnits : level < 25 ? UnitsRegistry.MediumUnits : UnitsRegistry.HardUnits;
 		var go = Obj("EnemyArmyLevel" + level);
 		for (int i = 0; i < 2 + level / 3; i++)
 		{
 			var point = Point("SpawnPoint" + i, go.transform, i / 4 * 15, 0, i % 4 * 15 - 22.5f);
 			point.localEulerAngles = new Vector3(0, 270, 0);
-			Add<EnemySpawnPoint>(point.gameObject, "_unitType", band[i % band.Length]);
+			Add<EnemySpawnPoint>(point.gameObject, "_unitType", UnitTypes.Default);
 		}
 		return go;
 	}
