@@ -12,7 +12,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -55,7 +54,7 @@ namespace UnityEngine
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.go = this;
 			comps.Add(c);
-			(c as MonoBehaviour)?.Sync();
+			(c as Behaviour)?.Sync();
 			return c;
 		}
 

@@ -31,7 +31,6 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, false, default, default);
 		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Clone(original, parent, false, default, default);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Clone(original, null, true, position, rotation);
-		public static Object Instantiate(Object original) => Engine.Clone(original, null, false, default, default);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, null, true, position, rotation);
 	}
 
@@ -45,8 +44,6 @@ namespace UnityEngine
 		public override string name { get => go.name; set => go.name = value; }
 		public bool CompareTag(string tag) => go.CompareTag(tag);
 		public T GetComponent<T>() => go.GetComponent<T>();
-		public Component GetComponent(Type type) => go.GetComponent(type);
-		public T[] GetComponents<T>() => go.GetComponents<T>();
 		public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
 		// Called each frame by the engine on built-in components of active objects (Behaviours only when enabled).
@@ -55,21 +52,25 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		internal bool on = true;
+		internal bool on = true, enableSent;
 		public bool enabled
 		{
 			get => on;
-			set { if (on == value) return; on = value; (this as MonoBehaviour)?.Sync(); }
+			set { if (on == value) return; on = value; Sync(); }
 		}
 		public bool isActiveAndEnabled => on && go.activeInHierarchy;
+
+		// Brings the component in line with its object's state (enableSent: it was enabled on an active
+		// object when last brought in line).
+		internal virtual void Sync() { }
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
-		internal bool awoken, enableSent, started, queued;
+		internal bool awoken, started, queued;
 
 		// Brings the messages in line with the object's state: Awake once, OnEnable/OnDisable on change.
-		internal void Sync()
+		internal override void Sync()
 		{
 			if (dying || destroyed || go.dying || go.isAsset || Engine.building > 0) return;
 			bool act = go.activeInHierarchy;
