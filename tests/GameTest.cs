@@ -74,15 +74,15 @@ public abstract class GameTest : IDisposable
 		.Where(go => go.activeInHierarchy).Select(go => go.GetComponent<BaseCharacter>())
 		.Where(u => u != null && u.IsEnemy() == enemy).ToList();
 
-	// Opens the Game scene on a mission as the map would, with the privacy banner closed.
-	protected static void StartMission(int zone = 0, int location = 1, int level = 1)
+	// Opens the Game scene on a mission as the map would, with the privacy banner closed unless asked not to.
+	protected static void StartMission(int zone = 0, int location = 1, int level = 1, bool closePrivacy = true)
 	{
 		LocationMissionRegistry.Init();
 		GameModel.LocationInfo = LocationMissionRegistry.GetLocationInfo(zone, location);
 		GameModel.CurrentLocationIndex = location;
 		GameModel.Level = level;
 		Engine.LoadScene("Game");
-		if (IsShown("ClosePrivacy")) Do("press ClosePrivacy");
+		if (closePrivacy && IsShown("ClosePrivacy")) Do("press ClosePrivacy");
 		Engine.Run(0.3f);
 	}
 

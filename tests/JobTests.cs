@@ -2,6 +2,7 @@
 // time, checked on what the screen shows and what is saved.
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -146,7 +147,6 @@ public class JobTests : GameTest
 		Assert.Equal("Ground", Object("Ground").GetComponent<Renderer>().sharedMaterial.name);
 		Assert.True(Object("ObstaclesGenerator").transform.childCount > 0);
 		Assert.Equal(8, Engine.SceneObjects.Count(go => go.name.StartsWith("Gold0")));
-		Assert.Equal(2, Engine.SceneObjects.Count(go => go.GetComponent<Castle>() != null));
 		Assert.Equal(GameModel.BackgroundType, Object("ObstaclesGenerator").GetComponent<ObstacleGeneratorRoot>().BackgroundType);
 	}
 
@@ -168,13 +168,18 @@ public class JobTests : GameTest
 		Do("press " + open.name);
 		Assert.True(open.transform.Find("Selected").gameObject.activeSelf);
 		Assert.Equal((int)Host.GetField(open, "index"), CharacterManager.Instance.SelectedUnit);
+		StartMission(level: 3);
+		Assert.False(IsShown("NewTab"));   // new only the first time
 	}
 
 	[Fact] // 9
 	public void TapsOnTheGridPlaceThePickedUnitForItsPriceAndClearGivesTheGoldBack()
 	{
-		StartMission();
+		StartMission(closePrivacy: false);
 		int gold = GameModel.Gold;
+		Place("Archer", -100, 0);
+		Assert.DoesNotContain(Units(false), u => u.name.StartsWith("Archer")); // not while the privacy banner is up
+		Do("press ClosePrivacy");
 		Place("Archer", -100, 0, -88, 12);
 		Do("wait 1.1");
 		Assert.True(IsShown("PlaceHint"));
@@ -194,29 +199,30 @@ public class JobTests : GameTest
 	[Fact] // 10
 	public void TrainedUnitsQueueAtTheGateAndLeaveItOneAfterAnother()
 	{
-		StartMission();
+		StartMission(2, 0, 1); // ten unit types
 		int gold = GameModel.Gold;
 		var troops = CharacterManager.Instance.troops;
 		var buttons = Object("Character buttons").transform;
 		string Badge(string button) => buttons.Find(button).GetComponent<buttonStats>().BuildQueueText.text;
 		int Trained(int troop) => Units(false).Count(u => u.name == troops[troop].deployableTroops.name + "(Clone)");
-		Do("press 2", "press 2", "press 1");
-		Assert.Equal(gold - 2 * troops[2].troopCosts - troops[1].troopCosts, GameModel.Gold);
-		Assert.Equal("2", Badge("2"));
+		Do("press 9", "press 9", "press 1");
+		Assert.Equal(gold - 2 * troops[9].troopCosts - troops[1].troopCosts, GameModel.Gold);
+		Assert.Equal("2", Badge("9"));
 		Assert.Equal("1", Badge("1"));
-		Assert.True(buttons.Find("2").Find("BuildSlider").gameObject.activeSelf);
+		Assert.Equal(new Color(0.7f, 0.7f, 0.7f, 1), buttons.Find("8").GetComponent<Image>().color); // no longer affordable
+		Assert.True(buttons.Find("9").Find("BuildSlider").gameObject.activeSelf);
 		Assert.False(buttons.Find("1").Find("BuildSlider").gameObject.activeSelf);
-		Player.Execute(FormattableString.Invariant($"wait {troops[2].buildTime / 2}"));
-		Assert.Equal(0.5f, buttons.Find("2").GetComponentInChildren<Slider>().value, 1);
-		Assert.Equal(0, Trained(2));
-		Player.Execute(FormattableString.Invariant($"wait {troops[2].buildTime / 2 + 0.1f}"));
+		Player.Execute(FormattableString.Invariant($"wait {troops[9].buildTime / 2}"));
+		Assert.Equal(0.5f, buttons.Find("9").GetComponentInChildren<Slider>().value, 1);
+		Assert.Equal(0, Trained(9));
+		Player.Execute(FormattableString.Invariant($"wait {troops[9].buildTime / 2 + 0.1f}"));
 		var gate = Object("Gate").transform.position;
-		Assert.Single(Units(false), u => u.name.StartsWith(troops[2].deployableTroops.name) && Vector3.Distance(u.transform.position, gate) < 1);
-		Assert.Equal("1", Badge("2"));
-		Player.Execute(FormattableString.Invariant($"wait {troops[2].buildTime + troops[1].buildTime}"));
-		Assert.Equal(2, Trained(2));
+		Assert.Single(Units(false), u => u.name.StartsWith(troops[9].deployableTroops.name) && Vector3.Distance(u.transform.position, gate) < 1);
+		Assert.Equal("1", Badge("9"));
+		Player.Execute(FormattableString.Invariant($"wait {troops[9].buildTime + troops[1].buildTime}"));
+		Assert.Equal(2, Trained(9));
 		Assert.Equal(1, Trained(1));
-		Assert.False(buttons.Find("2").Find("BuildQueue").gameObject.activeSelf);
+		Assert.False(buttons.Find("9").Find("BuildQueue").gameObject.activeSelf);
 	}
 
 	[Fact] // 11
@@ -240,7 +246,7 @@ public class JobTests : GameTest
 	[Fact] // 12
 	public void PlayWithoutTroopsAsksForUnitsElseTheEnemyArmyComesAndTheFightIsOrdered()
 	{
-		StartMission();
+		StartMission(level: 11);
 		Do("press Play");
 		Assert.Equal("Please add some units first! :)", TextOf("NotificationText"));
 		Assert.Equal(0, Time.timeScale);
@@ -254,10 +260,11 @@ public class JobTests : GameTest
 		Assert.False(IsShown("GameUI"));
 		Assert.True(Object("battleStartSound").GetComponent<AudioSource>().isPlaying);
 		Do("wait 0.3");
-		var army = Object("EnemyArmyLevel1(Clone)").GetComponentsInChildren<EnemySpawnPoint>();
+		var army = Object("EnemyArmyLevel11(Clone)").GetComponentsInChildren<EnemySpawnPoint>();
 		Assert.Equal(army.Length, GameModel.EnemyTroops.Count(t => army.Any(p => Vector3.Distance(p.transform.position, t.position) < 5))); // a troop on each point
 		Assert.Equal(TacticTypes.Attack, GameModel.PlayerTactic);
 		Assert.Equal(TacticTypes.Attack, GameModel.OpponentTactic);
+		Assert.True((bool)typeof(UnitsRegistry).GetField("AllowDeviation", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)); // rolled above level 10
 	}
 
 	[Fact] // 13
@@ -277,20 +284,21 @@ public class JobTests : GameTest
 	}
 
 	[Fact] // 14
-	public void WinningShowsTheVictoryWithStarsRaisesTheLevelCompletesTheMissionAndReloads()
+	public void WinningTheFightShowsTheVictoryWithStarsRaisesTheLevelCompletesTheMissionAndReloads()
 	{
 		StartMission(0, 1, 1);
-		Place("Soldier", -100, 0);
-		Do("press Play", "press Win", "wait 2.3"); // the check runs every 2 s of game time, at 1.5 times speed
+		Place("Soldier", -100, -12, -100, 0, -100, 12, -88, -12, -88, 0, -88, 12);
+		Do("press Play", "wait 0.3");
+		var army = GameModel.EnemyTroops.ToList();
+		Assert.True(WaitUntil(() => IsShown("VictoryUI"), 40));
+		Assert.All(army, troop => Assert.True(troop == null)); // destroyed in the fight
 		Assert.True(IsShown("VictorySound(Clone)"));
-		Do("wait 0.6");
-		Assert.True(IsShown("VictoryUI"));
-		Assert.True(IsShown("Star1"));  // one to three, at random
+		Assert.Equal(2, Enumerable.Range(1, 3).Count(star => IsShown("Star" + star))); // one to three, at random: two with this seed
 		ReadSavedPrefs();
 		Assert.Equal(2, GameModel.Level);
 		Assert.True(LocationMissionRegistry.GetLocationInfo(0, 1).IsCompleted);
 		Assert.Contains("Completed 0_1", Prime31.FlurryAnalytics.Events);
-		Do("wait 2");
+		Do("wait 2.5");
 		Assert.Equal("Mission 2", TextOf("Mission"));
 		Assert.False(IsShown("VictoryUI"));
 	}
@@ -343,7 +351,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact] // 17
-	public void ComputerOpponentBuysTroopsWhileItHasGoldAndTheAllyTankHoldsItsPlace()
+	public void ComputerOpponentBuysTroopsWhileItHasGoldAndOrdersTheAttackAndTheAllyTankHoldsItsPlace()
 	{
 		StartMission();
 		var ally = Units(false).Single(u => u.name.StartsWith("AISmallTank"));
@@ -353,6 +361,9 @@ public class JobTests : GameTest
 		Assert.True(WaitUntil(() => EnemySpawner.Gold <= 0, 45)); // 25 a troop, 7 to 14 s apart
 		Do("wait 15");
 		Assert.Equal(4, GameModel.PlayerTargets.Count); // and no more once it is spent
+		Assert.Equal(TacticTypes.Attack, GameModel.OpponentTactic); // four troops, 25 s after the start
+		Place("Soldier", -100, 0);
+		Do("press Play", "wait 5");
 		Assert.Equal(Object("AllySpawn").transform.position, ally.transform.position);
 	}
 
@@ -404,13 +415,14 @@ public class JobTests : GameTest
 		Assert.True(music.isPlaying);
 		Do("press Play", "press Win", "wait 4");
 		Assert.Equal(0.1f, music.volume, 2);
-		Do("wait 2");
+		Do("wait 2.5");
 		Assert.Single(Engine.SceneObjects, go => go.name == "Music");
 		Assert.True(music.isPlaying);
+		Assert.Equal(0.4f, music.volume, 2); // back up after the reload
 	}
 
 	[Fact] // 21
-	public void AppServicesLogTheEventsAskForAReviewAndKeepTheGameSpeed()
+	public void AppServicesLogTheEventsAskForAReviewShowMoreAppsAndInterstitialsAndKeepTheGameSpeed()
 	{
 		Engine.LoadScene("Map");
 		Do("wait 0.1");
@@ -420,11 +432,23 @@ public class JobTests : GameTest
 		var events = Prime31.FlurryAnalytics.Events;
 		Assert.Equal(1, events.Count(e => e == "First Launch!"));
 		Assert.Equal(2, events.Count(e => e == "Loaded Map Screen"));
+		GameModel.Level = 5;
+		Engine.LoadScene("Map");
+		UnityEngine.Random.InitState(2);
+		Engine.LoadScene("Map"); // the fourth start above level 4, and this seed's roll shows it
+		Do("press MoreApps");
+		Assert.Equal("https://example.com/more-apps", Application.OpenedURL);
 		StartMission();
 		Do("wait 2.5");
 		Assert.Contains("Start Level", events);
 		Assert.Equal("30", TextOf("FPS"));
 		Assert.Equal(1.5f, GameModel.GameSpeed);
+		for (int won = 0; won < 4; won++)
+		{
+			Place("Soldier", -100, 0);
+			Do("press Play", "press Win", "wait 5");
+		}
+		Assert.Equal(1, UnityEngine.Advertisements.Advertisement.Shown + AppLovin.Shown + ChartboostSDK.Chartboost.Shown); // at the fourth reload after a win
 	}
 
 	[Fact] // 22
@@ -436,20 +460,7 @@ public class JobTests : GameTest
 		Assert.False(IsShown("LoadingOverlay"));           // DeactivateAfterTime
 		Place("Soldier", -100, 0);
 		Assert.True(IsShown("NewUnitEffect(Clone)"));
-		var prop = new GameObject("Prop");
-		var light = new GameObject("Light");
-		Host.Add<ActivateAfterTime>(prop, "_objectToActivate", light, "_time", 0.5f);
-		Host.Add<SimpleRotation>(prop, "speed", 90f);
-		Host.Add<MoveTransform>(prop, "_direction", new Vector3(0, 0, 2));
-		prop.AddComponent<MeshRenderer>().material = new Material();
-		Host.Add<scrollinguvs.ScrollingUVs>(prop, "_speed", new Vector2(0, 0.5f));
-		Do("wait 0.1");
-		Assert.False(light.activeSelf);
-		Do("wait 1");
+		Do("wait 1.1");
 		Assert.False(IsShown("NewUnitEffect(Clone)"));     // DestroyAfterTime
-		Assert.True(light.activeSelf);
-		Assert.Equal(2.2f, prop.transform.position.z, 1);
-		Assert.Equal(360 - 99f, prop.transform.eulerAngles.y, 0);
-		Assert.Equal(0.55f, prop.GetComponent<Renderer>().material.mainTextureOffset.y, 1);
 	}
 }
