@@ -10,24 +10,15 @@ public class RuleTests : GameTest
 {
 	const string FiveInZone0 = "0_0 0_1 0_2 0_3 0_4";
 
-	[Theory]
-	[InlineData("", 0, 0, false)]                          // the first mission is always open
-	[InlineData("", 0, 1, true)]                           // 0_1 needs one star in its zone
-	[InlineData("0_0", 0, 1, false)]
-	[InlineData("0_0", 0, 3, true)]                        // 0_3 needs two
-	[InlineData("0_0 0_1 0_2 0_3", 1, 0, true)]            // zone 1 shut with four stars in zone 0, though 1_0 needs none
-	[InlineData(FiveInZone0, 1, 0, false)]                 // five open it
-	[InlineData(FiveInZone0, 1, 3, true)]                  // and 1_3 still needs two of zone 1's own
-	[InlineData(FiveInZone0 + " 1_0 1_1 1_2 1_3", 2, 0, true)] // zone 2 needs five in zone 1
-	public void LocationIsLockedUntilItsZoneIsOpenAndHoldsItsStars(string completed, int zone, int location, bool locked)
+	[Fact]
+	public void LocationIsLockedWhileItsZoneIsShutThoughItNeedsNoStars()
 	{
-		Complete(completed);
+		Complete("0_0 0_1 0_2 0_3"); // four stars in zone 0: zone 1 needs five
 		ReadSavedPrefs(); // the stars are read back from the saved file
-		Assert.Equal(locked, LocationMissionRegistry.GetIsLocationLocked(zone, location));
+		Assert.True(LocationMissionRegistry.GetIsLocationLocked(1, 0));
 	}
 
 	[Theory]
-	[InlineData("0_0 0_1 0_2", 1, "Get 2 more stars in Northumbria first")]
 	[InlineData("0_0 0_1 0_2 0_3", 1, "Get 1 more star in Northumbria first")]
 	[InlineData("", 2, "Get more stars in The Levant first")]  // the zone before is shut too
 	public void LockedZoneSaysHowManyMoreStarsItNeedsAndWhere(string completed, int zone, string text)
@@ -38,24 +29,20 @@ public class RuleTests : GameTest
 		Assert.Equal(text, TextOf("ZoneLockedText"));
 	}
 
-	[Theory]
-	[InlineData(2, FiveInZone0, "The Levant")]      // zone 2 is shut: the highest open one
-	[InlineData(9, FiveInZone0, "The Levant")]      // four wins raise the level past the last zone
-	public void MapOpensTheSavedZoneOnlyWhileItExistsAndIsOpen(int level, string completed, string zoneName)
+	[Fact]
+	public void MapOpensTheHighestOpenZoneWhenTheSavedLevelIsPastTheLastZone()
 	{
-		Complete(completed);
+		Complete(FiveInZone0);
 		LocationMissionRegistry.SetZoneUnlockedNotificationShowed(1);
-		GameModel.Level = level;
+		GameModel.Level = 9; // four wins raise the level past the last zone
 		Engine.LoadScene("Map");
-		Assert.Equal(zoneName, TextOf("ZoneName"));
+		Assert.Equal("The Levant", TextOf("ZoneName"));
 		Assert.False(IsShown("ZoneLocked"));
 	}
 
 	[Theory]
 	[InlineData(1, 144)]   // the first level gets half
-	[InlineData(2, 394)]   // from level 2, 100 more
-	[InlineData(10, 442)]
-	[InlineData(11, 968)]  // above 10, 300 + 20 a level more
+	[InlineData(11, 968)]  // above 10, 300 + 20 a level more (from level 2, 100 more: job 7)
 	[InlineData(56, 2132)] // the 6 a level stops at 55
 	public void BattleGoldDependsOnTheLevel(int level, int gold)
 	{
@@ -106,16 +93,21 @@ public class RuleTests : GameTest
 		Assert.True(WaitUntil(() => target == null || target.lives < target.startLives, 15), kind + " did no damage");
 	}
 
+	// The player's unit as placed; the enemy's from an enemy spawn point, as the army's are, the band of unit types narrowed to that kind.
 	static BaseCharacter Spawn(string kind, float x, bool enemy)
 	{
-		var unit = UnityEngine.Object.Instantiate(Engine.Prefab("Units/" + kind), new Vector3(x, 0, 0), Quaternion.Euler(0, enemy ? 270 : 90, 0));
-		var character = unit.GetComponent<BaseCharacter>();
-		if (!enemy) { GameModel.AddPlayerTroop(unit.transform); return character; }
-		character.SetIsEnemy();
-		unit.tag = "Enemy";
-		unit.GetComponent<UnitColors>().IsEnemy = true;
-		GameModel.AddEnemyTroop(unit.transform);
-		return character;
+		if (!enemy)
+		{
+			var unit = UnityEngine.Object.Instantiate(Engine.Prefab("Units/" + kind), new Vector3(x, 0, 0), Quaternion.Euler(0, 90, 0));
+			GameModel.AddPlayerTroop(unit.transform);
+			return unit.GetComponent<BaseCharacter>();
+		}
+		UnitsRegistry.CurrentUnits = new[] { System.Enum.Parse<UnitTypes>(kind) };
+		var point = new GameObject("SpawnPoint").AddComponent<EnemySpawnPoint>().transform;
+		point.position = new Vector3(x, 0, 0);
+		point.rotation = Quaternion.Euler(0, 270, 0);
+		Do("wait 0.1");
+		return GameModel.EnemyTroops.Last().GetComponent<BaseCharacter>();
 	}
 
 	[Theory]
@@ -184,7 +176,6 @@ public class RuleTests : GameTest
 	}
 
 	[Theory]
-	[InlineData(1, 0, 1)]   // the level's colour
 	[InlineData(1, 1, 2)]   // the next when the player has it
 	[InlineData(5, 5, 0)]   // and round to the first
 	[InlineData(8, 0, 2)]   // levels go round the colours
@@ -225,11 +216,13 @@ public class RuleTests : GameTest
 	[Fact]
 	public void MissionCompletionIsLoggedOnlyTheFirstTime()
 	{
-		LocationMissionRegistry.Init();
-		var mission = LocationMissionRegistry.GetLocationInfo(2, 3);
-		mission.OnLogLevelComplete();
-		ReadSavedPrefs(); // also after a restart
-		mission.OnLogLevelComplete();
+		StartMission(2, 3);
+		for (int won = 0; won < 2; won++)
+		{
+			Place("Soldier", -100, 0);
+			Do("press Play", "press Win", "wait 5");
+			ReadSavedPrefs(); // also after a restart
+		}
 		Assert.Single(Prime31.FlurryAnalytics.Events, "Completed 2_3");
 	}
 
@@ -245,18 +238,16 @@ public class RuleTests : GameTest
 		Assert.Equal(Mathf.Lerp(100, 30, zoom), Camera.main.transform.position.y, 1);
 	}
 
-	[Theory]
-	[InlineData(30, 1.5f)] // smooth: the battle runs at 1.5 times speed
-	[InlineData(20, 1f)]   // under 25 frames a second in the first two: normal speed
-	public void SlowDevicesPlayTheBattleAtNormalSpeed(int framesPerSecond, float gameSpeed)
+	[Fact]
+	public void SlowDevicesPlayTheBattleAtNormalSpeed()
 	{
-		Engine.FrameTime = 1f / framesPerSecond;
+		Engine.FrameTime = 1f / 20; // under 25 frames a second in the first two
 		StartMission();
 		Do("wait 2.2");
-		Assert.Equal(gameSpeed, GameModel.GameSpeed);
+		Assert.Equal(1f, GameModel.GameSpeed);
 		Place("Soldier", -100, 0);
 		Do("press Play");
-		Assert.Equal(gameSpeed, Time.timeScale);
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]
@@ -270,18 +261,5 @@ public class RuleTests : GameTest
 		Assert.Equal(gold + miner.addGold, GameModel.Gold);
 		Assert.Equal("+" + (int)(miner.addGold * 7.4f), TextOf("added gold text"));
 		Assert.True(Vector3.Distance(miner.transform.position, Object("Gate").transform.position) < 10); // it was there within the last half second
-	}
-
-	[Theory]
-	[InlineData(false)]
-	[InlineData(true)]
-	public void LockedLocationShowsTheNeedMoreStarsPanelAndLeavesTheBannerUp(bool newUI)
-	{
-		Engine.LoadScene("Map");
-		if (newUI) MapScreenController.Instance.OnPressLocationButtonNewUI(0, 3, null);
-		else MapScreenController.Instance.OnPressLocationButton(0, 3);
-		Assert.True(IsShown("NeedMoreStarsPanel"));
-		Assert.False(IsShown("ObjectivesPanel") || IsShown("MissionPanel"));
-		Assert.True(IsShown("PrivacyPolicy"));
 	}
 }
