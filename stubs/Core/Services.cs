@@ -46,7 +46,8 @@ namespace UnityEngine
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		// What the game asked for, for the host to read.
 		public static bool QuitCalled;
-		public static void OpenURL(string url) { Console.WriteLine("Application.OpenURL " + url); }
+		public static string OpenedURL;
+		public static void OpenURL(string url) { OpenedURL = url; Console.WriteLine("Application.OpenURL " + url); }
 		public static void Quit() { QuitCalled = true; Console.WriteLine("Application.Quit"); }
 	}
 
