@@ -371,8 +371,12 @@ public class JobTests : GameTest
 		Do("wait 15");
 		Assert.Equal(4, GameModel.PlayerTargets.Count); // and no more once it is spent
 		Assert.Equal(TacticTypes.Attack, GameModel.OpponentTactic); // four troops, 25 s after the start
-		Place("Soldier", -100, 0);
-		Do("press Play", "wait 5");
+		StartMission(3, 4);
+		Assert.Equal(400 - 25, EnemySpawner.Gold); // this mission's opponent starts with more gold
+		ally = Units(false).Single(u => u.name.StartsWith("AISmallTank"));
+		Place("Soldier", -160, -12); // behind the ally tank, which the enemy meets first
+		Do("press Play");
+		Assert.True(WaitUntil(() => ally.lives < 200, 30)); // the enemy fights it
 		Assert.Equal(Object("AllySpawn").transform.position, ally.transform.position);
 	}
 
@@ -467,7 +471,10 @@ public class JobTests : GameTest
 	[Fact] // 22
 	public void SceneryAndEffectComponentsDoTheirWork()
 	{
+		Engine.LoadScene("Map");
+		Do("press Location0"); // its picture goes on the enemy's house
 		StartMission();
+		Assert.Equal("Mission0_0", Object("House").GetComponent<SpriteRenderer>().sprite.name);
 		Assert.True(IsShown("LoadingOverlay"));
 		Do("wait 0.3");
 		Assert.False(IsShown("LoadingOverlay"));           // DeactivateAfterTime
@@ -475,5 +482,18 @@ public class JobTests : GameTest
 		Assert.True(IsShown("NewUnitEffect(Clone)"));
 		Do("wait 1.1");
 		Assert.False(IsShown("NewUnitEffect(Clone)"));     // DestroyAfterTime
+		Do("press Play", "wait 1");
+		var tank = Units(true).OfType<TankCharacterHumvee>().First();
+		var track = tank.transform.Find("TrackA").GetComponent<Renderer>();
+		var wheel = tank.transform.Find("WheelA");
+		foreach (bool driving in new[] { true, false })
+		{
+			Assert.True(WaitUntil(() => track.GetComponent<scrollinguvs.ScrollingUVs>().enabled == driving, 20));
+			float offset = track.material.mainTextureOffset.y;
+			var turn = wheel.localEulerAngles;
+			Do("wait 0.2");
+			Assert.Equal(driving, track.material.mainTextureOffset.y != offset); // ScrollingUVs
+			Assert.Equal(driving, wheel.localEulerAngles != turn);               // TankRotatingWheels
+		}
 	}
 }
