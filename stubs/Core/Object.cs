@@ -61,8 +61,9 @@ namespace UnityEngine
 		public bool isActiveAndEnabled => on && go.activeInHierarchy;
 
 		// Brings the component in line with its object's state (enableSent: it was enabled on an active
-		// object when last brought in line).
+		// object when last brought in line), while it is alive on a scene object and no scene is being built.
 		internal virtual void Sync() { }
+		internal bool CanSync => !(dying || destroyed || go.dying || go.isAsset || Engine.building > 0);
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -72,7 +73,7 @@ namespace UnityEngine
 		// Brings the messages in line with the object's state: Awake once, OnEnable/OnDisable on change.
 		internal override void Sync()
 		{
-			if (dying || destroyed || go.dying || go.isAsset || Engine.building > 0) return;
+			if (!CanSync) return;
 			bool act = go.activeInHierarchy;
 			if (act && !awoken) { awoken = true; Call("Awake"); if (dying || go.dying) return; act = go.activeInHierarchy; }
 			bool want = act && on;

@@ -30,7 +30,7 @@ namespace UnityEngine
 
 		internal override void Sync()
 		{
-			if (dying || destroyed || go.dying || go.isAsset || Engine.building > 0) return;
+			if (!CanSync) return;
 			bool want = on && go.activeInHierarchy;
 			if (want && !enableSent && playOnAwake) Play();
 			enableSent = want;
