@@ -206,6 +206,7 @@ public static class Prefabs
 	// "dust" children that Character finds by name, a model whose Animation plays Idle, Running, the looping
 	// Attacking clip (its OnShoot event fires an arrow and the attack sound) and ThrowGrenade, the
 	// muzzle particles, the points it checks sight and shoots from, its arrow, grenade and body left on death.
+	// Its damage: the lives a second that it takes from the opponent it attacks.
 	static GameObject Infantry(string name, UnitTypes type, float lives, float speed, float range, GameObject arrow, params object[] more)
 	{
 		var go = Body(name, speed, out var agent, out var model);
@@ -216,7 +217,7 @@ public static class Prefabs
 		var muzzle = new[] { Particles("Muzzle", model.transform) };
 		var animation = Clips(model, ("Idle", 1, true, null), ("Running", 0.8f, true, null), ("Attacking", 1, true, "OnShoot"),
 			("ThrowGrenade", 1.2f, false, null));
-		var c = Add<Character>(go, "UnitType", type, "lives", lives, "agent", agent, "minAttackDistance", range, "_animation", animation,
+		var c = Add<Character>(go, "UnitType", type, "lives", lives, "agent", agent, "minAttackDistance", range, "damage", 1f, "_animation", animation,
 			"_particles", muzzle, "_raycastPoint", Point("RaycastPoint", go.transform, 0, 6, 0), "_ragdollPrefab", Ragdoll());
 		var shooter = Add<archer>(go, "_character", c, "_arrowPrefab", arrow, "_shootPoint", Point("ShootPoint", model.transform, 0, 4, 1.5f),
 			"_grenadePrefab", Add<Rigidbody>(Grenade("Grenade", true)).gameObject, "_shootParticles", muzzle);

@@ -596,7 +596,7 @@ public class Character : BaseCharacter {
                 BaseCharacter character = currentTarget.GetComponent<BaseCharacter>();
                 if (character != null ) {
                     float distance = Vector3.Distance(transform.position, currentTarget.position);
-                    if((character.IsEnemy() &&  distance< 15 ) ||   (!character.IsTank && character.IsEnemy()==IsEnemy())) {
+                    if((character.IsEnemy() != IsEnemy() &&  distance< 15 ) ||   (!character.IsTank && character.IsEnemy()==IsEnemy())) {
                     StartRunToOpponent(); }
                 }
                 Vector3 lookAtTarget = currentTarget.transform.position;
@@ -741,7 +741,7 @@ public class Character : BaseCharacter {
             }else if(currentTarget != null) {
                 float distance = Vector3.Distance(transform.position, currentTarget.transform.position);
 
-                    if (currentTarget != null  ) {
+                    if (distance < minAttackDistance) {
                         StartAttacking();
                     } else if (currentTarget != null) {
                         if (_animationAction != RunningAnimationAction) {
@@ -941,7 +941,7 @@ public class Character : BaseCharacter {
   
             if (character != null) {
                 if (character.IsEnemy() != IsEnemy()) {
-                    character.lives -= Time.deltaTime;
+                    character.lives -= Time.deltaTime * damage * damageFactor;
                 } else {
                     character.lives += Time.deltaTime *2;
                 }

@@ -93,6 +93,20 @@ public class RuleTests : GameTest
 		Assert.True(WaitUntil(() => target == null || target.lives < target.startLives, 15), kind + " did no damage");
 	}
 
+	// Besides its shots, an attacking unit takes its damage in lives a second from its opponent.
+	[Fact]
+	public void AttackingUnitDealsItsDamageEachSecond()
+	{
+		StartMission();
+		var soldier = (Character)Spawn("Default", -30, false);
+		soldier.damage = 40; // a heavier hitter than the prefab's
+		var target = Spawn("Default", 0, true);
+		Do("wait 0.1", "press Attack");
+		Assert.True(WaitUntil(() => target.lives < target.startLives, 15));
+		Do("wait 1");
+		Assert.True(target == null);
+	}
+
 	// The player's unit as placed; the enemy's from an enemy spawn point, as the army's are, the band of unit types narrowed to that kind.
 	static BaseCharacter Spawn(string kind, float x, bool enemy)
 	{
