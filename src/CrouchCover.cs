@@ -22,12 +22,12 @@ public class CrouchCover : MonoBehaviour
 
     public bool CoverPointsAvailable()
     {
-        return !CoverPointsTakenL[CoverPointsL.Length - 1] && !CoverPointsTakenR[CoverPointsR.Length - 1];
+        return CoverPointsL.Length > 0 && CoverPointsR.Length > 0 && !CoverPointsTakenL[CoverPointsL.Length - 1] && !CoverPointsTakenR[CoverPointsR.Length - 1];
     }
 
     public Vector3 GetCoverPoint(Transform supplicant, Transform opponent)
     {
-        Transform transformCoverPoint = CoverPointsL[0];
+        Transform transformCoverPoint = transform;
         int index = -1;
 
         Vector3 pos = transformCoverPoint.position;
@@ -43,6 +43,7 @@ public class CrouchCover : MonoBehaviour
                     {
                         transformCoverPoint = CoverPointsL[i];
                         CoverPointsTakenL[i] = true;
+                        break;
                     }
                 }
             }
@@ -55,9 +56,11 @@ public class CrouchCover : MonoBehaviour
                     {
                         transformCoverPoint = CoverPointsR[i];
                         CoverPointsTakenR[i] = true;
+                        break;
                     }
                 }
             }
+            pos = transformCoverPoint.position;
         }
         else
         {
