@@ -73,7 +73,7 @@ public class Arrow : MonoBehaviour
 
             // A unit tagged Enemy or Tank stops the projectile. Depending on
             // _destroyOnEnemyCollision, the projectile is then destroyed or parented to the unit
-            // it hit.
+            // it hit, without this script, so that neither the fuse nor the floor explodes it again.
             if (other.gameObject.tag == "Enemy" || other.gameObject.tag == "Tank")
             {
                 if (other.gameObject != arrowOwner)
@@ -91,6 +91,7 @@ public class Arrow : MonoBehaviour
                     else
                     {
                         transform.parent = other.gameObject.transform;
+                        Destroy(this);
                     }
                     GameSounds.Instance.PlayExplosion();
                 }
