@@ -91,6 +91,19 @@ public class TurretCharacter : BaseCharacter
 
     public override void OnDisableBaseCharacter()
     {
+        if (IsEnemy())
+        {
+            GameModel.OnOpponentAttackStart -= RecieveCommandAttack;
+            GameModel.OnOpponentDefenseStart -= RecieveCommandDefense;
+            GameModel.OnOpponentIdleStart -= RecieveCommandIdle;
+        }
+        else
+        {
+            GameModel.OnPlayerAttackStart -= RecieveCommandAttack;
+            GameModel.OnPlayerDefenseStart -= RecieveCommandDefense;
+            GameModel.OnPlayerIdleStart -= RecieveCommandIdle;
+            GameModel.OnPlayerWin -= OnPlayerWin;
+        }
     }
 
 
@@ -176,8 +189,8 @@ public class TurretCharacter : BaseCharacter
 
     /// <summary>
     /// Turns the unit to -90 degrees yaw. If it stands right of x = -400, it decrements
-    /// GameModel.EnemyTanks and removes the unit without effects; units at or left of that line
-    /// stay.
+    /// GameModel.EnemyTanks (for an enemy unit only) and removes the unit without effects; units
+    /// at or left of that line stay.
     /// </summary>
     void LateRemoveTank()
     {
@@ -185,7 +198,10 @@ public class TurretCharacter : BaseCharacter
 
         if (transform.position.x > -400)
         {
-            GameModel.EnemyTanks--;
+            if (IsEnemy())
+            {
+                GameModel.EnemyTanks--;
+            }
             DeathQuiet();
         }
     }
@@ -307,8 +323,8 @@ public class TurretCharacter : BaseCharacter
 
         if (_aiTimer > _aiRefresh)
         {
-            UpdateCanSeeOpponent();
             findCurrentOpponent();
+            UpdateCanSeeOpponent();
             
             bool isFriendBlocking = AreAlliesInFront();
 
