@@ -96,7 +96,7 @@ public class Grenade : MonoBehaviour {
 		}
 	}
 	public void Explode() {
-		_timer = 0;
+		_timer = _timerMax;
 	}
 	public void ExplodeL() {
 		explosionPath = explosionPathL;

@@ -1,7 +1,7 @@
 /*
  * Runs either an idle check or an attack check each frame. It widens the NavMeshAgent radius a
  * fixed delay after the character starts attacking, and restores the normal radius once the attack
- * stops.
+ * stops; a widening still pending when the attack stops is dropped.
  */
 using UnityEngine;
 using UnityEngine.AI;
@@ -41,7 +41,7 @@ public class SetAgentRadiusOnAttack : MonoBehaviour {
 
     private void SetRadiusAttack()
     {
-        if (_agent != null)
+        if (_agent != null && _character.IsAttacking)
         {
             _agent.radius = _radiusAttack;
         }
