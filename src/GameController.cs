@@ -200,6 +200,9 @@ public class GameController : MonoBehaviour
 		{
 			GameObject go = GameModel.PlayerTroops [i].gameObject;
 			GameModel.PlayerTroops.Remove(go.transform);
+			GameModel.AllyAllUnits.Remove(go);
+			GameModel.PlayerAllUnits.Remove(go);
+			GameModel.PlayerTanks.Remove(go);
 			Destroy(go);
 		}
 

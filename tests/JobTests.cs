@@ -196,6 +196,7 @@ public class JobTests : GameTest
 		Assert.True(GameModel.PlaceTutorialFinished);
 		Do("press Clear", "wait 0.1");
 		Assert.DoesNotContain(Units(false), u => u.name.StartsWith("Archer"));
+		Assert.DoesNotContain(GameModel.AllyAllUnits.Concat(GameModel.PlayerAllUnits), u => u == null); // none left for the enemy to aim at
 		Assert.Equal(((int)(gold * 7.4f)).ToString(), TextOf("gold text"));
 	}
 
