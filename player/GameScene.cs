@@ -98,7 +98,7 @@ public static class GameScene
 		var groundRenderer = Obj("Ground", terrain.transform).AddComponent<MeshRenderer>();
 		Add<TerrainVisuals>(terrain, "_groundMaterials", new[] { new Material { name = "Ground" } }, "_terrainRenderers", new[] { groundRenderer });
 		Obj("Directional Light").AddComponent<Light>();
-		Add<AmbientLightSettings>(Obj("AmbientLight"));
+		Add<AmbientLightSettings>(Obj("AmbientLight"), "lightDirectionalColor", new Color(1f, 0.95f, 0.85f), "lightDirectionalIntensity", 0.8f);
 		var visuals = Obj("SceneVisuals");
 		Add<SceneVisuals>(visuals);
 		Add<SetFogNBackground>(visuals);

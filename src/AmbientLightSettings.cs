@@ -33,9 +33,17 @@ public class AmbientLightSettings : MonoBehaviour
     {
         Camera.main.backgroundColor = backgroundColor;
         RenderSettings.ambientIntensity = ambientIntensity;
-        Light directionalLight = GameObject.Find("Directional Light").GetComponent<Light>();
+        GameObject directionalLightObject = GameObject.Find("Directional Light");
+        if (directionalLightObject != null)
+        {
+            Light directionalLight = directionalLightObject.GetComponent<Light>();
+            directionalLight.color = lightDirectionalColor;
+            directionalLight.intensity = lightDirectionalIntensity;
+        }
+        RenderSettings.ambientLight = ambientLight;
 
         RenderSettings.fog = useFog;
+        RenderSettings.fogColor = fogColor;
         RenderSettings.fogMode = _fogMode;
         RenderSettings.fogStartDistance = fogStart;
         RenderSettings.fogEndDistance = fogEnd;

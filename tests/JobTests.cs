@@ -151,6 +151,8 @@ public class JobTests : GameTest
 		Assert.True(Object("ObstaclesGenerator").transform.childCount > 0);
 		Assert.Equal(8, Engine.SceneObjects.Count(go => go.name.StartsWith("Gold0")));
 		Assert.Equal(GameModel.BackgroundType, Object("ObstaclesGenerator").GetComponent<ObstacleGeneratorRoot>().BackgroundType);
+		var light = Object("Directional Light").GetComponent<Light>();
+		Assert.Equal((new Color(1f, 0.95f, 0.85f), 0.8f), (light.color, light.intensity)); // AmbientLightSettings
 	}
 
 	[Fact] // 8

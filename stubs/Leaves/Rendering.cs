@@ -56,7 +56,11 @@ namespace UnityEngine
 
 	public class MeshFilter : Component { public Mesh sharedMesh; }
 
-	public class Light : Behaviour { }
+	public class Light : Behaviour
+	{
+		public Color color = Color.white;
+		public float intensity = 1f;
+	}
 
 	public enum FogMode { Linear = 1, ExponentialSquared = 3 }
 
@@ -66,6 +70,7 @@ namespace UnityEngine
 		public static FogMode fogMode = FogMode.ExponentialSquared;
 		public static float fogDensity = 0.01f, fogStartDistance, fogEndDistance = 300f, ambientIntensity = 1f;
 		public static Material skybox;
+		public static Color fogColor, ambientLight;
 	}
 
 	public static class QualitySettings
