@@ -214,10 +214,6 @@ public class GameController : MonoBehaviour
 	public void OnBattlePlay()
     {
         PinchZoom.Instance.enabled = true;
-		GameUI.Instance.SetBlackLoadingTemp();
-
-		GameModel.GameStarted = true;
-		Time.timeScale = GameModel.GameSpeed;
 
 
 		if (GameModel.Level > 10)
@@ -232,6 +228,11 @@ public class GameController : MonoBehaviour
 		}
 		else
 		{
+			GameUI.Instance.SetBlackLoadingTemp();
+
+			GameModel.GameStarted = true;
+			Time.timeScale = GameModel.GameSpeed;
+
 			int currentEnemyArmyIndex = GameModel.Level;
 
 
