@@ -54,6 +54,7 @@ public class MapScreenController : MonoBehaviour {
         if (currentLanguage!= defaultLanguage)
         {
 	        SceneManager.LoadScene (SceneManager.GetActiveScene ().name);
+	        return;
         }
 
 		AnalyticsIntegration.Init ();
