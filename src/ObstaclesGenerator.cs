@@ -111,6 +111,9 @@ public class ObstaclesGenerator : MonoBehaviour {
 				if (_translateSmallY) {
 					pos.y = pos.y + Random.value*0.01f;
 				}
+				if (_obstaclesPrefabs[num] == null) {
+					return;
+				}
 				GameObject go = (GameObject) Instantiate(_obstaclesPrefabs[num],pos,Quaternion.identity);
 				if (_random90Degree && Random.value > 0.5f) {
 					
