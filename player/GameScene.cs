@@ -88,7 +88,7 @@ public static class GameScene
 		At("EnemyGate", enemy, 130, 0, "Enemy spawn position");
 		Add<Castle>(Obj("Castle", enemy, "Enemy Castle"), "lives", 1000, "_victoryOnDestroy", true);
 		var inertia = Add<Inertia>(camera.gameObject, "refObject", rig.transform, "_minXPos", At("CameraMinX", player, -120),
-			"_maxXPos", At("CameraMaxX", enemy, 130), "_minZPos", At("CameraMinZ", null, 0, -120), "_maxZPos", At("CameraMaxZ", null, 0, 0));
+			"_maxXPos", At("CameraMaxX", enemy, 130), "_minZPos", At("CameraMinZ", null, 0, -120), "_maxZPos", At("CameraMaxZ", null, 0, 0), "lerpSpeed", 1f);
 		var moveCamera = Add<MoveCamera>(camera.gameObject, "_root", rig.transform, "inertia", inertia);
 
 		// The ground that taps and move orders hit (its top just under y = 0), scenery and light.

@@ -166,7 +166,7 @@ public class Inertia : MonoBehaviour {
 					speed.y = 0;
 				}
 				if (refObjectPos.x < _maxXPos.position.x) {
-					if(refObjectPos.x > _minZPos.position.x) {
+					if(refObjectPos.x > _minXPos.position.x) {
 						refObject.Translate(-speed.x,speed.y*10*Time.deltaTime,speed.y*10*Time.deltaTime);
 					}
 				}
@@ -197,8 +197,8 @@ public class Inertia : MonoBehaviour {
 					}
 				}
 				float step = Time.deltaTime*lerpSpeed;
-				// The device fling eases toward zero by a fraction of Time.deltaTime each frame.
-				speed = Vector3.Lerp(speed,Vector3.zero, Time.deltaTime);
+				// The device fling eases toward zero at lerpSpeed, as in the editor.
+				speed = Vector3.Lerp(speed,Vector3.zero, step);
 			}
 			// For 0.2 s after entering FPS mode all motion is cleared, so a drag in progress does
 			// not carry into the new view.
@@ -268,14 +268,14 @@ public class Inertia : MonoBehaviour {
 					transform.position = new Vector3(_maxXPos.position.x,transform.position.y,transform.position.z);
 					
 				}
-				if (transform.position.z < _minZPos.position.z && speed.z > 0) {
-					speed.z = 0;
+				if (transform.position.z < _minZPos.position.z && speed.y > 0) {
+					speed.y = 0;
 					avgSpeed = Vector3.zero;
 					transform.position = new Vector3(transform.position.x,transform.position.y,_minZPos.position.z);
 					
 				}
-				if (transform.position.z > _maxZPos.position.x && speed.z < 0) {
-					speed.z = 0;
+				if (transform.position.z > _maxZPos.position.z && speed.y < 0) {
+					speed.y = 0;
 					avgSpeed = Vector3.zero;
 					transform.position = new Vector3(transform.position.x,transform.position.y,_maxZPos.position.z);
 					
