@@ -41,6 +41,7 @@ public class AnimatedSprite : MonoBehaviour
                 else
                 {
                     _index = 0;
+                    _spriteRenderer.sprite = _sprites[_index];
                 }
             }
             else
