@@ -91,6 +91,9 @@ public class JobTests : GameTest
 		Assert.Equal(1, GameModel.CurrentLocationIndex);
 		Assert.Equal("Mission 0", TextOf("Mission"));
 		Assert.Equal(3, Object("Character buttons").transform.childCount); // the mission's unit types
+		Engine.LoadScene("Map");
+		Do("press Location1", "press LocationNew0", "press Start"); // the older button's mission, not the one picked before
+		Assert.Equal("Destroy the Obrisal Dynasty", GameModel.LocationInfo.MissionText);
 	}
 
 	[Fact] // 5
