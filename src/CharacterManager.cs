@@ -4,9 +4,9 @@
  * indexes into troops, and two lists built alongside the buttons share those same indexes.
  * _characterBuildAction switches between an idle no-op and a countdown step, and
  * NextCharacterBuildStart is the only place that starts the countdown. selectedUnit is shared
- * state: the parameterless SpawnCharacter reads it, so the countdown overwrites it with the queue
- * head before spawning. The class also toggles selection mode, flashes a gold warning and shows
- * added gold.
+ * state: the parameterless SpawnCharacter reads it, so the countdown sets it to the queue head
+ * while spawning and then gives the player's selection back. The class also toggles selection
+ * mode, flashes a gold warning and shows added gold.
  */
 using UnityEngine;
 using System.Collections;
@@ -275,12 +275,14 @@ public class CharacterManager : MonoBehaviour
         if(_currentCharacterBuildTimeRemaining < 0)
         {
             
-            // SpawnCharacter reads selectedUnit, so the head's type is copied there first. This
-            // replaces whatever the player had selected.
+            // SpawnCharacter reads selectedUnit, so the head's type is copied there first, and the
+            // player's selection is put back afterwards for the next placement on the grid.
+            int playerSelectedUnit = selectedUnit;
             selectedUnit = buildQueue[0];
 
 
             SpawnCharacter();
+            selectedUnit = playerSelectedUnit;
 
             // The entry is removed even when SpawnCharacter returns early on game over, so that
             // gold is not returned.

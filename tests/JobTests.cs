@@ -203,6 +203,8 @@ public class JobTests : GameTest
 		Assert.DoesNotContain(Units(false), u => u.name.StartsWith("Archer"));
 		Assert.DoesNotContain(GameModel.AllyAllUnits.Concat(GameModel.PlayerAllUnits), u => u == null); // none left for the enemy to aim at
 		Assert.Equal(((int)(gold * 7.4f)).ToString(), TextOf("gold text"));
+		Do("press 1", "press Archer", "wait 3", "tap -100 0"); // a soldier leaves the gate meanwhile
+		Assert.Single(Units(false), u => u.name.StartsWith("Archer"));
 	}
 
 	[Fact] // 10
