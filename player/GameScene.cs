@@ -88,7 +88,7 @@ public static class GameScene
 		At("EnemyGate", enemy, 130, 0, "Enemy spawn position");
 		Add<Castle>(Obj("Castle", enemy, "Enemy Castle"), "lives", 1000, "_victoryOnDestroy", true);
 		var inertia = Add<Inertia>(camera.gameObject, "refObject", rig.transform, "_minXPos", At("CameraMinX", player, -120),
-			"_maxXPos", At("CameraMaxX", enemy, 130), "_minZPos", At("CameraMinZ", null, 0, -120), "_maxZPos", At("CameraMaxZ", null, 0, 0));
+			"_maxXPos", At("CameraMaxX", enemy, 130), "_minZPos", At("CameraMinZ", null, 0, -120), "_maxZPos", At("CameraMaxZ", null, 0, 0), "lerpSpeed", 1f);
 		var moveCamera = Add<MoveCamera>(camera.gameObject, "_root", rig.transform, "inertia", inertia);
 
 		// The ground that taps and move orders hit (its top just under y = 0), scenery and light.
@@ -98,7 +98,7 @@ public static class GameScene
 		var groundRenderer = Obj("Ground", terrain.transform).AddComponent<MeshRenderer>();
 		Add<TerrainVisuals>(terrain, "_groundMaterials", new[] { new Material { name = "Ground" } }, "_terrainRenderers", new[] { groundRenderer });
 		Obj("Directional Light").AddComponent<Light>();
-		Add<AmbientLightSettings>(Obj("AmbientLight"));
+		Add<AmbientLightSettings>(Obj("AmbientLight"), "lightDirectionalColor", new Color(1f, 0.95f, 0.85f), "lightDirectionalIntensity", 0.8f);
 		var visuals = Obj("SceneVisuals");
 		Add<SceneVisuals>(visuals);
 		Add<SetFogNBackground>(visuals);

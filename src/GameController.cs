@@ -200,6 +200,9 @@ public class GameController : MonoBehaviour
 		{
 			GameObject go = GameModel.PlayerTroops [i].gameObject;
 			GameModel.PlayerTroops.Remove(go.transform);
+			GameModel.AllyAllUnits.Remove(go);
+			GameModel.PlayerAllUnits.Remove(go);
+			GameModel.PlayerTanks.Remove(go);
 			Destroy(go);
 		}
 
@@ -211,10 +214,6 @@ public class GameController : MonoBehaviour
 	public void OnBattlePlay()
     {
         PinchZoom.Instance.enabled = true;
-		GameUI.Instance.SetBlackLoadingTemp();
-
-		GameModel.GameStarted = true;
-		Time.timeScale = GameModel.GameSpeed;
 
 
 		if (GameModel.Level > 10)
@@ -229,6 +228,11 @@ public class GameController : MonoBehaviour
 		}
 		else
 		{
+			GameUI.Instance.SetBlackLoadingTemp();
+
+			GameModel.GameStarted = true;
+			Time.timeScale = GameModel.GameSpeed;
+
 			int currentEnemyArmyIndex = GameModel.Level;
 
 

@@ -91,6 +91,9 @@ public class JobTests : GameTest
 		Assert.Equal(1, GameModel.CurrentLocationIndex);
 		Assert.Equal("Mission 0", TextOf("Mission"));
 		Assert.Equal(3, Object("Character buttons").transform.childCount); // the mission's unit types
+		Engine.LoadScene("Map");
+		Do("press Location1", "press LocationNew0", "press Start"); // the older button's mission, not the one picked before
+		Assert.Equal("Destroy the Obrisal Dynasty", GameModel.LocationInfo.MissionText);
 	}
 
 	[Fact] // 5
@@ -151,6 +154,8 @@ public class JobTests : GameTest
 		Assert.True(Object("ObstaclesGenerator").transform.childCount > 0);
 		Assert.Equal(8, Engine.SceneObjects.Count(go => go.name.StartsWith("Gold0")));
 		Assert.Equal(GameModel.BackgroundType, Object("ObstaclesGenerator").GetComponent<ObstacleGeneratorRoot>().BackgroundType);
+		var light = Object("Directional Light").GetComponent<Light>();
+		Assert.Equal((new Color(1f, 0.95f, 0.85f), 0.8f), (light.color, light.intensity)); // AmbientLightSettings
 	}
 
 	[Fact] // 8
@@ -196,7 +201,10 @@ public class JobTests : GameTest
 		Assert.True(GameModel.PlaceTutorialFinished);
 		Do("press Clear", "wait 0.1");
 		Assert.DoesNotContain(Units(false), u => u.name.StartsWith("Archer"));
+		Assert.DoesNotContain(GameModel.AllyAllUnits.Concat(GameModel.PlayerAllUnits), u => u == null); // none left for the enemy to aim at
 		Assert.Equal(((int)(gold * 7.4f)).ToString(), TextOf("gold text"));
+		Do("press 1", "press Archer", "wait 3", "tap -100 0"); // a soldier leaves the gate meanwhile
+		Assert.Single(Units(false), u => u.name.StartsWith("Archer"));
 	}
 
 	[Fact] // 10
