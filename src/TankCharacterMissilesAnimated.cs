@@ -487,6 +487,8 @@ public class TankCharacterMissilesAnimated : BaseCharacter
         }
         else
         {
+            // Disabled, the dying tank stops updating, so Death runs once while the clip plays.
+            enabled = false;
             if (DEATH != string.Empty)
             {
                 DestroyAfterTime deathTimer = gameObject.AddComponent<DestroyAfterTime>();

@@ -129,6 +129,23 @@ public class RuleTests : GameTest
 		Assert.Equal(enemy ? 1 : 0, Manager.enemiesKilled);
 	}
 
+	// A mech with no wreck to leave plays its death clip: it dies once, and an order meanwhile no longer reaches it.
+	[Fact]
+	public void MechWithoutAWreckDiesOnceWhileItsDeathClipPlays()
+	{
+		StartMission();
+		var mech = (TankCharacterMissilesAnimated)Spawn("MechDarkC", 0, true);
+		mech.DestoyedPrefab = null;
+		Do("wait 0.1");
+		mech.Damage(mech.lives + 1);
+		Do("wait 1");
+		GameModel.OnOpponentSelectAttackInvoke();
+		Assert.DoesNotContain(mech.GetComponentsInChildren<scrollinguvs.ScrollingUVs>(), t => t.enabled); // it does not drive off
+		Do("wait 1.2");
+		Assert.True(mech == null);
+		Assert.Equal(1, Manager.enemiesKilled);
+	}
+
 	[Theory]
 	[InlineData("enemies dead", true, false)]
 	[InlineData("enemy castle destroyed", true, false)]
