@@ -219,8 +219,7 @@ public class TankCharacterAnimated : BaseCharacter
         _action = ActionWait;
 
         _aiTimer = 0f;
-        // The turret stops tracking while waiting; only the second branch of ActionWait turns it
-        // back on.
+        // The turret stops tracking while waiting; both ways out of ActionWait turn it back on.
         if (TurretAI != null)
         {
             TurretAI.enabled = false;
@@ -250,6 +249,10 @@ public class TankCharacterAnimated : BaseCharacter
             // About a 45% chance to resume moving regardless of blockers.
             if (UnityEngine.Random.value > 0.55f)
             {
+                if (TurretAI != null)
+                {
+                    TurretAI.enabled = true;
+                }
                 StartActionMovingToOpponent();
             }
 
@@ -520,6 +523,7 @@ public class TankCharacterAnimated : BaseCharacter
             if (allies && !_largeFlank)
             {
                 StartActionWait();
+                return;
             }
             else
             {
@@ -534,6 +538,7 @@ public class TankCharacterAnimated : BaseCharacter
                 {
                     PlayAnimationSafe(IDLE);
                 }
+                _oldPos = transform.position;
                 agent.speed = _startSpeed;
                 if (_scrollingUVsAll != null)
                 {

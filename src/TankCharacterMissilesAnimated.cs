@@ -589,8 +589,8 @@ public class TankCharacterMissilesAnimated : BaseCharacter
     }
     /// <summary>
     /// After 2 or 3 seconds there is a 45% chance to resume moving regardless of blockers.
-    /// Otherwise it resumes, re-enabling the turret, only if the front is clear; if it is still
-    /// blocked, the timer restarts for another full wait.
+    /// Otherwise it resumes only if the front is clear; if it is still blocked, the timer restarts
+    /// for another full wait. Either way out re-enables the turret.
     /// </summary>
     void ActionWait()
     {
@@ -600,6 +600,10 @@ public class TankCharacterMissilesAnimated : BaseCharacter
             _aiTimer = 0;
             if (UnityEngine.Random.value > 0.55f)
             {
+                if (TurretAI != null)
+                {
+                    TurretAI.enabled = true;
+                }
                 StartActionMovingToOpponent();
             }
             else
@@ -647,6 +651,7 @@ public class TankCharacterMissilesAnimated : BaseCharacter
             {
                
                 StartActionWait();
+                return;
             }
             else
             {

@@ -146,6 +146,28 @@ public class RuleTests : GameTest
 		Assert.Equal(1, Manager.enemiesKilled);
 	}
 
+	// A mech held up by a faster tank just ahead waits, then drives on with its turret aiming again; beside the ally
+	// tank, which holds its place, an opponent's mech stands idle between its shots.
+	[Fact]
+	public void MechWaitsBehindATankAheadAndStandsIdleBesideItsTarget()
+	{
+		StartMission();
+		var mech = (TankCharacterAnimated)Spawn("MechDarkA", -60, false);
+		Do("wait 0.1");
+		Spawn("DarkTankDroneS", -46, false);
+		Do("wait 0.1", "press Attack", "wait 1");
+		Assert.Equal(-60, mech.transform.position.x, 1);
+		Assert.True(WaitUntil(() => mech.transform.position.x > -59, 10));
+		Assert.True(mech.TurretAI.enabled);
+		StartMission();
+		var enemyMech = Spawn("MechDarkA", -110, true); // 39 from the ally tank
+		Do("wait 0.1");
+		GameModel.OnOpponentSelectAttackInvoke();
+		Do("wait 8");
+		Assert.True(Vector3.Distance(enemyMech.transform.position, Object("AllySpawn").transform.position) < 5);
+		Assert.Equal("Idle", enemyMech.GetComponentInChildren<Animation>().clip.name);
+	}
+
 	[Theory]
 	[InlineData("enemies dead", true, false)]
 	[InlineData("enemy castle destroyed", true, false)]
