@@ -319,6 +319,7 @@ public class TankCharacter : BaseCharacter
         {
             if (!agent.isOnNavMesh)
             {
+                StartActionIdle();
                 Death();
                 return;
             }

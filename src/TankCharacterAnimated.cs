@@ -471,6 +471,7 @@ public class TankCharacterAnimated : BaseCharacter
             // A tank that cannot path on the nav mesh is destroyed rather than left stuck.
             if (!agent.isOnNavMesh)
             {
+                StartActionIdle();
                 Death();
                 return;
             }

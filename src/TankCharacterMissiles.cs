@@ -294,6 +294,7 @@ public class TankCharacterMissiles : BaseCharacter
             // mesh.
             if (!agent.isOnNavMesh)
             {
+                StartActionIdle();
                 Death();
                 return;
             }

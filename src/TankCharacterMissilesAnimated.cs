@@ -511,6 +511,7 @@ public class TankCharacterMissilesAnimated : BaseCharacter
         {
             if (!agent.isOnNavMesh)
             {
+                StartActionIdle();
                 Death();
                 return;
             }
