@@ -150,7 +150,8 @@ public class TankCharacter : BaseCharacter
 
         SetTreadTrails(false);
 
-        GameModel.PlayerTanks.Add(this.gameObject);
+        if (!IsEnemy())
+            GameModel.PlayerTanks.Add(this.gameObject);
 
         this.gameObject.AddComponent<RemoveNearbyFormationButtons>();
         Debug.Log(" TANK ONSTART ");

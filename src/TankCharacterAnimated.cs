@@ -285,9 +285,9 @@ public class TankCharacterAnimated : BaseCharacter
             FiringParticles.gameObject.SetActive(false);
 
 
-        // Every tank, regardless of side, is added to this list; DeathQuiet and part of Death
-        // remove it again.
-        GameModel.PlayerTanks.Add(gameObject);
+        // The player side's tanks are added to this list; Death and DeathQuiet remove them again.
+        if (!IsEnemy())
+            GameModel.PlayerTanks.Add(gameObject);
 
         gameObject.AddComponent<RemoveNearbyFormationButtons>();
 
@@ -418,6 +418,7 @@ public class TankCharacterAnimated : BaseCharacter
 
     public void Death()
     {
+        GameModel.PlayerTanks.Remove(gameObject);
         GameSounds.Instance.PlaySplatSounds(transform.position);
         if (IsAlly())
         {
@@ -431,7 +432,6 @@ public class TankCharacterAnimated : BaseCharacter
         else
         {
             GameModel.RegisterPlayerTroopDeath(transform);
-            GameModel.PlayerTanks.Remove(gameObject);
         }
 
 

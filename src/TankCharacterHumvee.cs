@@ -155,9 +155,10 @@ public class TankCharacterHumvee : BaseCharacter
         }
 
 
-        // The unit joins this list whatever its side, and both Death and DeathQuiet remove it
+        // A unit of the player's side joins this list, and both Death and DeathQuiet remove it
         // again.
-        GameModel.PlayerTanks.Add(gameObject);
+        if (!IsEnemy())
+            GameModel.PlayerTanks.Add(gameObject);
 
         if (_turretAnimator != null)
         {
@@ -630,8 +631,8 @@ public class TankCharacterHumvee : BaseCharacter
             else
             {
 
-                // PlayerTanks holds these tanks of either side, so fewer than three of them makes
-                // the player side immune to ramming.
+                // Fewer than three tanks in PlayerTanks, the player side's, makes it immune to
+                // ramming.
                 if (GameModel.PlayerTanks.Count < 3)
                     impactMult *= 0;
 

@@ -117,7 +117,8 @@ public class TankCharacterMissiles : BaseCharacter
         IsTank = true;
         SetTreadTrails(false);
 
-        GameModel.PlayerTanks.Add(gameObject);
+        if (!IsEnemy())
+            GameModel.PlayerTanks.Add(gameObject);
 
 
         gameObject.AddComponent<RemoveNearbyFormationButtons>();
@@ -240,7 +241,7 @@ public class TankCharacterMissiles : BaseCharacter
     public void Death()
     {
         Vector3 fxPos = new Vector3(transform.position.x, transform.position.y + 4, transform.position.z);
-
+        GameModel.PlayerTanks.Remove(gameObject);
         GameSounds.Instance.PlaySplatSounds(transform.position);
         if (IsAlly())
         {
@@ -254,7 +255,6 @@ public class TankCharacterMissiles : BaseCharacter
         else
         {
             GameModel.RegisterPlayerTroopDeath(transform);
-            GameModel.PlayerTanks.Remove(gameObject);
         }
         // Example: with three damaged states, integer Random.Range(0, 3) picks 0, 1 or 2. The
         // explosion appears at fxPos, 4 units above the unit.

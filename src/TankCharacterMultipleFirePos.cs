@@ -158,7 +158,8 @@ public class TankCharacterMultipleFirePos : BaseCharacter
         SetTreadTrails(false);
 
 
-        GameModel.PlayerTanks.Add(gameObject);
+        if (!IsEnemy())
+            GameModel.PlayerTanks.Add(gameObject);
         gameObject.AddComponent<RemoveNearbyFormationButtons>();
         Debug.Log(" TANK ONSTART ");
 

@@ -139,7 +139,8 @@ public class TankCharacterNoTurret : BaseCharacter
         SetTreadTrails(false);
 
 
-        GameModel.PlayerTanks.Add(gameObject);
+        if (!IsEnemy())
+            GameModel.PlayerTanks.Add(gameObject);
         gameObject.AddComponent<RemoveNearbyFormationButtons>();
         Debug.Log(" TANK ONSTART ");
 
