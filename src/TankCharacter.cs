@@ -130,7 +130,7 @@ public class TankCharacter : BaseCharacter
     public override void OnUpdate()
     {
         _action();
-        if (lives<0) Death();
+        if (lives<=0) Death();
         transform.position = new Vector3(transform.position.x, _startY, transform.position.z);
     }
 

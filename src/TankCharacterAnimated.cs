@@ -178,8 +178,8 @@ public class TankCharacterAnimated : BaseCharacter
         // Runs the current state; OnStart assigns it through RecieveCommandAttack or
         // StartActionIdle.
         _action();
-        // Strictly below zero, so a tank at exactly 0 lives survives this frame.
-        if (lives < 0)
+        // At zero lives or below the tank dies.
+        if (lives <= 0)
             Death();
 
         // Pins the height to the spawn height each frame so agent or physics movement never

@@ -4,7 +4,7 @@
  * idle. The attack command switches to the moving state, which on each refresh picks a target,
  * pauses when friendly units crowd its front, and either fires or steers the agent toward the
  * target plus a random sideways offset. Firing spawns a shot effect and waits five to six seconds
- * before moving again. OnUpdate runs the current state, kills the unit once lives drops below zero
+ * before moving again. OnUpdate runs the current state, kills the unit once lives drops to zero
  * and pins its height, while trigger contacts with the other side trade lives.
  */
 using System;
@@ -132,9 +132,8 @@ public class TankCharacterHumvee : BaseCharacter
     {
         _action();
 
-        // Only a strictly negative value kills, and only while the game model allows deaths, so a
-        // unit at exactly zero lives stays alive.
-        if (lives < 0 && GameModel.CharactersCanDie)
+        // Zero lives or below kills, but only while the game model allows deaths.
+        if (lives <= 0 && GameModel.CharactersCanDie)
         {
             Death();
         }

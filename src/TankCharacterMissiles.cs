@@ -104,8 +104,8 @@ public class TankCharacterMissiles : BaseCharacter
         if (currentTargetTankFar != null)
         {
         }
-        // Lives must fall strictly below zero, and deaths must be enabled in the game model.
-        if (lives < 0 && GameModel.CharactersCanDie)
+        // Lives must fall to zero or below, and deaths must be enabled in the game model.
+        if (lives <= 0 && GameModel.CharactersCanDie)
         {
             Death();
         }

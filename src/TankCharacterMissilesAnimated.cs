@@ -229,9 +229,8 @@ public class TankCharacterMissilesAnimated : BaseCharacter
         if (currentTargetTankFar != null)
         {
         }
-        // Death needs lives strictly below zero, so exactly zero still lives, and the global flag
-        // can suspend all deaths.
-        if (lives < 0 && GameModel.CharactersCanDie)
+        // Death comes at zero lives or below, and the global flag can suspend all deaths.
+        if (lives <= 0 && GameModel.CharactersCanDie)
         {
             Death();
         }

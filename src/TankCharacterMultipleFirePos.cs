@@ -139,9 +139,9 @@ public class TankCharacterMultipleFirePos : BaseCharacter
         _action();
 
 
-        // Death needs lives strictly below zero, so exactly 0 survives, and only while
-        // GameModel.CharactersCanDie allows it.
-        if (lives < 0 && GameModel.CharactersCanDie)
+        // Death needs lives at zero or below, and only while GameModel.CharactersCanDie allows
+        // it.
+        if (lives <= 0 && GameModel.CharactersCanDie)
         {
             Death();
         }

@@ -4,7 +4,7 @@
  * timer toward currentTarget and sidesteps when a same-side unit crowds FrontPoint. A shot needs
  * three things: an opponent within 25 units of FiringArea, a clear line from UpdateCanSeeOpponent
  * and an elapsed cooldown. The shot drops an exploding shell carrying DamageMultiplier on the
- * target. The tank dies whenever lives falls below zero.
+ * target. The tank dies whenever lives falls to zero or below.
  */
 using System;
 using System.Collections.Generic;
@@ -122,9 +122,8 @@ public class TankCharacterNoTurret : BaseCharacter
         {
         }
 
-        // No GameModel.CharactersCanDie check here; any value below zero kills, while exactly 0
-        // survives.
-        if (lives < 0)
+        // No GameModel.CharactersCanDie check here; zero or any value below kills.
+        if (lives <= 0)
         {
             Death();
         }
