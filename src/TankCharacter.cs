@@ -76,6 +76,7 @@ public class TankCharacter : BaseCharacter
     void NewFlank()
     {
         _flank = Vector3.zero;
+        _largeFlank = false;
 
         if (TurretAI != null)
         {

@@ -87,8 +87,8 @@ public class TankCharacterAnimated : BaseCharacter
     [SerializeField]
     Rigidbody _rigidbody;
     /// <summary>
-    /// Set by NewFlank when allies are close in front; while true, allies ahead no longer send the
-    /// tank into the wait state.
+    /// Set by NewFlank when allies are close in front, cleared by the next NewFlank without them;
+    /// while true, allies ahead no longer send the tank into the wait state.
     /// </summary>
     bool _largeFlank;
     /// <summary>
@@ -110,6 +110,7 @@ public class TankCharacterAnimated : BaseCharacter
     void NewFlank()
     {
         _flank = Vector3.zero;
+        _largeFlank = false;
         if (TurretAI != null)
         {
             if (currentTargetTankNear != null)
