@@ -457,9 +457,12 @@ public class TankCharacter : BaseCharacter
     public void StartActionShooting()
     {
         _action = ActionShooting;
-        FiringParticles.gameObject.SetActive(true);
+        if (FiringParticles != null)
+        {
+            FiringParticles.gameObject.SetActive(true);
 
-        FiringParticles.Play();
+            FiringParticles.Play();
+        }
 
         AmmoCurrent -= 1;
         _attackCooldownTimer = 0;

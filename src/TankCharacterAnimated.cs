@@ -626,9 +626,12 @@ public class TankCharacterAnimated : BaseCharacter
     {
 
         _action = ActionShooting;
-        FiringParticles.gameObject.SetActive(true);
+        if (FiringParticles != null)
+        {
+            FiringParticles.gameObject.SetActive(true);
 
-        FiringParticles.Play();
+            FiringParticles.Play();
+        }
         AmmoCurrent--;
         _attackCooldownTimer = 0f;
         // Gives a state length between 5 and 6 seconds; ActionShooting measures it with _aiTimer,
@@ -662,7 +665,8 @@ public class TankCharacterAnimated : BaseCharacter
         _aiTimer += Time.deltaTime;
         if (_aiTimer > _shootCooldownTimerMax)
         {
-            FiringParticles.gameObject.SetActive(false);
+            if (FiringParticles != null)
+                FiringParticles.gameObject.SetActive(false);
             StartActionMovingToOpponent();
         }
     }
