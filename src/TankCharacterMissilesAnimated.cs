@@ -623,7 +623,7 @@ public class TankCharacterMissilesAnimated : BaseCharacter
     }
     /// <summary>
     /// Called every frame, but decides only when _aiTimer passes _aiRefresh. Order per decision:
-    /// visibility check, NavMesh check, target search, wait-or-move choice, then shoot or set a
+    /// NavMesh check, target search, visibility check, wait-or-move choice, then shoot or set a
     /// destination.
     /// </summary>
     public void ActionMovingToOpponent()
@@ -635,9 +635,6 @@ public class TankCharacterMissilesAnimated : BaseCharacter
         if (_aiTimer > _aiRefresh)
         {
 
-            // Visibility is computed before findCurrentOpponentTank, so it is judged against the
-            // target from the previous decision.
-            UpdateCanSeeOpponent();
             if (!agent.isOnNavMesh)
             {
                 Death();
@@ -645,6 +642,8 @@ public class TankCharacterMissilesAnimated : BaseCharacter
               
             }
             findCurrentOpponentTank();
+            // Visibility is judged against the target just chosen.
+            UpdateCanSeeOpponent();
 
             bool alliesAheadAvailable = AreAlliesInFront();
             if (alliesAheadAvailable&&!_largeFlank)

@@ -271,13 +271,13 @@ public class TankCharacterNoTurret : BaseCharacter
 
         if (_aiTimer > _aiRefresh)
         {
-            UpdateCanSeeOpponent();
             if (!agent.isOnNavMesh)
             {
                 Death();
                 return;
             }
             findCurrentOpponent();
+            UpdateCanSeeOpponent();
             // Blocked when a same-side unit other than this one is within 11 units of FrontPoint;
             // the tank stops but still picks a destination below.
             bool r = AreAlliesInFront();
