@@ -76,6 +76,7 @@ public class TankCharacter : BaseCharacter
     void NewFlank()
     {
         _flank = Vector3.zero;
+        _largeFlank = false;
 
         if (TurretAI != null)
         {
@@ -114,13 +115,23 @@ public class TankCharacter : BaseCharacter
 
     public override void OnDisableBaseCharacter()
     {
-       
+        if (IsEnemy()) {
+            GameModel.OnOpponentAttackStart -= RecieveCommandAttack;
+            GameModel.OnOpponentDefenseStart -= RecieveCommandDefense;
+            GameModel.OnOpponentIdleStart -= RecieveCommandIdle;
+        }
+        else {
+            GameModel.OnPlayerAttackStart -= RecieveCommandAttack;
+            GameModel.OnPlayerDefenseStart -= RecieveCommandDefense;
+            GameModel.OnPlayerIdleStart -= RecieveCommandIdle;
+            GameModel.OnPlayerWin -= OnPlayerWin;
+        }
     }
 
     public override void OnUpdate()
     {
         _action();
-        if (lives<0) Death();
+        if (lives<=0) Death();
         transform.position = new Vector3(transform.position.x, _startY, transform.position.z);
     }
 
@@ -140,7 +151,8 @@ public class TankCharacter : BaseCharacter
 
         SetTreadTrails(false);
 
-        GameModel.PlayerTanks.Add(this.gameObject);
+        if (!IsEnemy())
+            GameModel.PlayerTanks.Add(this.gameObject);
 
         this.gameObject.AddComponent<RemoveNearbyFormationButtons>();
         Debug.Log(" TANK ONSTART ");
@@ -309,6 +321,7 @@ public class TankCharacter : BaseCharacter
         {
             if (!agent.isOnNavMesh)
             {
+                StartActionIdle();
                 Death();
                 return;
             }
@@ -444,9 +457,12 @@ public class TankCharacter : BaseCharacter
     public void StartActionShooting()
     {
         _action = ActionShooting;
-        FiringParticles.gameObject.SetActive(true);
+        if (FiringParticles != null)
+        {
+            FiringParticles.gameObject.SetActive(true);
 
-        FiringParticles.Play();
+            FiringParticles.Play();
+        }
 
         AmmoCurrent -= 1;
         _attackCooldownTimer = 0;

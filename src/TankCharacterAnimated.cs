@@ -87,8 +87,8 @@ public class TankCharacterAnimated : BaseCharacter
     [SerializeField]
     Rigidbody _rigidbody;
     /// <summary>
-    /// Set by NewFlank when allies are close in front; while true, allies ahead no longer send the
-    /// tank into the wait state.
+    /// Set by NewFlank when allies are close in front, cleared by the next NewFlank without them;
+    /// while true, allies ahead no longer send the tank into the wait state.
     /// </summary>
     bool _largeFlank;
     /// <summary>
@@ -110,6 +110,7 @@ public class TankCharacterAnimated : BaseCharacter
     void NewFlank()
     {
         _flank = Vector3.zero;
+        _largeFlank = false;
         if (TurretAI != null)
         {
             if (currentTargetTankNear != null)
@@ -155,7 +156,19 @@ public class TankCharacterAnimated : BaseCharacter
     **/
     public override void OnDisableBaseCharacter()
     {
-
+        if (IsEnemy())
+        {
+            GameModel.OnOpponentAttackStart -= RecieveCommandAttack;
+            GameModel.OnOpponentDefenseStart -= RecieveCommandDefense;
+            GameModel.OnOpponentIdleStart -= RecieveCommandIdle;
+        }
+        else
+        {
+            GameModel.OnPlayerAttackStart -= RecieveCommandAttack;
+            GameModel.OnPlayerDefenseStart -= RecieveCommandDefense;
+            GameModel.OnPlayerIdleStart -= RecieveCommandIdle;
+            GameModel.OnPlayerWin -= OnPlayerWin;
+        }
     }
 
     /**
@@ -166,8 +179,8 @@ public class TankCharacterAnimated : BaseCharacter
         // Runs the current state; OnStart assigns it through RecieveCommandAttack or
         // StartActionIdle.
         _action();
-        // Strictly below zero, so a tank at exactly 0 lives survives this frame.
-        if (lives < 0)
+        // At zero lives or below the tank dies.
+        if (lives <= 0)
             Death();
 
         // Pins the height to the spawn height each frame so agent or physics movement never
@@ -207,8 +220,7 @@ public class TankCharacterAnimated : BaseCharacter
         _action = ActionWait;
 
         _aiTimer = 0f;
-        // The turret stops tracking while waiting; only the second branch of ActionWait turns it
-        // back on.
+        // The turret stops tracking while waiting; both ways out of ActionWait turn it back on.
         if (TurretAI != null)
         {
             TurretAI.enabled = false;
@@ -238,6 +250,10 @@ public class TankCharacterAnimated : BaseCharacter
             // About a 45% chance to resume moving regardless of blockers.
             if (UnityEngine.Random.value > 0.55f)
             {
+                if (TurretAI != null)
+                {
+                    TurretAI.enabled = true;
+                }
                 StartActionMovingToOpponent();
             }
 
@@ -270,9 +286,9 @@ public class TankCharacterAnimated : BaseCharacter
             FiringParticles.gameObject.SetActive(false);
 
 
-        // Every tank, regardless of side, is added to this list; DeathQuiet and part of Death
-        // remove it again.
-        GameModel.PlayerTanks.Add(gameObject);
+        // The player side's tanks are added to this list; Death and DeathQuiet remove them again.
+        if (!IsEnemy())
+            GameModel.PlayerTanks.Add(gameObject);
 
         gameObject.AddComponent<RemoveNearbyFormationButtons>();
 
@@ -403,6 +419,7 @@ public class TankCharacterAnimated : BaseCharacter
 
     public void Death()
     {
+        GameModel.PlayerTanks.Remove(gameObject);
         GameSounds.Instance.PlaySplatSounds(transform.position);
         if (IsAlly())
         {
@@ -416,7 +433,6 @@ public class TankCharacterAnimated : BaseCharacter
         else
         {
             GameModel.RegisterPlayerTroopDeath(transform);
-            GameModel.PlayerTanks.Remove(gameObject);
         }
 
 
@@ -456,6 +472,7 @@ public class TankCharacterAnimated : BaseCharacter
             // A tank that cannot path on the nav mesh is destroyed rather than left stuck.
             if (!agent.isOnNavMesh)
             {
+                StartActionIdle();
                 Death();
                 return;
             }
@@ -508,6 +525,7 @@ public class TankCharacterAnimated : BaseCharacter
             if (allies && !_largeFlank)
             {
                 StartActionWait();
+                return;
             }
             else
             {
@@ -522,6 +540,7 @@ public class TankCharacterAnimated : BaseCharacter
                 {
                     PlayAnimationSafe(IDLE);
                 }
+                _oldPos = transform.position;
                 agent.speed = _startSpeed;
                 if (_scrollingUVsAll != null)
                 {
@@ -607,9 +626,12 @@ public class TankCharacterAnimated : BaseCharacter
     {
 
         _action = ActionShooting;
-        FiringParticles.gameObject.SetActive(true);
+        if (FiringParticles != null)
+        {
+            FiringParticles.gameObject.SetActive(true);
 
-        FiringParticles.Play();
+            FiringParticles.Play();
+        }
         AmmoCurrent--;
         _attackCooldownTimer = 0f;
         // Gives a state length between 5 and 6 seconds; ActionShooting measures it with _aiTimer,
@@ -643,7 +665,8 @@ public class TankCharacterAnimated : BaseCharacter
         _aiTimer += Time.deltaTime;
         if (_aiTimer > _shootCooldownTimerMax)
         {
-            FiringParticles.gameObject.SetActive(false);
+            if (FiringParticles != null)
+                FiringParticles.gameObject.SetActive(false);
             StartActionMovingToOpponent();
         }
     }

@@ -4,7 +4,7 @@
  * idle. The attack command switches to the moving state, which on each refresh picks a target,
  * pauses when friendly units crowd its front, and either fires or steers the agent toward the
  * target plus a random sideways offset. Firing spawns a shot effect and waits five to six seconds
- * before moving again. OnUpdate runs the current state, kills the unit once lives drops below zero
+ * before moving again. OnUpdate runs the current state, kills the unit once lives drops to zero
  * and pins its height, while trigger contacts with the other side trade lives.
  */
 using System;
@@ -114,14 +114,26 @@ public class TankCharacterHumvee : BaseCharacter
     }
     public override void OnDisableBaseCharacter()
     {
+        if (IsEnemy())
+        {
+            GameModel.OnOpponentAttackStart -= RecieveCommandAttack;
+            GameModel.OnOpponentDefenseStart -= RecieveCommandDefense;
+            GameModel.OnOpponentIdleStart -= RecieveCommandIdle;
+        }
+        else
+        {
+            GameModel.OnPlayerAttackStart -= RecieveCommandAttack;
+            GameModel.OnPlayerDefenseStart -= RecieveCommandDefense;
+            GameModel.OnPlayerIdleStart -= RecieveCommandIdle;
+            GameModel.OnPlayerWin -= OnPlayerWin;
+        }
     }
     public override void OnUpdate()
     {
         _action();
 
-        // Only a strictly negative value kills, and only while the game model allows deaths, so a
-        // unit at exactly zero lives stays alive.
-        if (lives < 0 && GameModel.CharactersCanDie)
+        // Zero lives or below kills, but only while the game model allows deaths.
+        if (lives <= 0 && GameModel.CharactersCanDie)
         {
             Death();
         }
@@ -142,9 +154,10 @@ public class TankCharacterHumvee : BaseCharacter
         }
 
 
-        // The unit joins this list whatever its side, and both Death and DeathQuiet remove it
+        // A unit of the player's side joins this list, and both Death and DeathQuiet remove it
         // again.
-        GameModel.PlayerTanks.Add(gameObject);
+        if (!IsEnemy())
+            GameModel.PlayerTanks.Add(gameObject);
 
         if (_turretAnimator != null)
         {
@@ -617,8 +630,8 @@ public class TankCharacterHumvee : BaseCharacter
             else
             {
 
-                // PlayerTanks holds these tanks of either side, so fewer than three of them makes
-                // the player side immune to ramming.
+                // Fewer than three tanks in PlayerTanks, the player side's, makes it immune to
+                // ramming.
                 if (GameModel.PlayerTanks.Count < 3)
                     impactMult *= 0;
 

@@ -83,6 +83,19 @@ public class TankCharacterMissiles : BaseCharacter
     }
     public override void OnDisableBaseCharacter()
     {
+        if (IsEnemy())
+        {
+            GameModel.OnOpponentAttackStart -= RecieveCommandAttack;
+            GameModel.OnOpponentDefenseStart -= RecieveCommandDefense;
+            GameModel.OnOpponentIdleStart -= RecieveCommandIdle;
+        }
+        else
+        {
+            GameModel.OnPlayerAttackStart -= RecieveCommandAttack;
+            GameModel.OnPlayerDefenseStart -= RecieveCommandDefense;
+            GameModel.OnPlayerIdleStart -= RecieveCommandIdle;
+            GameModel.OnPlayerWin -= OnPlayerWin;
+        }
     }
     public override void OnUpdate()
     {
@@ -91,8 +104,8 @@ public class TankCharacterMissiles : BaseCharacter
         if (currentTargetTankFar != null)
         {
         }
-        // Lives must fall strictly below zero, and deaths must be enabled in the game model.
-        if (lives < 0 && GameModel.CharactersCanDie)
+        // Lives must fall to zero or below, and deaths must be enabled in the game model.
+        if (lives <= 0 && GameModel.CharactersCanDie)
         {
             Death();
         }
@@ -104,7 +117,8 @@ public class TankCharacterMissiles : BaseCharacter
         IsTank = true;
         SetTreadTrails(false);
 
-        GameModel.PlayerTanks.Add(gameObject);
+        if (!IsEnemy())
+            GameModel.PlayerTanks.Add(gameObject);
 
 
         gameObject.AddComponent<RemoveNearbyFormationButtons>();
@@ -227,7 +241,7 @@ public class TankCharacterMissiles : BaseCharacter
     public void Death()
     {
         Vector3 fxPos = new Vector3(transform.position.x, transform.position.y + 4, transform.position.z);
-
+        GameModel.PlayerTanks.Remove(gameObject);
         GameSounds.Instance.PlaySplatSounds(transform.position);
         if (IsAlly())
         {
@@ -241,7 +255,6 @@ public class TankCharacterMissiles : BaseCharacter
         else
         {
             GameModel.RegisterPlayerTroopDeath(transform);
-            GameModel.PlayerTanks.Remove(gameObject);
         }
         // Example: with three damaged states, integer Random.Range(0, 3) picks 0, 1 or 2. The
         // explosion appears at fxPos, 4 units above the unit.
@@ -281,6 +294,7 @@ public class TankCharacterMissiles : BaseCharacter
             // mesh.
             if (!agent.isOnNavMesh)
             {
+                StartActionIdle();
                 Death();
                 return;
             }

@@ -205,7 +205,19 @@ public class TankCharacterMissilesAnimated : BaseCharacter
     }
     public override void OnDisableBaseCharacter()
     {
-        
+        if (IsEnemy())
+        {
+            GameModel.OnOpponentAttackStart -= RecieveCommandAttack;
+            GameModel.OnOpponentDefenseStart -= RecieveCommandDefense;
+            GameModel.OnOpponentIdleStart -= RecieveCommandIdle;
+        }
+        else
+        {
+            GameModel.OnPlayerAttackStart -= RecieveCommandAttack;
+            GameModel.OnPlayerDefenseStart -= RecieveCommandDefense;
+            GameModel.OnPlayerIdleStart -= RecieveCommandIdle;
+            GameModel.OnPlayerWin -= OnPlayerWin;
+        }
     }
 
     public override void OnUpdate()
@@ -217,9 +229,8 @@ public class TankCharacterMissilesAnimated : BaseCharacter
         if (currentTargetTankFar != null)
         {
         }
-        // Death needs lives strictly below zero, so exactly zero still lives, and the global flag
-        // can suspend all deaths.
-        if (lives < 0 && GameModel.CharactersCanDie)
+        // Death comes at zero lives or below, and the global flag can suspend all deaths.
+        if (lives <= 0 && GameModel.CharactersCanDie)
         {
             Death();
         }
@@ -475,6 +486,8 @@ public class TankCharacterMissilesAnimated : BaseCharacter
         }
         else
         {
+            // Disabled, the dying tank stops updating, so Death runs once while the clip plays.
+            enabled = false;
             if (DEATH != string.Empty)
             {
                 DestroyAfterTime deathTimer = gameObject.AddComponent<DestroyAfterTime>();
@@ -497,6 +510,7 @@ public class TankCharacterMissilesAnimated : BaseCharacter
         {
             if (!agent.isOnNavMesh)
             {
+                StartActionIdle();
                 Death();
                 return;
             }
@@ -575,8 +589,8 @@ public class TankCharacterMissilesAnimated : BaseCharacter
     }
     /// <summary>
     /// After 2 or 3 seconds there is a 45% chance to resume moving regardless of blockers.
-    /// Otherwise it resumes, re-enabling the turret, only if the front is clear; if it is still
-    /// blocked, the timer restarts for another full wait.
+    /// Otherwise it resumes only if the front is clear; if it is still blocked, the timer restarts
+    /// for another full wait. Either way out re-enables the turret.
     /// </summary>
     void ActionWait()
     {
@@ -586,6 +600,10 @@ public class TankCharacterMissilesAnimated : BaseCharacter
             _aiTimer = 0;
             if (UnityEngine.Random.value > 0.55f)
             {
+                if (TurretAI != null)
+                {
+                    TurretAI.enabled = true;
+                }
                 StartActionMovingToOpponent();
             }
             else
@@ -605,7 +623,7 @@ public class TankCharacterMissilesAnimated : BaseCharacter
     }
     /// <summary>
     /// Called every frame, but decides only when _aiTimer passes _aiRefresh. Order per decision:
-    /// visibility check, NavMesh check, target search, wait-or-move choice, then shoot or set a
+    /// NavMesh check, target search, visibility check, wait-or-move choice, then shoot or set a
     /// destination.
     /// </summary>
     public void ActionMovingToOpponent()
@@ -617,9 +635,6 @@ public class TankCharacterMissilesAnimated : BaseCharacter
         if (_aiTimer > _aiRefresh)
         {
 
-            // Visibility is computed before findCurrentOpponentTank, so it is judged against the
-            // target from the previous decision.
-            UpdateCanSeeOpponent();
             if (!agent.isOnNavMesh)
             {
                 Death();
@@ -627,12 +642,15 @@ public class TankCharacterMissilesAnimated : BaseCharacter
               
             }
             findCurrentOpponentTank();
+            // Visibility is judged against the target just chosen.
+            UpdateCanSeeOpponent();
 
             bool alliesAheadAvailable = AreAlliesInFront();
             if (alliesAheadAvailable&&!_largeFlank)
             {
                
                 StartActionWait();
+                return;
             }
             else
             {

@@ -119,6 +119,19 @@ public class TankCharacterMultipleFirePos : BaseCharacter
 
     public override void OnDisableBaseCharacter()
     {
+        if (IsEnemy())
+        {
+            GameModel.OnOpponentAttackStart -= RecieveCommandAttack;
+            GameModel.OnOpponentDefenseStart -= RecieveCommandDefense;
+            GameModel.OnOpponentIdleStart -= RecieveCommandIdle;
+        }
+        else
+        {
+            GameModel.OnPlayerAttackStart -= RecieveCommandAttack;
+            GameModel.OnPlayerDefenseStart -= RecieveCommandDefense;
+            GameModel.OnPlayerIdleStart -= RecieveCommandIdle;
+            GameModel.OnPlayerWin -= OnPlayerWin;
+        }
     }
 
     public override void OnUpdate()
@@ -126,9 +139,9 @@ public class TankCharacterMultipleFirePos : BaseCharacter
         _action();
 
 
-        // Death needs lives strictly below zero, so exactly 0 survives, and only while
-        // GameModel.CharactersCanDie allows it.
-        if (lives < 0 && GameModel.CharactersCanDie)
+        // Death needs lives at zero or below, and only while GameModel.CharactersCanDie allows
+        // it.
+        if (lives <= 0 && GameModel.CharactersCanDie)
         {
             Death();
         }
@@ -145,7 +158,8 @@ public class TankCharacterMultipleFirePos : BaseCharacter
         SetTreadTrails(false);
 
 
-        GameModel.PlayerTanks.Add(gameObject);
+        if (!IsEnemy())
+            GameModel.PlayerTanks.Add(gameObject);
         gameObject.AddComponent<RemoveNearbyFormationButtons>();
         Debug.Log(" TANK ONSTART ");
 

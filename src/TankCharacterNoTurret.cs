@@ -4,7 +4,7 @@
  * timer toward currentTarget and sidesteps when a same-side unit crowds FrontPoint. A shot needs
  * three things: an opponent within 25 units of FiringArea, a clear line from UpdateCanSeeOpponent
  * and an elapsed cooldown. The shot drops an exploding shell carrying DamageMultiplier on the
- * target. The tank dies whenever lives falls below zero.
+ * target. The tank dies whenever lives falls to zero or below.
  */
 using System;
 using System.Collections.Generic;
@@ -99,6 +99,19 @@ public class TankCharacterNoTurret : BaseCharacter
 
     public override void OnDisableBaseCharacter()
     {
+        if (IsEnemy())
+        {
+            GameModel.OnOpponentAttackStart -= RecieveCommandAttack;
+            GameModel.OnOpponentDefenseStart -= RecieveCommandDefense;
+            GameModel.OnOpponentIdleStart -= RecieveCommandIdle;
+        }
+        else
+        {
+            GameModel.OnPlayerAttackStart -= RecieveCommandAttack;
+            GameModel.OnPlayerDefenseStart -= RecieveCommandDefense;
+            GameModel.OnPlayerIdleStart -= RecieveCommandIdle;
+            GameModel.OnPlayerWin -= OnPlayerWin;
+        }
     }
 
     public override void OnUpdate()
@@ -109,9 +122,8 @@ public class TankCharacterNoTurret : BaseCharacter
         {
         }
 
-        // No GameModel.CharactersCanDie check here; any value below zero kills, while exactly 0
-        // survives.
-        if (lives < 0)
+        // No GameModel.CharactersCanDie check here; zero or any value below kills.
+        if (lives <= 0)
         {
             Death();
         }
@@ -126,7 +138,8 @@ public class TankCharacterNoTurret : BaseCharacter
         SetTreadTrails(false);
 
 
-        GameModel.PlayerTanks.Add(gameObject);
+        if (!IsEnemy())
+            GameModel.PlayerTanks.Add(gameObject);
         gameObject.AddComponent<RemoveNearbyFormationButtons>();
         Debug.Log(" TANK ONSTART ");
 
@@ -258,13 +271,13 @@ public class TankCharacterNoTurret : BaseCharacter
 
         if (_aiTimer > _aiRefresh)
         {
-            UpdateCanSeeOpponent();
             if (!agent.isOnNavMesh)
             {
                 Death();
                 return;
             }
             findCurrentOpponent();
+            UpdateCanSeeOpponent();
             // Blocked when a same-side unit other than this one is within 11 units of FrontPoint;
             // the tank stops but still picks a destination below.
             bool r = AreAlliesInFront();
