@@ -119,8 +119,8 @@ public class TurretCharacter : BaseCharacter
             transform.position = _startPosition;
         }
 
-        // Death triggers only below zero, so a unit at exactly 0 lives stays alive.
-        if(lives < 0)
+        // Death triggers at zero lives or below.
+        if(lives <= 0)
         {
             Death();
         }
