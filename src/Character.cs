@@ -536,14 +536,14 @@ public class Character : BaseCharacter {
 
 
     private float GetAnimationHeight() {
-        float f = _animatorStartY;
+        float height = _animatorStartY;
         if (transform.position.z > _pavementMin && transform.position.z < _pavementMax) {
-            f = _animatorStartY;
+            height = _animatorStartY;
 
         } else {
-            f = _animatorStartY + 0.25f;
+            height = _animatorStartY + 0.25f;
         }
-        return f;
+        return height;
     }
     private void UpdateAnimatorHeight() {
         _animation.transform.localPosition = new Vector3(_animation.transform.localPosition.x, GetAnimationHeight(), _animation.transform.localPosition.z);
@@ -1111,8 +1111,8 @@ public class Character : BaseCharacter {
         GameObject[] castles = GameObject.FindGameObjectsWithTag(attackCastleTag);
 
         if (castles.Length > 0) {
-            int rand = UnityEngine.Random.Range(0, castles.Length);
-            castle = castles[rand];
+            int castleIndex = UnityEngine.Random.Range(0, castles.Length);
+            castle = castles[castleIndex];
         }
 
         if (castle != null) {

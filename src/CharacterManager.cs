@@ -419,10 +419,10 @@ public class CharacterManager : MonoBehaviour
             
             // Random scale between 0.9 and 1.1. For example, a Random.value of 0.75 gives 1 +
             // (0.15 - 0.1) = 1.05. Tanks keep their prefab scale.
-            float value = 1.0f + ((UnityEngine.Random.value * 0.2f) - 0.1f);
+            float scaleFactor = 1.0f + ((UnityEngine.Random.value * 0.2f) - 0.1f);
 
             if(!newTroop.GetComponent<BaseCharacter>().IsTank)
-                newTroop.transform.localScale = new Vector3(newTroop.transform.localScale.x * value, newTroop.transform.localScale.y * value, newTroop.transform.localScale.z * value);
+                newTroop.transform.localScale = new Vector3(newTroop.transform.localScale.x * scaleFactor, newTroop.transform.localScale.y * scaleFactor, newTroop.transform.localScale.z * scaleFactor);
 
             // Overrides the prefab rotation passed to Instantiate, so every unit placed this way
             // faces yaw 90.

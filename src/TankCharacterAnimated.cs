@@ -259,11 +259,11 @@ public class TankCharacterAnimated : BaseCharacter
 
             else
             {
-                bool allies = AreAlliesInFront();
+                bool alliesInFront = AreAlliesInFront();
 
                 // Otherwise the tank leaves only when the way is clear, and it rolls again after
                 // another full wait period because the timer was reset.
-                if (!allies)
+                if (!alliesInFront)
                 {
                     if (TurretAI != null)
                     {
@@ -397,7 +397,7 @@ public class TankCharacterAnimated : BaseCharacter
     {
         GameModel.PlayerTanks.Remove(gameObject);
 
-        Vector3 _effSpawnPoint = new Vector3(transform.position.x, transform.position.y + 4f, transform.position.z);
+        Vector3 effectPos = new Vector3(transform.position.x, transform.position.y + 4f, transform.position.z);
         if (IsAlly())
         {
             GameModel.RegisterAllyTroopDeath(transform);
@@ -436,7 +436,7 @@ public class TankCharacterAnimated : BaseCharacter
         }
 
 
-        Vector3 _effSpawnPoint = new Vector3(transform.position.x, transform.position.y + 4f, transform.position.z);
+        Vector3 effectPos = new Vector3(transform.position.x, transform.position.y + 4f, transform.position.z);
         // When damaged-state variants exist, one is chosen at random and registered as a troop of
         // the same side, so the wreck remains part of the scene's unit lists. The DestoyedPrefab
         // fallback is not registered.
@@ -445,7 +445,7 @@ public class TankCharacterAnimated : BaseCharacter
             int index = UnityEngine.Random.Range(0, _damagedStates.Length);
             GameObject newDestroyed = Instantiate(_damagedStates[index], transform.position, transform.rotation);
             // The explosion appears 4 units above the tank's position.
-            GameObject eff = GameFactory.CreateGameObject("Game/Explosion4L", _effSpawnPoint, Quaternion.identity);
+            GameObject eff = GameFactory.CreateGameObject("Game/Explosion4L", effectPos, Quaternion.identity);
             if (IsEnemy())
             {
                 GameModel.AddEnemyTroop(newDestroyed.transform);
@@ -458,7 +458,7 @@ public class TankCharacterAnimated : BaseCharacter
         else
         {
             GameObject newDestroyed = Instantiate(DestoyedPrefab, transform.position, transform.rotation);
-            GameObject eff = GameFactory.CreateGameObject("Game/Explosion4L", _effSpawnPoint, Quaternion.identity);
+            GameObject eff = GameFactory.CreateGameObject("Game/Explosion4L", effectPos, Quaternion.identity);
         }
 
         Destroy(gameObject);
@@ -519,10 +519,10 @@ public class TankCharacterAnimated : BaseCharacter
 
             findCurrentOpponentTank();
 
-            bool allies = AreAlliesInFront();
+            bool alliesInFront = AreAlliesInFront();
             // Allies within 11 units of the front point stop the tank unless a large flank is in
             // effect.
-            if (allies && !_largeFlank)
+            if (alliesInFront && !_largeFlank)
             {
                 StartActionWait();
                 return;
@@ -531,8 +531,8 @@ public class TankCharacterAnimated : BaseCharacter
             {
                 // Chooses the running or idle animation depending on whether the tank moved more
                 // than _minDistForWalkAnim (0.05 by default) away from _oldPos.
-                float dist2 = Vector3.Distance(transform.position, _oldPos);
-                if (dist2 > _minDistForWalkAnim)
+                float movedDistance = Vector3.Distance(transform.position, _oldPos);
+                if (movedDistance > _minDistForWalkAnim)
                 {
                     PlayAnimationSafe(RUNNING);
                 }
@@ -576,7 +576,7 @@ public class TankCharacterAnimated : BaseCharacter
 
                 // When blocked by allies, the tank sidesteps 10 units along z from its own
                 // position instead of heading for the far target.
-                if (allies)
+                if (alliesInFront)
                 {
                     pos = transform.position;
                     if (UnityEngine.Random.value > 0.5f)
@@ -708,22 +708,22 @@ public class TankCharacterAnimated : BaseCharacter
     {
 
 
-        List<GameObject> g;
+        List<GameObject> units;
         if (!IsEnemy())
         {
-            g = GameModel.AllyAllUnits;
+            units = GameModel.AllyAllUnits;
         }
         else
         {
-            g = GameModel.EnemyAllUnits;
+            units = GameModel.EnemyAllUnits;
         }
 
-        foreach (GameObject tank in g)
+        foreach (GameObject unit in units)
         {
-            if (tank != null && tank != gameObject)
+            if (unit != null && unit != gameObject)
             {
-                var dist = Vector3.Distance(FrontPoint.position, tank.transform.position);
-                if (dist < 11f && tank != null)
+                var dist = Vector3.Distance(FrontPoint.position, unit.transform.position);
+                if (dist < 11f && unit != null)
                 {
                     return true;
 
@@ -746,22 +746,22 @@ public class TankCharacterAnimated : BaseCharacter
     {
 
 
-        List<GameObject> g;
+        List<GameObject> units;
         if (IsEnemy())
         {
-            g = GameModel.AllyAllUnits;
+            units = GameModel.AllyAllUnits;
         }
         else
         {
-            g = GameModel.EnemyAllUnits;
+            units = GameModel.EnemyAllUnits;
         }
 
-        foreach (GameObject tank in g)
+        foreach (GameObject unit in units)
         {
-            if (tank != null)
+            if (unit != null)
             {
-                var dist = Vector3.Distance(FrontPoint.position, tank.transform.position);
-                if (dist < 25f && tank != null)
+                var dist = Vector3.Distance(FrontPoint.position, unit.transform.position);
+                if (dist < 25f && unit != null)
                 {
                     return true;
 
@@ -800,17 +800,17 @@ public class TankCharacterAnimated : BaseCharacter
             }
 
             // The tank's own ramming cost shrinks the same way: 10, then 5, 2.5, or 1.25.
-            float dmg2 = 10;
+            float dmgSelf = 10;
             if (GameModel.PlayerTroops.Count < GameModel.MinTroopsCountA)
             {
-                dmg2 *= 0.5f;
+                dmgSelf *= 0.5f;
             }
             if (GameModel.PlayerTroops.Count < GameModel.MinTroopsCountB)
             {
-                dmg2 *= 0.25f;
+                dmgSelf *= 0.25f;
             }
 
-            lives -= dmg2;
+            lives -= dmgSelf;
             otherEnemy.lives -= dmg;
         }
 

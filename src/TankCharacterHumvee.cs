@@ -306,7 +306,7 @@ public class TankCharacterHumvee : BaseCharacter
         }
 
         // The wreck takes the unit's exact position and rotation.
-        GameObject obj = (GameObject)Instantiate(DestoyedPrefab, transform.position, transform.rotation);
+        GameObject wreck = (GameObject)Instantiate(DestoyedPrefab, transform.position, transform.rotation);
         GameObject fx = GameFactory.CreateGameObject("Game/Explosion4", transform.position, Quaternion.identity);
         Destroy(gameObject);
     }
@@ -558,16 +558,16 @@ public class TankCharacterHumvee : BaseCharacter
     /// </summary>
     public bool AreAlliesInFront()
     {
-        List<GameObject> oppTanks;
+        List<GameObject> units;
         if (!IsEnemy())
         {
-            oppTanks = GameModel.AllyAllUnits;
+            units = GameModel.AllyAllUnits;
         }
         else
         {
-            oppTanks = GameModel.EnemyAllUnits;
+            units = GameModel.EnemyAllUnits;
         }
-        foreach (GameObject go in oppTanks)
+        foreach (GameObject go in units)
         {
             if (go != null)
             {
@@ -591,16 +591,16 @@ public class TankCharacterHumvee : BaseCharacter
     /// </summary>
     public bool EnemiesInFront()
     {
-        List<GameObject> oppTanks;
+        List<GameObject> units;
         if (IsEnemy())
         {
-            oppTanks = GameModel.AllyAllUnits;
+            units = GameModel.AllyAllUnits;
         }
         else
         {
-            oppTanks = GameModel.EnemyAllUnits;
+            units = GameModel.EnemyAllUnits;
         }
-        foreach (GameObject go in oppTanks)
+        foreach (GameObject go in units)
         {
             if (go != null)
             {

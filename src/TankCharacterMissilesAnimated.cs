@@ -392,7 +392,7 @@ public class TankCharacterMissilesAnimated : BaseCharacter
     /// </summary>
     public void DeathQuiet()
     {
-        Vector3 _putPos = new Vector3(transform.position.x, transform.position.y + 4, transform.position.z);
+        Vector3 effectPos = new Vector3(transform.position.x, transform.position.y + 4, transform.position.z);
 
 
 
@@ -420,11 +420,11 @@ public class TankCharacterMissilesAnimated : BaseCharacter
     /// </summary>
     public void Death()
     {
-        Vector3 _putPos = new Vector3(transform.position.x , transform.position.y+4, transform.position.z);
+        Vector3 effectPos = new Vector3(transform.position.x , transform.position.y+4, transform.position.z);
 
 
 
-        Vector3 _putPos2 = new Vector3(transform.position.x , transform.position.y + 10 , transform.position.z);
+        Vector3 soldierPos = new Vector3(transform.position.x , transform.position.y + 10 , transform.position.z);
 
 
         GameSounds.Instance.PlaySplatSounds(transform.position);
@@ -450,33 +450,33 @@ public class TankCharacterMissilesAnimated : BaseCharacter
             // variant is spawned instead of DestoyedPrefab, with an explosion 4 units above.
             if (_damagedStates.Length > 0)
             {
-                int random = Random.Range(0, _damagedStates.Length);
-                var weapon = (GameObject)GameObject.Instantiate(_damagedStates[random], transform.position, transform.rotation);
-                GameObject go = GameFactory.CreateGameObject("Game/Explosion4L", _putPos, Quaternion.identity);
+                int stateIndex = Random.Range(0, _damagedStates.Length);
+                var wreck = (GameObject)GameObject.Instantiate(_damagedStates[stateIndex], transform.position, transform.rotation);
+                GameObject go = GameFactory.CreateGameObject("Game/Explosion4L", effectPos, Quaternion.identity);
                 // The wreck variant is added to the same side's troop list, so it stays in that
                 // side's unit bookkeeping after the tank is gone.
                 if (IsEnemy())
                 {
-                    GameModel.AddEnemyTroop(weapon.transform);
+                    GameModel.AddEnemyTroop(wreck.transform);
                 }
                 else
                 {
-                    GameModel.AddPlayerTroop(weapon.transform);
+                    GameModel.AddPlayerTroop(wreck.transform);
                 }
             }
             else
             {
-                var weapon = (GameObject)GameObject.Instantiate(DestoyedPrefab, transform.position, transform.rotation);
+                var wreck = (GameObject)GameObject.Instantiate(DestoyedPrefab, transform.position, transform.rotation);
          
-                GameObject go = GameFactory.CreateGameObject("Game/Explosion4L", _putPos, Quaternion.identity);
+                GameObject go = GameFactory.CreateGameObject("Game/Explosion4L", effectPos, Quaternion.identity);
                 GameObject soldier = null;
                 if (IsEnemy())
                 {
-                    soldier = GameFactory.CreateGameObject("Units/SoldierPistolBEjectingEnemy", _putPos2);
+                    soldier = GameFactory.CreateGameObject("Units/SoldierPistolBEjectingEnemy", soldierPos);
                 }
                 else
                 {
-                    soldier = GameFactory.CreateGameObject("Units/SoldierPistolBEjecting", _putPos2);
+                    soldier = GameFactory.CreateGameObject("Units/SoldierPistolBEjecting", soldierPos);
                 }
                 // The ejecting soldier prefab must carry SoldierEjecting; it inherits the tank's
                 // team and appears 10 units up.
