@@ -217,7 +217,7 @@ public class CharacterManager : MonoBehaviour
     {
         // Fraction of the current build that is done. For example, a buildTime of 4 with 1 second
         // remaining gives 1 - 1/4 = 0.75.
-        get { return (1.0f - (_currentCharacterBuildTimeRemaining / (1.0f * _currentCharacterBuildTimeMax))); }
+        get { return (1.0f - (_currentCharacterBuildTimeRemaining / _currentCharacterBuildTimeMax)); }
     }
 
 

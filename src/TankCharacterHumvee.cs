@@ -306,7 +306,7 @@ public class TankCharacterHumvee : BaseCharacter
         }
 
         // The wreck takes the unit's exact position and rotation.
-        GameObject wreck = (GameObject)Instantiate(DestoyedPrefab, transform.position, transform.rotation);
+        GameObject wreck = Instantiate(DestoyedPrefab, transform.position, transform.rotation);
         GameObject fx = GameFactory.CreateGameObject("Game/Explosion4", transform.position, Quaternion.identity);
         Destroy(gameObject);
     }

@@ -451,7 +451,7 @@ public class TankCharacterMissilesAnimated : BaseCharacter
             if (_damagedStates.Length > 0)
             {
                 int stateIndex = Random.Range(0, _damagedStates.Length);
-                var wreck = (GameObject)GameObject.Instantiate(_damagedStates[stateIndex], transform.position, transform.rotation);
+                var wreck = GameObject.Instantiate(_damagedStates[stateIndex], transform.position, transform.rotation);
                 GameObject go = GameFactory.CreateGameObject("Game/Explosion4L", effectPos, Quaternion.identity);
                 // The wreck variant is added to the same side's troop list, so it stays in that
                 // side's unit bookkeeping after the tank is gone.
@@ -466,7 +466,7 @@ public class TankCharacterMissilesAnimated : BaseCharacter
             }
             else
             {
-                var wreck = (GameObject)GameObject.Instantiate(DestoyedPrefab, transform.position, transform.rotation);
+                var wreck = GameObject.Instantiate(DestoyedPrefab, transform.position, transform.rotation);
          
                 GameObject go = GameFactory.CreateGameObject("Game/Explosion4L", effectPos, Quaternion.identity);
                 GameObject soldier = null;
