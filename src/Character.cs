@@ -732,8 +732,7 @@ public class Character : BaseCharacter {
                         if (_animationAction != RunningAnimationAction) {
                             StartRunningAnimationAction();
                         }
-                        Vector3 _targetPoint = (currentTarget).transform.position;
-                        agent.SetDestination(_targetPoint);
+                        agent.SetDestination(currentTarget.transform.position);
                         StartRunToOpponent();
 
                     }
@@ -747,8 +746,7 @@ public class Character : BaseCharacter {
                         if (_animationAction != RunningAnimationAction) {
                             StartRunningAnimationAction();
                         }
-                        Vector3 _targetPoint = (currentTarget).transform.position;
-                        agent.SetDestination(_targetPoint);
+                        agent.SetDestination(currentTarget.transform.position);
                         StartRunToOpponent();
                     }
                 
