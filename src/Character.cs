@@ -167,7 +167,7 @@ public class Character : BaseCharacter {
     [SerializeField]
     private Vector3 _currentCrourchCoverPoint;
     private float defenseRange = 50f;
-    private System.Collections.Generic.Dictionary<UnitTypes, float> stringIntegers { 
+    private System.Collections.Generic.Dictionary<UnitTypes, float> UnitDamageFactors { 
         get {
             return _unitDamageFactors.dictionary;
         }
