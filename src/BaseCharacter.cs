@@ -126,17 +126,17 @@ public class BaseCharacter : MonoBehaviour {
 		if (lives!= startLives) {
 			health.SetActive(true);
 
-			Slider _s = healthbar.GetComponent<Slider>();
-			_s.value = lives;
+			Slider slider = healthbar.GetComponent<Slider>();
+			slider.value = lives;
 
-			if (_s != null) {
+			if (slider != null) {
 				if(IsEnemy() == true)
 				{
-					_s.fillRect.GetComponent<Image>().color = Color.red;
+					slider.fillRect.GetComponent<Image>().color = Color.red;
 				}
 				else
 				{
-					_s.fillRect.GetComponent<Image>().color = Color.cyan;
+					slider.fillRect.GetComponent<Image>().color = Color.cyan;
 				}
 
 			}
@@ -202,14 +202,14 @@ public class BaseCharacter : MonoBehaviour {
 		foreach (GameObject go in enemies) {
 			if(go != null)
 			{
-				float _iDist = Vector3.Distance(transform.position, go.transform.position);
-				if(_iDist < distance && go != null && _iDist > 15)
+				float dist = Vector3.Distance(transform.position, go.transform.position);
+				if(dist < distance && go != null && dist > 15)
 				{
 					distance = Vector3.Distance(transform.position, go.transform.position);
 					currentTargetTankFar = go.transform;
 					SetNewOpponent(currentTargetTankFar);
 				}
-				else if(_iDist < distanceNear && go != null && _iDist < 15)
+				else if(dist < distanceNear && go != null && dist < 15)
 				{
 					distanceNear = Vector3.Distance(transform.position, go.transform.position);
 					currentTargetTankNear = go.transform;
@@ -230,24 +230,24 @@ public class BaseCharacter : MonoBehaviour {
 		}
 
 
-		List<GameObject> _player;
+		List<GameObject> friendlyUnits;
 		if(IsEnemy() == false)
 		{
-			 _player = GameModel.PlayerTanks;
+			 friendlyUnits = GameModel.PlayerTanks;
 		}
 		else
 		{
-			_player = GameModel.EnemyAllUnits;
+			friendlyUnits = GameModel.EnemyAllUnits;
 		}
 
 		float distance = Mathf.Infinity;
 		
-		foreach (GameObject go in _player)
+		foreach (GameObject go in friendlyUnits)
 		{
 			if(go != gameObject && go != null)
 			{
-				BaseCharacter _tank = go.GetComponent<BaseCharacter>();
-				if(_tank.IsTank == true && _tank.lives < _tank.startLives && Vector3.Distance(transform.position, go.transform.position) < distance && go != null)
+				BaseCharacter tank = go.GetComponent<BaseCharacter>();
+				if(tank.IsTank == true && tank.lives < tank.startLives && Vector3.Distance(transform.position, go.transform.position) < distance && go != null)
 				{
 					distance = Vector3.Distance(transform.position, go.transform.position);
 					currentTarget = go.transform;
@@ -286,24 +286,24 @@ public class BaseCharacter : MonoBehaviour {
 			enemies = GameModel.EnemyAllUnits;
 		}
 
-		List<GameObject> _player;
+		List<GameObject> friendlyUnits;
 		if(IsEnemy() == false)
 		{
-			_player = GameModel.AllyAllUnits;
+			friendlyUnits = GameModel.AllyAllUnits;
 		}
 		else
 		{
-			_player = GameModel.EnemyAllUnits;
+			friendlyUnits = GameModel.EnemyAllUnits;
 		}
 		
 		float distance = Mathf.Infinity;
 		
-		foreach (GameObject go in _player)
+		foreach (GameObject go in friendlyUnits)
 		{
 			if(go != gameObject && go != null)
 			{
-				BaseCharacter _unit = go.GetComponent<BaseCharacter>();
-				if(_unit.IsTank == false && _unit.lives < _unit.startLives && Vector3.Distance(transform.position, go.transform.position) < distance && go != null)
+				BaseCharacter unit = go.GetComponent<BaseCharacter>();
+				if(unit.IsTank == false && unit.lives < unit.startLives && Vector3.Distance(transform.position, go.transform.position) < distance && go != null)
 				{
 					distance = Vector3.Distance(transform.position, go.transform.position);
 					currentTarget = go.transform;

@@ -355,9 +355,9 @@ public class TankCharacter : BaseCharacter
                 return;
             }
             findCurrentOpponentTank();
-            bool a = AreAlliesInFront();
+            bool alliesInFront = AreAlliesInFront();
 
-            if (a && !_largeFlank)
+            if (alliesInFront && !_largeFlank)
             {
                 agent.speed = 0;
                 if (_scrollingUVsAll != null)
@@ -409,18 +409,18 @@ public class TankCharacter : BaseCharacter
 
                
                
-                Vector3 d = currentTargetTankFar.position;
+                Vector3 destination = currentTargetTankFar.position;
 
-                if (a) 
+                if (alliesInFront) 
                 {
-                    d = transform.position;
+                    destination = transform.position;
                     if (Random.value > 0.5f)
                     {
-                        d.z += 10f;
+                        destination.z += 10f;
                     }
                     else
                     {
-                        d.z -= 10f;
+                        destination.z -= 10f;
                     }
 
                     _aiRefresh = Random.Range(AIRefreshMin, AIRefreshMax);
@@ -433,7 +433,7 @@ public class TankCharacter : BaseCharacter
                 }
                 else
                 {
-                    agent.SetDestination(d + _flank);
+                    agent.SetDestination(destination + _flank);
                 }
                 transform.position = new Vector3(transform.position.x, _startY, transform.position.z);
             }
@@ -595,36 +595,36 @@ public class TankCharacter : BaseCharacter
         {
             if (bc.IsEnemy() && IsEnemy() == false)
             {
-                float damageToMe = 60;
+                float damageToOther = 60;
                 if (GameModel.PlayerTroops.Count < GameModel.MinTroopsCountA)
                 {
-                    damageToMe *= 2.5f;
+                    damageToOther *= 2.5f;
 
                 }
                 if (GameModel.PlayerTroops.Count < GameModel.MinTroopsCountB)
                 {
-                    damageToMe *= 4.5f;
+                    damageToOther *= 4.5f;
 
                 }
 
     
 
-                float damageToOther = 20;
+                float damageToMe = 20;
                 if (GameModel.PlayerTroops.Count < GameModel.MinTroopsCountA)
                 {
-                    damageToOther *= .5f;
+                    damageToMe *= .5f;
 
                 }
                 if (GameModel.PlayerTroops.Count < GameModel.MinTroopsCountB)
                 {
-                    damageToOther *= .5f;
+                    damageToMe *= .5f;
 
                 }
-                lives -= damageToOther;
+                lives -= damageToMe;
                
 
 
-                bc.lives -= damageToMe;
+                bc.lives -= damageToOther;
             }
 
         }

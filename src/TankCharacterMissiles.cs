@@ -488,16 +488,16 @@ public class TankCharacterMissiles : BaseCharacter
     /// </summary>
     public bool AreAlliesInFront()
     {
-        List<GameObject> oppTanks;
+        List<GameObject> listToCheck;
         if (!IsEnemy())
         {
-            oppTanks = GameModel.AllyAllUnits;
+            listToCheck = GameModel.AllyAllUnits;
         }
         else
         {
-            oppTanks = GameModel.EnemyAllUnits;
+            listToCheck = GameModel.EnemyAllUnits;
         }
-        foreach (GameObject go in oppTanks)
+        foreach (GameObject go in listToCheck)
         {
             if (go != null)
             {
@@ -520,16 +520,16 @@ public class TankCharacterMissiles : BaseCharacter
     /// </summary>
     public bool EnemiesInFront()
     {
-        List<GameObject> oppTanks;
+        List<GameObject> listToCheck;
         if (IsEnemy())
         {
-            oppTanks = GameModel.AllyAllUnits;
+            listToCheck = GameModel.AllyAllUnits;
         }
         else
         {
-            oppTanks = GameModel.EnemyAllUnits;
+            listToCheck = GameModel.EnemyAllUnits;
         }
-        foreach (GameObject go in oppTanks)
+        foreach (GameObject go in listToCheck)
         {
             if (go != null)
             {
@@ -554,20 +554,20 @@ public class TankCharacterMissiles : BaseCharacter
             // Example: with fewer troops than both thresholds, the enemy loses 60 × 2.5 × 4.5 =
             // 675 lives while this unit loses 3 × 0.5 × 0.5 = 0.75. With enough troops the losses
             // are 60 and 3.
-            float impactMult = 60;
+            float damageToOther = 60;
             if (GameModel.PlayerTroops.Count < GameModel.MinTroopsCountA)
-                impactMult *= 2.5f;
+                damageToOther *= 2.5f;
 
             if (GameModel.PlayerTroops.Count < GameModel.MinTroopsCountB)
-                impactMult *= 4.5f;
-            float impactMultA = 3;
+                damageToOther *= 4.5f;
+            float damageToMe = 3;
             if (GameModel.PlayerTroops.Count < GameModel.MinTroopsCountA)
-                impactMultA *= 0.5f;
+                damageToMe *= 0.5f;
 
             if (GameModel.PlayerTroops.Count < GameModel.MinTroopsCountB)
-                impactMultA *= 0.5f;
-            lives -= impactMultA;
-            otherTank.lives -= impactMult;
+                damageToMe *= 0.5f;
+            lives -= damageToMe;
+            otherTank.lives -= damageToOther;
         }
     }
 

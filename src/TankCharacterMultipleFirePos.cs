@@ -349,8 +349,8 @@ public class TankCharacterMultipleFirePos : BaseCharacter
             findCurrentOpponentTank();
             // Blocked when any same-side unit other than this one is within 11 units of
             // FrontPoint; speed drops to zero, but a destination is still set below.
-            bool r = AreAlliesInFront();
-            if (r)
+            bool alliesInFront = AreAlliesInFront();
+            if (alliesInFront)
             {
                 agent.speed = 0f;
 				if(_scrollingUVsA != null)
@@ -388,7 +388,7 @@ public class TankCharacterMultipleFirePos : BaseCharacter
                 // units up or down world Z from the tank, chosen by a coin flip, and the next
                 // re-plan waits a random interval.
                 Vector3 panic = currentTargetTankFar.position;
-                if (r)
+                if (alliesInFront)
                 {
                     panic = transform.position;
 

@@ -280,8 +280,8 @@ public class TankCharacterNoTurret : BaseCharacter
             UpdateCanSeeOpponent();
             // Blocked when a same-side unit other than this one is within 11 units of FrontPoint;
             // the tank stops but still picks a destination below.
-            bool r = AreAlliesInFront();
-            if (r)
+            bool alliesInFront = AreAlliesInFront();
+            if (alliesInFront)
             {
                 agent.speed = 0;
                 if (_scrollingUVs != null)
@@ -314,7 +314,7 @@ public class TankCharacterNoTurret : BaseCharacter
                 // Heads for the target; when blocked, it heads instead for a point 10 units along
                 // plus or minus world Z, chosen by coin flip.
                 Vector3 panic = currentTarget.position;
-                if (r)
+                if (alliesInFront)
                 {
                     panic = transform.position;
 
@@ -366,11 +366,11 @@ public class TankCharacterNoTurret : BaseCharacter
         // The shell appears at currentTarget and explodes at once, carrying this tank's side and
         // DamageMultiplier.
         GameObject grenade = GameFactory.CreateGameObject("Game/GrenadeExplosive2", currentTarget.position, Quaternion.identity);
-        var g1 = grenade.GetComponent<Grenade>();
+        var grenadeComponent = grenade.GetComponent<Grenade>();
 
-        g1.damageMultiplier = DamageMultiplier;
-        g1.IsEnemy = IsEnemy();
-        g1.ExplodeL();
+        grenadeComponent.damageMultiplier = DamageMultiplier;
+        grenadeComponent.IsEnemy = IsEnemy();
+        grenadeComponent.ExplodeL();
 
         if (stopsWhenShoots)
         {
