@@ -261,7 +261,7 @@ public class TankCharacterMissiles : BaseCharacter
         if (_damagedStates.Length > 0)
         {
             int index = UnityEngine.Random.Range(0, _damagedStates.Length);
-            GameObject obj = (GameObject)Instantiate(_damagedStates[index], transform.position, transform.rotation);
+            GameObject obj = Instantiate(_damagedStates[index], transform.position, transform.rotation);
             GameObject fx = GameFactory.CreateGameObject("Game/Explosion4L", fxPos, Quaternion.identity);
 
             // The damaged state is added as a troop of the same side, so the game model keeps
@@ -277,7 +277,7 @@ public class TankCharacterMissiles : BaseCharacter
         }
         else
         {
-            GameObject obj = (GameObject)Instantiate(DestoyedPrefab, transform.position, transform.rotation);
+            GameObject obj = Instantiate(DestoyedPrefab, transform.position, transform.rotation);
             GameObject fx = GameFactory.CreateGameObject("Game/Explosion4L", fxPos, Quaternion.identity);
         }
         Destroy(gameObject);

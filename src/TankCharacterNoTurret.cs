@@ -487,7 +487,7 @@ public class TankCharacterNoTurret : BaseCharacter
                     if (GameModel.PlayerTroops.Count > 7)
                     { multiplier *= 1.5f; }
                 }
-                lives -= (float)character.lives * multiplier * UnityEngine.Random.value;
+                lives -= character.lives * multiplier * UnityEngine.Random.value;
                 character.lives -= 100f;
             }
         }

@@ -296,7 +296,7 @@ public class TurretCharacter : BaseCharacter
             GameModel.RegisterPlayerTroopDeath(transform);
         }
 
-        GameObject tank = (GameObject)GameObject.Instantiate(DestoyedPrefab, transform.position, transform.rotation);
+        GameObject tank = GameObject.Instantiate(DestoyedPrefab, transform.position, transform.rotation);
         GameObject particles = GameFactory.CreateGameObject("Game/Explosion4L", particlePos, Quaternion.identity);
 
         GameObject.Destroy(gameObject);
