@@ -276,11 +276,9 @@ public class GameModel
             capGoldLevel = MaxLevelCappedGold;
         }
 
-        int level = Level;
-        
         if (Level > 10)
         {
-            modifier += 300 + level * 20;
+            modifier += 300 + Level * 20;
         }
 
         if (Level > 1)
