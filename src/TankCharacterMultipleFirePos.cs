@@ -349,8 +349,8 @@ public class TankCharacterMultipleFirePos : BaseCharacter
             findCurrentOpponentTank();
             // Blocked when any same-side unit other than this one is within 11 units of
             // FrontPoint; speed drops to zero, but a destination is still set below.
-            bool r = AreAlliesInFront();
-            if (r)
+            bool alliesInFront = AreAlliesInFront();
+            if (alliesInFront)
             {
                 agent.speed = 0f;
 				if(_scrollingUVsA != null)
@@ -388,7 +388,7 @@ public class TankCharacterMultipleFirePos : BaseCharacter
                 // units up or down world Z from the tank, chosen by a coin flip, and the next
                 // re-plan waits a random interval.
                 Vector3 panic = currentTargetTankFar.position;
-                if (r)
+                if (alliesInFront)
                 {
                     panic = transform.position;
 
@@ -589,7 +589,7 @@ public class TankCharacterMultipleFirePos : BaseCharacter
                     if (GameModel.PlayerTroops.Count > 7)
                     { multiplier *= 1.5f; }
                 }
-                lives -= (float)character.lives * multiplier * UnityEngine.Random.value;
+                lives -= character.lives * multiplier * UnityEngine.Random.value;
                 character.lives -= 100f;
             }
         }
