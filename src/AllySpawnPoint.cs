@@ -47,10 +47,10 @@ public class AllySpawnPoint : MonoBehaviour
     /// </summary>
     public void SpawnUnit()
     {
-        GameObject obj0 = transform.GetChild(0).gameObject;
-        Vector3 pos0 = obj0.transform.position;
+        GameObject firstChild = transform.GetChild(0).gameObject;
+        Vector3 spawnPos = firstChild.transform.position;
 
-        GameObject tank = (GameObject)Instantiate(Resources.Load("Enemy/AITank/AISmallTankV3TROOP_2"), pos0, transform.rotation);
+        GameObject tank = (GameObject)Instantiate(Resources.Load("Enemy/AITank/AISmallTankV3TROOP_2"), spawnPos, transform.rotation);
 
         Character ch = tank.GetComponent<Character>();
         ch.IsTroop = true;

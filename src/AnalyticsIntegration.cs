@@ -10,10 +10,10 @@ public class AnalyticsIntegration  {
 	public static void Init()
     {
 		if(_inited) return;
-		string _flurryApiKeyAndroid = "YOUR_FLURRY_API_KEY";
+		string flurryApiKeyAndroid = "YOUR_FLURRY_API_KEY";
 		string schemaVersion = "YOUR_FLURRY_SCHEMA_VERSION";
 
-		FlurryAnalytics.startSession(_flurryApiKeyAndroid, false);
+		FlurryAnalytics.startSession(flurryApiKeyAndroid, false);
 		LogEvent("Started App");
         _inited = true;
     }	

@@ -123,9 +123,9 @@ public class Arrow : MonoBehaviour
 		{
 			_detachableParticles.transform.parent = null;
 			_detachableParticles.AddComponent<DestroyAfterTime>();
-			ParticleSystem[] arr = _detachableParticles.GetComponentsInChildren<ParticleSystem>();
-			for (int i = 0; i < arr.Length; i++) {
-				var emission = arr[i].emission;
+			ParticleSystem[] particleSystems = _detachableParticles.GetComponentsInChildren<ParticleSystem>();
+			for (int i = 0; i < particleSystems.Length; i++) {
+				var emission = particleSystems[i].emission;
 				emission.enabled=false;
 			}
 			
@@ -158,15 +158,15 @@ public class Arrow : MonoBehaviour
 			return;
 		}
 
-		List<GameObject> list;
+		List<GameObject> opposingUnits;
 
 		if (IsEnemy)
 		{
-			list = GameModel.PlayerAllUnits;
+			opposingUnits = GameModel.PlayerAllUnits;
 		}
 		else
 		{
-			list = GameModel.EnemyAllUnits;
+			opposingUnits = GameModel.EnemyAllUnits;
 		}
 
         // Multipliers stack. For an enemy shot with the player's troop count below both
@@ -202,7 +202,7 @@ public class Arrow : MonoBehaviour
             }
         }
 
-        foreach (GameObject obj in list)
+        foreach (GameObject obj in opposingUnits)
         {
             if (obj != null)
             {

@@ -118,8 +118,8 @@ public class EnemySpawner : MonoBehaviour {
         {
             colors.IsEnemy = true;
         }
-        float randomAmp = 2f;
-        currentTroop.transform.localScale = new Vector3(currentTroop.transform.localScale.x * randomAmp, currentTroop.transform.localScale.y * randomAmp, currentTroop.transform.localScale.z * randomAmp);
+        float scaleFactor = 2f;
+        currentTroop.transform.localScale = new Vector3(currentTroop.transform.localScale.x * scaleFactor, currentTroop.transform.localScale.y * scaleFactor, currentTroop.transform.localScale.z * scaleFactor);
         currentTroop.transform.parent = enemyParent.transform;
 
         GameModel.AddZombieTroop(currentTroop.transform);

@@ -88,17 +88,17 @@ public class Inertia : MonoBehaviour {
 	private void Update () {
 		float x = Input.mousePosition.x;
 		float y = Input.mousePosition.y;
-		float xx = x/Screen.width;
-		float xy = y/Screen.height;
+		float xRatio = x/Screen.width;
+		float yRatio = y/Screen.height;
 		// Drags start only with the pointer right of the left 10% and below the top 15% of the
 		// screen; leaving that area also ends the drag.
-		bool check = xx > 0.1f && xy < 0.85f;
+		bool inDragArea = xRatio > 0.1f && yRatio < 0.85f;
 		float stopOffset = 100f;
 		if(Application.isEditor) {
-			if (Input.GetMouseButtonUp(0)|| !check) {
+			if (Input.GetMouseButtonUp(0)|| !inDragArea) {
 				dragging = false;
 			}
-			if (Input.GetMouseButtonDown(0) && check) {
+			if (Input.GetMouseButtonDown(0) && inDragArea) {
 				dragging = true;
 			}
 			
@@ -172,11 +172,11 @@ public class Inertia : MonoBehaviour {
 				}
 			}
 		} else {
-			if (Input.GetMouseButtonDown(0) && check) {
+			if (Input.GetMouseButtonDown(0) && inDragArea) {
 				dragging = true;
 			}
 			
-			if (Input.touchCount == 1 && dragging && check) {
+			if (Input.touchCount == 1 && dragging && inDragArea) {
 				theTouch = Input.GetTouch(0);
 				speed = new Vector3(theTouch.deltaPosition.x,theTouch.deltaPosition.y,0);
 				float width = Screen.width;
@@ -190,7 +190,7 @@ public class Inertia : MonoBehaviour {
 				}
 				avgSpeed = Vector3.Lerp(avgSpeed,speed,Time.deltaTime);
 			} else {
-				if (Input.touchCount == 0 || !check) {
+				if (Input.touchCount == 0 || !inDragArea) {
 					if (dragging) {
 						speed = avgSpeed;
 						dragging = false;
