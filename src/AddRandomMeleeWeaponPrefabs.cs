@@ -13,7 +13,7 @@ public class AddRandomMeleeWeaponPrefabs : MonoBehaviour
         int rnd = UnityEngine.Random.Range(0, _prefabs.Length);
 
         GameObject prefab = _prefabs[rnd];
-        GameObject clone = (GameObject)Instantiate(prefab, transform.position, Quaternion.identity);
+        GameObject clone = Instantiate(prefab, transform.position, Quaternion.identity);
 
         clone.transform.parent = transform;
         clone.transform.localScale = new Vector3(clone.transform.localScale.x* _scaleMultiplier, clone.transform.localScale.y * _scaleMultiplier, clone.transform.localScale.z * _scaleMultiplier);

@@ -109,7 +109,7 @@ public class EnemySpawner : MonoBehaviour {
 
         GameObject currentTroop = Instantiate(unit,
                                           _spawnPos.transform.position,
-                                          _spawnPos.transform.rotation) as GameObject;
+                                          _spawnPos.transform.rotation);
 
         Character c = currentTroop.GetComponent <Character>();
         c.SetIsEnemy();

@@ -10,13 +10,13 @@ public class GameFactory {
     public static GameObject CreateGameObject(string path, Vector3 position)
     {
         GameObject origin = Resources.Load(path) as GameObject;
-        GameObject go = (GameObject)GameObject.Instantiate(origin, position, Quaternion.identity);
+        GameObject go = GameObject.Instantiate(origin, position, Quaternion.identity);
         return go;
     }
     public static GameObject CreateGameObject(string path, Vector3 position, Quaternion rotation)
     {
         GameObject origin = Resources.Load(path) as GameObject;
-        GameObject go = (GameObject)GameObject.Instantiate(origin, position, rotation);
+        GameObject go = GameObject.Instantiate(origin, position, rotation);
         return go;
     }
 
