@@ -113,7 +113,7 @@ public class ButtonSelectCharacter : MonoBehaviour
     {
         if (_priceText != null)
         {
-            _priceText.text = ((int)(CharacterManager.Instance.GetUnitPrice(index) * 7.4f)).ToString();
+            _priceText.text = ((int)(CharacterManager.Instance.GetUnitPrice(index) * GameModel.GoldFakeMultiplier)).ToString();
         }
 
         Refresh();

@@ -71,7 +71,7 @@ public class GameUI : MonoBehaviour {
 
 	public void UpdateGold() {
 		// Gold is scaled by 7.4 and truncated toward zero, so 10 gold shows as 74.
-		_goldText.text = ((int) (GameModel.Gold*7.4f)).ToString();
+		_goldText.text = ((int) (GameModel.Gold*GameModel.GoldFakeMultiplier)).ToString();
 	}
 
 	public void SetBattleUI() {
