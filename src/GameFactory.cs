@@ -10,14 +10,12 @@ public class GameFactory {
     public static GameObject CreateGameObject(string path, Vector3 position)
     {
         GameObject origin = Resources.Load(path) as GameObject;
-        GameObject go = GameObject.Instantiate(origin, position, Quaternion.identity);
-        return go;
+        return GameObject.Instantiate(origin, position, Quaternion.identity);
     }
     public static GameObject CreateGameObject(string path, Vector3 position, Quaternion rotation)
     {
         GameObject origin = Resources.Load(path) as GameObject;
-        GameObject go = GameObject.Instantiate(origin, position, rotation);
-        return go;
+        return GameObject.Instantiate(origin, position, rotation);
     }
 
 }
