@@ -50,11 +50,11 @@ public class LocationMissionRegistry
 
         LocationInfoList = new List<List<LocationInfo>>();
 
-        List<LocationInfo> list0 = new List<LocationInfo>();
+        List<LocationInfo> zone0Locations = new List<LocationInfo>();
         // Arguments are prefs name, background, player castle, opponent castle, stars to unlock,
         // text, unit types, player gold and dark-background flag. 0_0 needs 0 stars, so the first
         // mission is always open.
-        list0.Add(
+        zone0Locations.Add(
 
             new LocationInfo("0_0", 0, 0, 0, 0,
             "Destroy the Obrisal Dynasty", 2, 500, false)
@@ -62,7 +62,7 @@ public class LocationMissionRegistry
 
         );
 
-        list0.Add(
+        zone0Locations.Add(
 
             new LocationInfo("0_1", 1, 0, 1, 1,
             "The Ukhousian Dynasty must fall", 3, 200, false)
@@ -71,7 +71,7 @@ public class LocationMissionRegistry
         );
 
 
-        list0.Add(
+        zone0Locations.Add(
 
             new LocationInfo("0_2", 2, 1, 2, 1,
             "Obliterate the Hosha Kingdom", 3, 200, false)
@@ -81,7 +81,7 @@ public class LocationMissionRegistry
 
 
 
-        list0.Add(
+        zone0Locations.Add(
 
             new LocationInfo("0_3", 3, 1, 3, 2,
             "Burn down the Oqaris Kingdom", 4, 200, false)
@@ -90,7 +90,7 @@ public class LocationMissionRegistry
         );
 
 
-        list0.Add(
+        zone0Locations.Add(
 
             new LocationInfo("0_4", 4, 2, 4, 3,
             "Vanquish the Midour Dynasty", 4, 200, false)
@@ -99,7 +99,7 @@ public class LocationMissionRegistry
         );
 
 
-        list0.Add(
+        zone0Locations.Add(
 
             new LocationInfo("0_5", 5, 2, 5, 4,
             "Destroy the Yiddearian Kingdom", 5, 200, false)
@@ -107,7 +107,7 @@ public class LocationMissionRegistry
 
         );
 
-        list0.Add(
+        zone0Locations.Add(
 
             new LocationInfo("0_6", 6, 1, 6, 4,
             "Capture the Chaiyurus Dynasty", 5, 200, false)
@@ -116,9 +116,9 @@ public class LocationMissionRegistry
         );
 
 
-        List<LocationInfo> list1 = new List<LocationInfo>();
+        List<LocationInfo> zone1Locations = new List<LocationInfo>();
 
-        list1.Add(
+        zone1Locations.Add(
 
             new LocationInfo("1_0", 20, 3, 9, 0,
             "Defeat the Gaiyura Kingdom", 6, 300, false)
@@ -126,7 +126,7 @@ public class LocationMissionRegistry
         );
 
 
-        list1.Add(
+        zone1Locations.Add(
 
             new LocationInfo("1_1", 21, 4, 10, 0,
             "Obliterate the Daequca Dynasty", 6, 300, false)
@@ -134,7 +134,7 @@ public class LocationMissionRegistry
         );
 
 
-        list1.Add(
+        zone1Locations.Add(
 
             new LocationInfo("1_2", 22, 4, 11, 0,
             "The Elakrumor Kingdom must fall", 6, 300, false)
@@ -142,7 +142,7 @@ public class LocationMissionRegistry
         );
 
 
-        list1.Add(
+        zone1Locations.Add(
 
             new LocationInfo("1_3", 15, 0, 15, 2,
             "Vanquish the Pheadora Dynasty", 6, 300, true)
@@ -150,30 +150,30 @@ public class LocationMissionRegistry
         );
 
 
-        list1.Add(
+        zone1Locations.Add(
 
             new LocationInfo("1_4", 18, 0, 13, 2,
             "Defeat the Godel Kingdom", 7, 300, true)
 
         );
 
-        list1.Add(
+        zone1Locations.Add(
 
             new LocationInfo("1_5", 29, 0, 12, 3,
             "The Situs Kingdom must be destroyed", 7, 300, true)
 
         );
 
-        list1.Add(
+        zone1Locations.Add(
 
             new LocationInfo("1_6", 28, 0, 14, 4,
             "Destroy the Chaeris Empire", 7, 300, true)
 
         );
 
-        List<LocationInfo> list2 = new List<LocationInfo>();
+        List<LocationInfo> zone2Locations = new List<LocationInfo>();
 
-        list2.Add(
+        zone2Locations.Add(
 
              new LocationInfo("2_0", 24, 0, 24, 0,
             "Destroy the Ledel Dynasty", 10, 100, false)
@@ -181,7 +181,7 @@ public class LocationMissionRegistry
         );
 
 
-        list2.Add(
+        zone2Locations.Add(
 
             new LocationInfo("2_1", 25, 0, 25, 1,
             "Invade the Naemore Kingdom", 10, 100, false)
@@ -189,37 +189,37 @@ public class LocationMissionRegistry
         );
 
 
-        list2.Add(
+        zone2Locations.Add(
 
 			new LocationInfo("2_2", 30, 0, 26, 2,
 			"Capture the Auprodour Empire", 10, 100, false)
 
         );
 
-        list2.Add(
+        zone2Locations.Add(
 
 			new LocationInfo("2_3", 31, 0, 27, 3,
 			"Destroy the Phira Empire", 10, 100, false)
 
         );
 
-        list2.Add(
+        zone2Locations.Add(
 
 			new LocationInfo("2_4", 32, 0, 28, 3,
 			"The Crousinao Empire must fall", 10, 100, false)
 
         );
 
-        list2.Add(
+        zone2Locations.Add(
 
 			new LocationInfo("2_5", 33, 0, 29, 4,
 			"Obliterate the Aslopotish Empire", 10, 100, false)
 
         );
 
-        List<LocationInfo> list3 = new List<LocationInfo>();
+        List<LocationInfo> zone3Locations = new List<LocationInfo>();
 
-        list3.Add(
+        zone3Locations.Add(
 
             new LocationInfo("3_0", 35, 0, 17, 0,
             "Destroy the Ivagary Kingdom", 8, 200, false)
@@ -227,7 +227,7 @@ public class LocationMissionRegistry
         );
 
 
-        list3.Add(
+        zone3Locations.Add(
 
             new LocationInfo("3_1", 36, 0, 18, 0,
             "The Doubbicuria Kingdom must fall", 8, 200, false)
@@ -235,7 +235,7 @@ public class LocationMissionRegistry
         );
 
 
-        list3.Add(
+        zone3Locations.Add(
 
             new LocationInfo("3_2", 37, 0, 19, 1,
             "The Qaesrisal Dynasty must end", 8, 200, false)
@@ -243,7 +243,7 @@ public class LocationMissionRegistry
 
         );
 
-        list3.Add(
+        zone3Locations.Add(
 
             new LocationInfo("3_3", 38, 0, 20, 2,
             "Destroy the Uvrusidel Kingdom", 8, 200, false)
@@ -252,21 +252,21 @@ public class LocationMissionRegistry
 
         // Only this mission passes a tenth argument, which raises the opponent's starting gold
         // from 100 to 400.
-        list3.Add(
+        zone3Locations.Add(
 
             new LocationInfo("3_4", 39, 0, 30, 3,
             "The Xeyeagary Kingdom must fall!", 9, 200, false, 400)
 
         );
 
-        list3.Add(
+        zone3Locations.Add(
 
 			new LocationInfo("3_5", 40, 0, 22, 4,
 			"Obliterate the Ekraiccoburg Empire", 9, 200, false)
 
         );
 
-        list3.Add(
+        zone3Locations.Add(
 
 			new LocationInfo("3_6", 41, 0, 23, 4,
 			"Vanquish the Okathen Kingdom", 9, 200, false)
@@ -274,10 +274,10 @@ public class LocationMissionRegistry
         );
 
         // The add order sets zone indices 0 to 3 and must match ZoneNames.
-        LocationInfoList.Add(list0);
-        LocationInfoList.Add(list1);
-        LocationInfoList.Add(list2);
-        LocationInfoList.Add(list3);
+        LocationInfoList.Add(zone0Locations);
+        LocationInfoList.Add(zone1Locations);
+        LocationInfoList.Add(zone2Locations);
+        LocationInfoList.Add(zone3Locations);
 
         _inited = true;
     }

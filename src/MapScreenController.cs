@@ -267,8 +267,8 @@ public class MapScreenController : MonoBehaviour {
     /// </summary>
     /// <param name="zone"></param>
     /// <param name="index"></param>
-    /// <param name="_missionImage"></param>
-    public void OnPressLocationButtonNewUI(int zone, int index, Sprite _missionImage) {
+    /// <param name="missionImage"></param>
+    public void OnPressLocationButtonNewUI(int zone, int index, Sprite missionImage) {
         bool isLocked = LocationMissionRegistry.GetIsLocationLocked(zone, index);
         _activeLocation = LocationMissionRegistry.GetLocationInfo(zone, index);
         _locationIndex = index;
@@ -277,7 +277,7 @@ public class MapScreenController : MonoBehaviour {
             // view.
             _locationObjectivesUIOnMap.SetNeedMoreStars(_activeLocation, zone);
         } else {
-            _locationObjectivesUIOnMapNew.SetObjectives(_activeLocation, index, _missionImage);
+            _locationObjectivesUIOnMapNew.SetObjectives(_activeLocation, index, missionImage);
 
             _privacyPolicy.ClosePolicyBannerGUI();
         }

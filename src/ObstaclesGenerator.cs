@@ -65,7 +65,7 @@ public class ObstaclesGenerator : MonoBehaviour {
 		}
 		for(int i=0;i<Count;++i) {
 			Vector3 pos = transform.position;
-			int num = Random.Range(0,_obstaclesPrefabs.Length);
+			int prefabIndex = Random.Range(0,_obstaclesPrefabs.Length);
 			// Gaps widen with the index: with spacing 4 and factor 10, obstacle 10 lands between
 			// 40 and 140 units ahead.
 			pos.x = pos.x + i*_spacing+i*Random.value*_spacingFactor;
@@ -85,11 +85,11 @@ public class ObstaclesGenerator : MonoBehaviour {
 					pos.y = 0.25f;
 				}
 			}
-			if (_obstaclesPrefabs[num] == null) {
+			if (_obstaclesPrefabs[prefabIndex] == null) {
 				// A null prefab ends the whole build, including the back row.
 				return;
 			}
-			GameObject go = (GameObject) Instantiate(_obstaclesPrefabs[num],pos,Quaternion.identity);
+			GameObject go = (GameObject) Instantiate(_obstaclesPrefabs[prefabIndex],pos,Quaternion.identity);
 			if (_random90Degree && Random.value > 0.5f) {
 				
 				go.transform.Rotate(0.0f,90f,0.0f);
@@ -100,7 +100,7 @@ public class ObstaclesGenerator : MonoBehaviour {
 		if (_backAlgo) {
 			for(int i=0;i<10;++i) {
 				Vector3 pos = transform.position;
-				int num = Random.Range(0,_obstaclesPrefabs.Length);
+				int prefabIndex = Random.Range(0,_obstaclesPrefabs.Length);
 				// Each back obstacle sits at least 5 units behind the origin, and the offset grows
 				// by up to 14 per index.
 				pos.x = pos.x - (i*4+i*Random.value*10)-5;
@@ -111,10 +111,10 @@ public class ObstaclesGenerator : MonoBehaviour {
 				if (_translateSmallY) {
 					pos.y = pos.y + Random.value*0.01f;
 				}
-				if (_obstaclesPrefabs[num] == null) {
+				if (_obstaclesPrefabs[prefabIndex] == null) {
 					return;
 				}
-				GameObject go = (GameObject) Instantiate(_obstaclesPrefabs[num],pos,Quaternion.identity);
+				GameObject go = (GameObject) Instantiate(_obstaclesPrefabs[prefabIndex],pos,Quaternion.identity);
 				if (_random90Degree && Random.value > 0.5f) {
 					
 					go.transform.Rotate(0.0f,90f,0.0f);

@@ -31,21 +31,21 @@ public class UnitColors : MonoBehaviour
 
 	private void Refresh()
 	{
-		int num = 0;
+		int colorIndex = 0;
 		if (IsEnemy)
 		{
-			num = GameModel.EnemyUnitColor;
+			colorIndex = GameModel.EnemyUnitColor;
 		}
 		else
 		{
-			num = GameModel.PlayerColor;
+			colorIndex = GameModel.PlayerColor;
 		}
-		Material sharedMaterial = MaterialsSettings.Instance.Materials[num];
+		Material sharedMaterial = MaterialsSettings.Instance.Materials[colorIndex];
 		for (int i = 0; i < _renderers.Length; i++)
 		{
 			_renderers[i].sharedMaterial = sharedMaterial;
 		}
-		Sprite sprite = MaterialsSettings.Instance.LightSaberSprites[num];
+		Sprite sprite = MaterialsSettings.Instance.LightSaberSprites[colorIndex];
 		for (int j = 0; j < _lazerSwordSpriteRenderers.Length; j++)
 		{
 			_lazerSwordSpriteRenderers[j].sprite = sprite;

@@ -166,8 +166,8 @@ public class UnitsRegistry : MonoBehaviour
 
 	private static UnitTypes GetRandomUnit(UnitTypes[] units)
 	{
-		int num = Random.Range(0, units.Length);
-		return units[num];
+		int index = Random.Range(0, units.Length);
+		return units[index];
 	}
 
 	public static bool IsHuman(UnitTypes unit)

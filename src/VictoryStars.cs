@@ -7,11 +7,11 @@ public class VictoryStars : MonoBehaviour
 
 	private void Start()
 	{
-		int num = Random.Range(0, _stars.Length);
+		int lastShownIndex = Random.Range(0, _stars.Length);
 		for (int i = 0; i < _stars.Length; i++)
 		{
 			_stars[i].SetActive(value: false);
-			if (i <= num)
+			if (i <= lastShownIndex)
 			{
 				_stars[i].SetActive(value: true);
 			}
