@@ -89,7 +89,7 @@ public class ObstaclesGenerator : MonoBehaviour {
 				// A null prefab ends the whole build, including the back row.
 				return;
 			}
-			GameObject go = (GameObject) Instantiate(_obstaclesPrefabs[prefabIndex],pos,Quaternion.identity);
+			GameObject go = Instantiate(_obstaclesPrefabs[prefabIndex],pos,Quaternion.identity);
 			if (_random90Degree && Random.value > 0.5f) {
 				
 				go.transform.Rotate(0.0f,90f,0.0f);
@@ -114,7 +114,7 @@ public class ObstaclesGenerator : MonoBehaviour {
 				if (_obstaclesPrefabs[prefabIndex] == null) {
 					return;
 				}
-				GameObject go = (GameObject) Instantiate(_obstaclesPrefabs[prefabIndex],pos,Quaternion.identity);
+				GameObject go = Instantiate(_obstaclesPrefabs[prefabIndex],pos,Quaternion.identity);
 				if (_random90Degree && Random.value > 0.5f) {
 					
 					go.transform.Rotate(0.0f,90f,0.0f);

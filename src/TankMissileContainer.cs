@@ -111,7 +111,7 @@ public class TankMissileContainer : MonoBehaviour
 
             // The missile is briefly parented here so that zero local Euler angles line it up with
             // this container's rotation.
-            var missile = Instantiate(_missilePrefab, transform) as GameObject;
+            var missile = Instantiate(_missilePrefab, transform);
 
             missile.transform.parent = transform;
             missile.transform.position = _launchPoint.position;
