@@ -307,10 +307,10 @@ public class Character : BaseCharacter {
         _resourceBucket.SetFillPercent(_collectedGold);
     }
     private void SetStartPos() {
-        _startPosition = base.transform.position;
+        _startPosition = transform.position;
     }
     private void CheckStartPos() {
-        if(Vector3.Distance( _startPosition, base.transform.position ) < 0.2f) {
+        if(Vector3.Distance( _startPosition, transform.position ) < 0.2f) {
             Debug.Log("CheckStartPos Death");
             Death();
         }

@@ -40,7 +40,7 @@ public class LocationButton : MonoBehaviour
 	public void Init()
 	{
 		_isLocked = LocationMissionRegistry.GetIsLocationLocked(_zoneIndex, _locationIndex);
-		Debug.Log(base.gameObject.name + " Button Init _zoneIndex = " + _zoneIndex + ", _locationIndex = " + _locationIndex + " isLocked = " + _isLocked);
+		Debug.Log(gameObject.name + " Button Init _zoneIndex = " + _zoneIndex + ", _locationIndex = " + _locationIndex + " isLocked = " + _isLocked);
 		SetLocationLocked(_isLocked);
 	}
 
@@ -52,7 +52,7 @@ public class LocationButton : MonoBehaviour
 		}
 		GameModel.OnPressMissionInvoke();
 		GameModel.EnemyHouseSprite = _imageMission;
-		MapScreenController.Instance.SelectCircle.position = base.transform.position;
+		MapScreenController.Instance.SelectCircle.position = transform.position;
 		_mapScreenController.OnPressLocationButtonNewUI(_zoneIndex, _locationIndex, _imageMission);
 	}
 
@@ -60,7 +60,7 @@ public class LocationButton : MonoBehaviour
 	{
 		if (isLocked)
 		{
-			base.gameObject.SetActive(value: false);
+			gameObject.SetActive(false);
 		}
 		else if (LocationMissionRegistry.LocationInfoList[_zoneIndex][_locationIndex].IsCompleted)
 		{

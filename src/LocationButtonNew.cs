@@ -58,15 +58,15 @@ public class LocationButtonNew : MonoBehaviour
 
 	public void SetLocationLocked(bool isLocked)
 	{
-		_lockImage.SetActive(value: false);
-		_stars.SetActive(value: false);
+		_lockImage.SetActive(false);
+		_stars.SetActive(false);
 		if (isLocked)
 		{
-			base.gameObject.SetActive(value: false);
+			gameObject.SetActive(false);
 		}
 		else
 		{
-			_stars.SetActive(value: true);
+			_stars.SetActive(true);
 		}
 	}
 }

@@ -38,15 +38,15 @@ public class LocationObjectivesUIOnMap : MonoBehaviour
 
 	public void SetNeedMoreStars(LocationInfo locationInfo, int activeZone)
 	{
-		_objectivesUI.SetActive(value: false);
-		_needMoreStarsUI.SetActive(value: true);
+		_objectivesUI.SetActive(false);
+		_needMoreStarsUI.SetActive(true);
 		_UIAnimator.Play("ObjectivesUIAppear", 0, 0f);
 	}
 
 	public void SetObjectives(LocationInfo locationInfo)
 	{
-		_objectivesUI.SetActive(value: true);
-		_needMoreStarsUI.SetActive(value: false);
+		_objectivesUI.SetActive(true);
+		_needMoreStarsUI.SetActive(false);
 		_UIAnimator.Play("ObjectivesUIAppear", 0, 0f);
 	}
 

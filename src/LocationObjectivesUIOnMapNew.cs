@@ -44,8 +44,8 @@ public class LocationObjectivesUIOnMapNew : MonoBehaviour
 
 	public void SetObjectives(LocationInfo locationInfo, int index, Sprite image)
 	{
-		_objectivesUI.SetActive(value: true);
-		_needMoreStarsUI.SetActive(value: false);
+		_objectivesUI.SetActive(true);
+		_needMoreStarsUI.SetActive(false);
 		_objectivesText.text = locationInfo.MissionText;
 		Debug.Log(locationInfo.MissionText.ToCharArray().Length);
 		if (locationInfo.MissionText.ToCharArray().Length > 30)

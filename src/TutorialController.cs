@@ -69,7 +69,7 @@ public class TutorialController : MonoBehaviour
 			Invoke("TurnOffGameUI", 0.1f);
 			Invoke("TurnOffGameUI", 1.6f);
 			Invoke("StartActionTutorialSwipeLR", 1.5f);
-			_unitActions.SetActive(value: false);
+			_unitActions.SetActive(false);
 		}
 	}
 
@@ -81,23 +81,23 @@ public class TutorialController : MonoBehaviour
 	private void DisableAllTutorials()
 	{
 		HideTutorialText();
-		_castleIcons.SetActive(value: false);
-		_arrowSoldier.SetActive(value: false);
-		_arrowGoldMiner.SetActive(value: false);
-		_arrowSwipeR.SetActive(value: false);
-		_arrowSwipeL.SetActive(value: false);
-		_arrowAttack.SetActive(value: false);
+		_castleIcons.SetActive(false);
+		_arrowSoldier.SetActive(false);
+		_arrowGoldMiner.SetActive(false);
+		_arrowSwipeR.SetActive(false);
+		_arrowSwipeL.SetActive(false);
+		_arrowAttack.SetActive(false);
 	}
 
 	private void SetTutorialText(string text)
 	{
 		_tutorialText.text = text;
-		_tutorialTextPanel.SetActive(value: true);
+		_tutorialTextPanel.SetActive(true);
 	}
 
 	private void HideTutorialText()
 	{
-		_tutorialTextPanel.SetActive(value: false);
+		_tutorialTextPanel.SetActive(false);
 	}
 
 	private void StartNoAction()
@@ -112,16 +112,16 @@ public class TutorialController : MonoBehaviour
 
 	private void StartActionTutorialSwipeLR()
 	{
-		_arrowSwipeR.SetActive(value: true);
-		_arrowSwipeL.SetActive(value: false);
+		_arrowSwipeR.SetActive(true);
+		_arrowSwipeL.SetActive(false);
 		_tutorialAction = ActionTutorialSwipeLR;
 		SetTutorialText("Swipe!");
-		_castleIcons.SetActive(value: true);
+		_castleIcons.SetActive(true);
 	}
 
 	private void TurnOffGameUI()
 	{
-		_gameUI.SetActive(value: false);
+		_gameUI.SetActive(false);
 	}
 
 	private void ActionTutorialSwipeLR()
@@ -139,8 +139,8 @@ public class TutorialController : MonoBehaviour
 			_needToSwipeBack = true;
 			if (!_arrowSwipeL.activeSelf)
 			{
-				_arrowSwipeR.SetActive(value: false);
-				_arrowSwipeL.SetActive(value: true);
+				_arrowSwipeR.SetActive(false);
+				_arrowSwipeL.SetActive(true);
 				SetTutorialText("Swipe!");
 			}
 		}
@@ -148,8 +148,8 @@ public class TutorialController : MonoBehaviour
 
 	private void StartActionBuildGoldMiner()
 	{
-		_arrowGoldMiner.SetActive(value: true);
-		_gameUI.SetActive(value: true);
+		_arrowGoldMiner.SetActive(true);
+		_gameUI.SetActive(true);
 		_tutorialAction = ActionBuildGoldMiner;
 		SetTutorialText("Train 2 Gold Miners");
 	}
@@ -165,8 +165,8 @@ public class TutorialController : MonoBehaviour
 
 	private void StartActionBuildSoldiers()
 	{
-		_arrowSoldier.SetActive(value: true);
-		_gameUI.SetActive(value: true);
+		_arrowSoldier.SetActive(true);
+		_gameUI.SetActive(true);
 		_tutorialAction = ActionBuildSoldiers;
 		SetTutorialText("Train 3 Soldiers");
 	}
@@ -183,13 +183,13 @@ public class TutorialController : MonoBehaviour
 
 	private void EnableUnitActions()
 	{
-		_unitActions.SetActive(value: true);
+		_unitActions.SetActive(true);
 	}
 
 	private void StartActionAttack()
 	{
 		_tutorialAction = ActionAttack;
-		_arrowAttack.SetActive(value: true);
+		_arrowAttack.SetActive(true);
 	}
 
 	private void ActionAttack()

@@ -28,14 +28,14 @@ public class UnitsSelectTabs : MonoBehaviour
 
 	private void DisableUI()
 	{
-		_squareNewTabProjectile.SetActive(value: false);
-		_squareNewTabRifle.SetActive(value: false);
-		_squareNewTabPistol.SetActive(value: false);
-		_unitsMelee.SetActive(value: false);
-		_unitsProjectile.SetActive(value: false);
-		_unitsRifle.SetActive(value: false);
-		_unitsPistol.SetActive(value: false);
-		_unitsMisc.SetActive(value: false);
+		_squareNewTabProjectile.SetActive(false);
+		_squareNewTabRifle.SetActive(false);
+		_squareNewTabPistol.SetActive(false);
+		_unitsMelee.SetActive(false);
+		_unitsProjectile.SetActive(false);
+		_unitsRifle.SetActive(false);
+		_unitsPistol.SetActive(false);
+		_unitsMisc.SetActive(false);
 	}
 
 	private void Start()
@@ -45,17 +45,17 @@ public class UnitsSelectTabs : MonoBehaviour
 		{
 			if (GameModel.Level == 3)
 			{
-				_squareNewTabPistol.SetActive(value: true);
+				_squareNewTabPistol.SetActive(true);
 				GameModel.SetTabSquareShown(GameModel.Level);
 			}
 			if (GameModel.Level == 5)
 			{
-				_squareNewTabProjectile.SetActive(value: true);
+				_squareNewTabProjectile.SetActive(true);
 				GameModel.SetTabSquareShown(GameModel.Level);
 			}
 			if (GameModel.Level == 10)
 			{
-				_squareNewTabRifle.SetActive(value: true);
+				_squareNewTabRifle.SetActive(true);
 				GameModel.SetTabSquareShown(GameModel.Level);
 			}
 		}
@@ -64,30 +64,30 @@ public class UnitsSelectTabs : MonoBehaviour
 	public void SetTabMelee()
 	{
 		DisableUI();
-		_unitsMelee.SetActive(value: true);
+		_unitsMelee.SetActive(true);
 	}
 
 	public void SetTabPistol()
 	{
 		DisableUI();
-		_unitsPistol.SetActive(value: true);
+		_unitsPistol.SetActive(true);
 	}
 
 	public void SetTabProjectile()
 	{
 		DisableUI();
-		_unitsProjectile.SetActive(value: true);
+		_unitsProjectile.SetActive(true);
 	}
 
 	public void SetTabRifle()
 	{
 		DisableUI();
-		_unitsRifle.SetActive(value: true);
+		_unitsRifle.SetActive(true);
 	}
 
 	public void SetTabMisc()
 	{
 		DisableUI();
-		_unitsMisc.SetActive(value: true);
+		_unitsMisc.SetActive(true);
 	}
 }

@@ -24,7 +24,7 @@ public class UnitsSelectUI : MonoBehaviour
 		{
 			if (GameModel.Level >= _unitUnlockLevel[i])
 			{
-				_unitsButtons[i].gameObject.SetActive(value: true);
+				_unitsButtons[i].gameObject.SetActive(true);
 				continue;
 			}
 			Object.Destroy(_unitsButtons[i].GetComponent<Button>());
@@ -34,8 +34,8 @@ public class UnitsSelectUI : MonoBehaviour
 		}
 		if (GameModel.Level < 10)
 		{
-			_unitsButtons[8].SetActive(value: false);
-			_unitsButtons[9].SetActive(value: false);
+			_unitsButtons[8].SetActive(false);
+			_unitsButtons[9].SetActive(false);
 		}
 	}
 
@@ -43,7 +43,7 @@ public class UnitsSelectUI : MonoBehaviour
 	{
 		for (int i = 0; i < _unitsSelect.Length; i++)
 		{
-			_unitsSelect[i].gameObject.SetActive(value: false);
+			_unitsSelect[i].gameObject.SetActive(false);
 		}
 	}
 }

@@ -10,10 +10,10 @@ public class VictoryStars : MonoBehaviour
 		int lastShownIndex = Random.Range(0, _stars.Length);
 		for (int i = 0; i < _stars.Length; i++)
 		{
-			_stars[i].SetActive(value: false);
+			_stars[i].SetActive(false);
 			if (i <= lastShownIndex)
 			{
-				_stars[i].SetActive(value: true);
+				_stars[i].SetActive(true);
 			}
 		}
 	}

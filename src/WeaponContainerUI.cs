@@ -9,7 +9,7 @@ public class WeaponContainerUI : MonoBehaviour
 
 	private void Start()
 	{
-		_startRotation = base.transform.localEulerAngles;
+		_startRotation = transform.localEulerAngles;
 	}
 
 	private void Update()
@@ -23,18 +23,18 @@ public class WeaponContainerUI : MonoBehaviour
 	public void StartActionRotate()
 	{
 		_action = ActionRotate;
-		base.transform.Rotate(0f, 10f, 0f);
+		transform.Rotate(0f, 10f, 0f);
 	}
 
 	public void StartActionStill()
 	{
 		_action = ActionStill;
-		base.transform.localEulerAngles = _startRotation;
+		transform.localEulerAngles = _startRotation;
 	}
 
 	private void ActionRotate()
 	{
-		base.transform.Rotate(0f, 30f * Time.deltaTime, 0f);
+		transform.Rotate(0f, 30f * Time.deltaTime, 0f);
 	}
 
 	private void ActionStill()
