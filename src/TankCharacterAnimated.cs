@@ -708,17 +708,17 @@ public class TankCharacterAnimated : BaseCharacter
     {
 
 
-        List<GameObject> units;
+        List<GameObject> listToCheck;
         if (!IsEnemy())
         {
-            units = GameModel.AllyAllUnits;
+            listToCheck = GameModel.AllyAllUnits;
         }
         else
         {
-            units = GameModel.EnemyAllUnits;
+            listToCheck = GameModel.EnemyAllUnits;
         }
 
-        foreach (GameObject unit in units)
+        foreach (GameObject unit in listToCheck)
         {
             if (unit != null && unit != gameObject)
             {
@@ -746,17 +746,17 @@ public class TankCharacterAnimated : BaseCharacter
     {
 
 
-        List<GameObject> units;
+        List<GameObject> listToCheck;
         if (IsEnemy())
         {
-            units = GameModel.AllyAllUnits;
+            listToCheck = GameModel.AllyAllUnits;
         }
         else
         {
-            units = GameModel.EnemyAllUnits;
+            listToCheck = GameModel.EnemyAllUnits;
         }
 
-        foreach (GameObject unit in units)
+        foreach (GameObject unit in listToCheck)
         {
             if (unit != null)
             {

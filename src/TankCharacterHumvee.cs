@@ -558,16 +558,16 @@ public class TankCharacterHumvee : BaseCharacter
     /// </summary>
     public bool AreAlliesInFront()
     {
-        List<GameObject> units;
+        List<GameObject> listToCheck;
         if (!IsEnemy())
         {
-            units = GameModel.AllyAllUnits;
+            listToCheck = GameModel.AllyAllUnits;
         }
         else
         {
-            units = GameModel.EnemyAllUnits;
+            listToCheck = GameModel.EnemyAllUnits;
         }
-        foreach (GameObject go in units)
+        foreach (GameObject go in listToCheck)
         {
             if (go != null)
             {
@@ -591,16 +591,16 @@ public class TankCharacterHumvee : BaseCharacter
     /// </summary>
     public bool EnemiesInFront()
     {
-        List<GameObject> units;
+        List<GameObject> listToCheck;
         if (IsEnemy())
         {
-            units = GameModel.AllyAllUnits;
+            listToCheck = GameModel.AllyAllUnits;
         }
         else
         {
-            units = GameModel.EnemyAllUnits;
+            listToCheck = GameModel.EnemyAllUnits;
         }
-        foreach (GameObject go in units)
+        foreach (GameObject go in listToCheck)
         {
             if (go != null)
             {
