@@ -303,7 +303,7 @@ public class TankCharacterMultipleFirePos : BaseCharacter
 
         // Leaves a wreck in the tank's pose and an explosion at the same spot, then destroys the
         // tank.
-        GameObject destoyedTank = UnityEngine.Object.Instantiate<GameObject>(DestoyedPrefab, transform.position, transform.rotation);
+        GameObject destoyedTank = Instantiate(DestoyedPrefab, transform.position, transform.rotation);
 
         GameObject explosion = GameFactory.CreateGameObject("Game/Explosion4", transform.position, Quaternion.identity);
         Destroy(gameObject);

@@ -238,7 +238,7 @@ public class TankCharacterNoTurret : BaseCharacter
             GameModel.RegisterPlayerTroopDeath(transform);
         }
 
-        GameObject destoyedTank = UnityEngine.Object.Instantiate<GameObject>(DestoyedPrefab, transform.position, transform.rotation);
+        GameObject destoyedTank = Instantiate(DestoyedPrefab, transform.position, transform.rotation);
 
         GameObject explosion = GameFactory.CreateGameObject("Game/Explosion4", transform.position, Quaternion.identity);
         Destroy(gameObject);
